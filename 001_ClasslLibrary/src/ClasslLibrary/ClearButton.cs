@@ -1,0 +1,92 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Security.Cryptography;
+using System.Windows.Forms;
+
+namespace ClasslLibrary
+{
+	/// <summary>
+	/// A panel clipped to a circle with an X drawn inside; the circle's size follows Height, not
+	/// Width.
+	/// </summary>
+	public class ClearButton : Panel
+	{
+		private GraphicsPath path;
+		private System.ComponentModel.IContainer components;
+
+		public ClearButton()
+		{
+			this.InitializeComponent();
+		}
+
+		protected override void OnPaint(PaintEventArgs pe)
+		{
+			base.OnPaint(pe);
+
+			// Fills the rectangle one pixel in from the edge with the parent's colour before
+			// drawing the circle; this needs a Parent, or Parent.BackColor throws.
+			pe.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
+
+			// 親コンテナの範囲を塗りつぶし
+			pe.Graphics.FillRectangle(new SolidBrush(Parent.BackColor), Rectangle.Inflate(ClientRectangle, -1, -1));
+
+			// 背景を塗りつぶし
+			pe.Graphics.FillPath(new SolidBrush(BackColor), path);
+			// path is built in OnResize, so painting assumes at least one resize has happened.
+			pe.Graphics.DrawPath(new Pen(Color.DarkGray, 1), path);
+
+			// ChakRectangle上に×描く
+			Rectangle ChakRectangle = Rectangle.Inflate
+				(
+				new Rectangle(0, 0, Height, Height),
+				-(int)((double)Height / 1.5),
+				-(int)((double)Height / 1.5)
+				);
+
+			// The X is inset by Height/1.5 on each side, e.g. Height 30 gives an inset of 20.
+			ChakRectangle.Location = new Point(ChakRectangle.Location.X, ChakRectangle.Location.Y);
+
+			using (var pen = new Pen(ForeColor, 2))
+			{
+				pe.Graphics.DrawLine(pen, new Point(ChakRectangle.X, ChakRectangle.Y), new Point(ChakRectangle.Right, ChakRectangle.Bottom));
+				pe.Graphics.DrawLine(pen, new Point(ChakRectangle.Right, ChakRectangle.Top), new Point(ChakRectangle.Left, ChakRectangle.Bottom));
+			}
+		}
+
+		protected override void OnResize(EventArgs eventargs)
+		{
+			base.OnResize(eventargs);
+			// The drawn circle is inset 3 pixels while the clip region is inset 2, so the
+			// one-pixel outline stays inside the visible area.
+			path = new GraphicsPath();
+			path.StartFigure();
+			path.AddEllipse(Rectangle.Inflate(new Rectangle(0, 0, Height, Height), -3, -3));
+			RejionUpdate();
+		}
+
+		private void RejionUpdate()
+		{
+			GraphicsPath path = new GraphicsPath();
+			path.StartFigure();
+			path.AddEllipse(Rectangle.Inflate(new Rectangle(0, 0, Height, Height), -2, -2));
+			// Replacing Region makes clicks and painting outside the circle go to the parent.
+			Region = new Region(path);
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if(disposing && (components != null))
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		private void InitializeComponent()
+		{
+			this.components = new System.ComponentModel.Container();
+		}
+	}
+}

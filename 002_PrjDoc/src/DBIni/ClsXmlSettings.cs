@@ -43,10 +43,10 @@ namespace PrjDoc.DBIni
 
         string xmlDbName = XmlDbInfo.xmlDBName;
         // Only a missing name gives null here. A missing folder still yields a path, because
-        // concatenating null adds nothing: folder null with name "a.db" gives "\a.db".
+        // concatenating null adds nothing: folder null with name "a.db" gives "\a.db" (the separator of the system).
         if (xmlDbName != null)
         {
-          dbFolderName = xmlDBPath + "\\" + xmlDbName;
+          dbFolderName = xmlDBPath + System.IO.Path.DirectorySeparatorChar + xmlDbName;
         }
         else
         {
@@ -88,7 +88,7 @@ namespace PrjDoc.DBIni
         if (xmlKihonDBPath != null)
         {
           // A missing name falls back to the default basic-data database name.
-          dbFolderName = xmlKihonDBPath + "\\" + (xmlKihonDBName ?? "\\Kihon.db");
+          dbFolderName = xmlKihonDBPath + System.IO.Path.DirectorySeparatorChar + (xmlKihonDBName ?? "\\Kihon.db");
         }
         else
         {

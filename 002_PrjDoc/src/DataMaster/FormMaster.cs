@@ -1,5 +1,4 @@
 using ClasslLibrary.Controls;
-using ClasslLibrary.Dgv;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -78,22 +77,7 @@ namespace PrjDoc.DataMaster
         }
         private async void FormSyoku_Load(object sender, EventArgs e)
         {
-            switch (this.dBName)
-            {
-                case DBName.人件費_職名:
-                case DBName.人件費_社労士事務所:
-                case DBName.人件費_診療報酬委託業者:
-                    // nameof(ID) yields the literal "ID", so every branch sets the same key column
-                    // name used by the checks below.
-                    ID = nameof(ID);
-                    break;
-                case DBName.人件費_採用者研修:
-                case DBName.人件費_退職者情報:
-                case DBName.人件費_給与計算業者:
-                default:
-                    ID = nameof(ID);
-                    break;
-            }
+            ID = nameof(ID);
 
             dataTable = await ClsDB.SelectDB_RowIDAsync(this.dBName, null,ID);
 

@@ -253,7 +253,7 @@ namespace PrjDoc.Forms
 			if (listView1.SelectedItems.Count == 0) { return; }
 			ClsXmlSettings.xmlDBName = listView1.SelectedItems[0].Text;
 			ClsXmlSettings.xmlDBPath = FolderName;
-			StaticDB.DBPathName = ClsXmlSettings.xmlDBName;
+			StaticDB.DBPathName = ClsXmlSettings.DBFileName;
 			StaticDB.DBFolderPath = FolderName;
 			MessageBox.Show("データベースを変更しました。", "情報");
 			Close();
@@ -319,7 +319,7 @@ namespace PrjDoc.Forms
 			ClsXmlSettings.xmlKihonDBPath = Path.GetDirectoryName(OFD.FileName);
 			ClsXmlSettings.xmlKihonDBName = Path.GetFileName(OFD.FileName);
 			StaticDB.KihonDBFolderPath = ClsXmlSettings.xmlKihonDBPath;
-			StaticDB.KihonDBPathName = ClsXmlSettings.xmlKihonDBName;
+			StaticDB.KihonDBPathName = ClsXmlSettings.KihonDBFileName;
 			MessageBox.Show("基本データベースを変更しました。", "情報");
 		}
 		private void 閉じるQToolStripMenuItem_Click(object sender, EventArgs e)

@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using PrjDoc.DB;
+using PrjDoc.DBIni;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace PrjDoc.Tests
+{
+    /// <summary>
+    /// Shared steps of the tests: a fresh database chosen as the program chooses it, the message
+    /// loop that the screens' async handlers need, and the answers to the modal message boxes.
+    /// </summary>
+    static class TestHelper
+    {
+        /// <summary>A new folder with a new database made by ClsDB, selected in the settings and StaticDB.</summary>
+        public static string NewDatabase()
+        {
+            Directory.CreateDirectory(ClsIni.AppDataPath);
+            var folder = Path.Combine(Path.GetTempPath(), "prjdoc-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            var file = Path.Combine(folder, "文書.db");
+            ClsDB.CreateNewDBAsync(file).GetAwaiter().GetResult();
+            ClsXmlSettings.xmlDBPath = folder;
+            ClsXmlSettings.xmlDBName = "文書.db";
+            StaticDB.DBFolderPath = folder;
+            StaticDB.DBPathName = file;
+            return file;
+        }
+
+        /// <summary>Runs SQL on the selected database (test data).</summary>
+        public static void Sql(params string[] sql) => ClsDB.ExecuteNonQuery(sql);
+
+        /// <summary>Pumps the message loop until the condition holds.</summary>
+        public static void Pump(Func<bool> until, int milliseconds = 10000)
+        {
+            var end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (!until())
+            {
+                if (DateTime.Now > end) { throw new TimeoutException("condition not met"); }
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>Waits for a task of the screen's own code while the message loop runs.</summary>
+        public static void Wait(Task task)
+        {
+            Pump(() => task.IsCompleted);
+            task.GetAwaiter().GetResult();
+        }
+
+        /// <summary>Pumps the message loop for a while, so that posted continuations run.</summary>
+        public static void Settle(int milliseconds = 300)
+        {
+            var end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(10); }
+        }
+
+        /// <summary>Calls a private member of a form, as its control's event would.</summary>
+        public static object Call(object target, string method, params object[] args)
+            => target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .Invoke(target, args);
+
+        public static T Field<T>(object target, string name)
+            => (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+
+        /// <summary>Shows the form and pumps until its Load handlers have run.</summary>
+        public static T Open<T>(T form) where T : Form
+        {
+            form.Show();
+            Settle(500);
+            return form;
+        }
+    }
+
+    /// <summary>
+    /// Answers each message box that opens while it lives with the given answer, and keeps its
+    /// text. Mono shows a message box as a modal form on the calling thread, so a WinForms timer of
+    /// that thread ticks inside its loop.
+    /// </summary>
+    sealed class MessageBoxAnswers : IDisposable
+    {
+        private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 30 };
+        public List<string> Texts { get; } = new List<string>();
+
+        public MessageBoxAnswers(DialogResult answer = DialogResult.OK)
+        {
+            timer.Tick += (s, e) =>
+            {
+                foreach (var form in Application.OpenForms.Cast<Form>().Where(x => x.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    var text = form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Where(x => x.FieldType == typeof(string)).Select(x => (string)x.GetValue(form))
+                        .FirstOrDefault(x => x != null && x != form.Text);
+                    Texts.Add(text);
+                    form.DialogResult = answer;
+                }
+            };
+            timer.Start();
+        }
+
+        public void Dispose() => timer.Dispose();
+    }
+}

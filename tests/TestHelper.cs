@@ -33,6 +33,8 @@ namespace PrjDoc.Tests
             ClsXmlSettings.xmlDBName = "文書.db";
             StaticDB.DBFolderPath = folder;
             StaticDB.DBPathName = file;
+            // the program's async handlers continue on the UI thread, as under Application.Run
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             return file;
         }
 

@@ -89,6 +89,11 @@ namespace PrjDoc.DataMaster
 
             this.dataGridViewEx1.DataSource = this.bindingSource;
 
+            // The designer starts the grid hidden, so the user never sees it before its headers
+            // and widths are set. It is shown before they are set, because Mono makes the bound
+            // columns anew when the grid becomes visible.
+            this.dataGridViewEx1.Visible = true;
+
             Dgv_Ini();
 
             // Handlers are attached only after binding and column setup, so loading and
@@ -104,10 +109,6 @@ namespace PrjDoc.DataMaster
 
             // Runs once so that duplicates already stored are flagged before the grid is shown.
             Error_Chk();
-
-            // The designer starts the grid hidden, so the user never sees it before its headers
-            // and widths are set.
-            this.dataGridViewEx1.Visible = true;
         }
         /// <summary>
         /// 新規行の番号を付与する
@@ -170,7 +171,11 @@ namespace PrjDoc.DataMaster
             if (e.ListChangedType == ListChangedType.ItemChanged ||
                 e.ListChangedType == ListChangedType.ItemDeleted)
             {
+                // The errors set by the check change the list again; .NET's BindingSource does not
+                // raise ListChanged inside its own ListChanged, Mono's does.
+                this.bindingSource.ListChanged -= BindingSource_ListChanged;
                 this.Error_Chk();
+                this.bindingSource.ListChanged += BindingSource_ListChanged;
             }
         }
         /// <summary>
@@ -337,8 +342,8 @@ namespace PrjDoc.DataMaster
             // Right-aligned text ends 18 px before the header's right edge. With RowHeadersWidth
             // 65, it ends at x=47.
             rectangle.Width = ((DataGridView)sender).RowHeadersWidth - 18;
-            // RowIndex is zero-based, so the first row shows 1.
-            TextRenderer.DrawText(e.Graphics, (e.RowIndex + 1).ToString(), e.InheritedRowStyle.Font, rectangle, e.InheritedRowStyle.ForeColor,
+            // RowIndex is zero-based, so the first row shows 1. (Mono's row style inherits no font.)
+            TextRenderer.DrawText(e.Graphics, (e.RowIndex + 1).ToString(), e.InheritedRowStyle.Font ?? ((DataGridView)sender).DefaultCellStyle.Font, rectangle, e.InheritedRowStyle.ForeColor,
                 TextFormatFlags.VerticalCenter | TextFormatFlags.Right);
         }
 
@@ -587,6 +592,8 @@ namespace PrjDoc.DataMaster
             if (System.Windows.Forms.MessageBox.Show("削除します。よろしいですか？", "質問", MessageBoxButtons.YesNo, MessageBoxIcon.Question,
                 MessageBoxDefaultButton.Button2) == DialogResult.Yes)
             {
+                // Mono's grid keeps the open edit and writes it into the row that takes this one's place.
+                this.dataGridViewEx1.CancelEdit();
                 this.bindingSource.RemoveCurrent();
                 this.BindingSource_CurrentChanged(this.bindingSource, null);
             }

@@ -453,8 +453,8 @@ namespace PrjDoc.Forms
                     }
                     else
                     {
-                        //サイズ
-                        column.Width = ColumnList[column.HeaderText].幅;
+                        //サイズ（.NET は最小幅未満を最小幅にする。Mono は例外）
+                        column.Width = Math.Max(ColumnList[column.HeaderText].幅, column.MinimumWidth);
                     }
 
                     column.HeaderText = ColumnList[column.HeaderText].項目名;

@@ -54,10 +54,12 @@ namespace PrjDoc.Forms
         private async void Form定型文_Load(object sender, EventArgs e)
         {
             await this.Relation_Ini();
-            this.DgvIni();
 
-            // The right grid stays hidden until it is bound and its columns are set up.
+            // The right grid stays hidden until it is bound and its columns are set up. It is
+            // shown before they are set, because Mono makes the bound columns anew when the grid
+            // becomes visible.
             this.dataGridView2.Visible = true;
+            this.DgvIni();
         }
         private void DgvIni()
         {

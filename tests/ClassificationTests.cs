@@ -1,0 +1,84 @@
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using PrjDoc.DB;
+using PrjDoc.Forms;
+using Xunit;
+using static PrjDoc.Tests.TestHelper;
+
+namespace PrjDoc.Tests
+{
+    public class ClassificationTests
+    {
+        private static string[] Saved(DBName name, string order)
+            => ClsDB.SelectDB(name, null, order).AsEnumerable().Select(x => string.Join(":", x.ItemArray)).ToArray();
+
+        [Fact]
+        public void 分類_小分類を登録し大分類と中分類を作り直す()
+        {
+            NewDatabase();
+            Sql("INSERT INTO 大分類 VALUES ('1', '総務')", "INSERT INTO 中分類 VALUES ('1', '1', '文書')",
+                "INSERT INTO 大分類 VALUES ('9', '使われない')",
+                "INSERT INTO 小分類 VALUES ('1', '1', '1', '', '', 1, '往復文書', '往復文書綴', '5', 'A', NULL, NULL)");
+            using var form = Open(new Form分類());
+            var table = Field<DataTable>(form, "DataTable");
+            Assert.Equal("総務", table.Rows[0]["大分類"]);          // names shown from their tables
+            Assert.Equal("文書", table.Rows[0]["中分類"]);
+
+            table.Rows.Add(null, "2", "1", "1", "人事", "職員", 1, "任免", "任免綴", "10");
+            using (var answers = new MessageBoxAnswers())
+            {
+                Call(form, "Cmd_Enter_Click", null, null);
+                Pump(() => answers.Texts.Count == 1);
+                Assert.Equal(new[] { "登録しました。" }, answers.Texts);
+            }
+            Assert.Equal(new[] { "1:総務", "2:人事" }, Saved(DBName.大分類, "ID"));
+            Assert.Equal(new[] { "1:1:文書", "2:1:職員" }, Saved(DBName.中分類, "ID"));
+            Assert.Equal(2, ClsDB.SelectDB(DBName.小分類).Rows.Count);
+
+            // a blank required column is refused
+            table.Rows.Add(null, "3", "1", "1", "財務", "予算", 1, "予算", null, "5");
+            Assert.Equal("必須入力項目です。", table.Rows[2].GetColumnError("簿冊名"));
+            using (var answers = new MessageBoxAnswers(DialogResult.Yes))
+            {
+                Call(form, "Cmd_Enter_Click", null, null);
+                Assert.Equal(new[] { "エラーデータを修正してください。" }, answers.Texts);
+            }
+            Assert.Equal(2, ClsDB.SelectDB(DBName.小分類).Rows.Count);
+        }
+
+        [Fact]
+        public void 定型文_選んだ区分に次の表示順で登録する()
+        {
+            NewDatabase();
+            Sql("INSERT INTO 定型文 VALUES (2, 1, '異動について')");
+            using var form = Open(new Form定型文());
+            var categories = Field<BindingSource>(form, "BindingSource");
+            var phrases = Field<BindingSource>(form, "Child_bindingSource");
+            Assert.Equal(new[] { "題名", "摘要", "出会者", "伺い内容" }, categories.List.Cast<DataRowView>().Select(x => x["Name"]));
+            categories.Position = 1;
+            Assert.Equal(1, phrases.Count);
+
+            var added = (DataRowView)phrases.AddNew();
+            added["定型文"] = " 研修について ";
+            added.EndEdit();
+            Assert.Equal(new object[] { 2L, 2L }, new[] { added["ID"], added["ID2"] });
+            using (var answers = new MessageBoxAnswers())
+            {
+                Call(form, "Cmd_Enter_Click", null, null);
+                Pump(() => answers.Texts.Count == 1);
+                Assert.Equal(new[] { "登録しました。" }, answers.Texts);
+            }
+            Assert.Equal(new[] { "2:1:異動について", "2:2:研修について" }, Saved(DBName.定型文, "ID, ID2"));
+
+            // a blank phrase is refused
+            added["定型文"] = "  ";
+            using (var answers = new MessageBoxAnswers(DialogResult.Yes))
+            {
+                Call(form, "Cmd_Enter_Click", null, null);
+                Assert.Equal(new[] { "エラーデータを修正してください。" }, answers.Texts);
+            }
+            Assert.Equal("研修について", ClsDB.SelectDB(DBName.定型文, "ID2 = 2").Rows[0]["定型文"]);
+        }
+    }
+}

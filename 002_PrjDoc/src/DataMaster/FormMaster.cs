@@ -107,7 +107,7 @@ namespace PrjDoc.DataMaster
 
             this.bindingSource.CurrentChanged += new EventHandler(BindingSource_CurrentChanged);
 
-            // Runs once so that duplicates already stored are flagged before the grid is shown.
+            // Runs once so that duplicates already stored are flagged before the user edits.
             Error_Chk();
         }
         /// <summary>

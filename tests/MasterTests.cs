@@ -44,6 +44,26 @@ namespace PrjDoc.Tests
         }
 
         [Fact]
+        public void マスター_新規行に入力して行を追加する()
+        {
+            NewDatabase();
+            Sql("INSERT INTO 発信人 VALUES (1, '教務課')");
+            using var form = Open(new FormMaster(DBName.発信人));
+            var grid = Field<DataGridView>(form, "dataGridViewEx1");
+            grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells["Name"];   // the user enters the * line and types
+            Settle();
+            grid.EditingControl.Text = "財務課";
+            grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells["Name"];   // the next * line is left as it is
+            Settle();
+            grid.CurrentCell = grid.Rows[0].Cells["Name"];
+            Settle();
+            using var answers = new MessageBoxAnswers(DialogResult.Yes);
+            Call(form, "Cmd_Enter_Click", null, null);
+            Pump(() => answers.Texts.Count == 1);
+            Assert.Equal(new[] { "1:教務課", "2:財務課" }, Saved(DBName.発信人));
+        }
+
+        [Fact]
         public void マスター_空欄や重複したIDは登録しない()
         {
             NewDatabase();

@@ -41,7 +41,7 @@ namespace PrjDoc.DataMaster
             this.Cmd_Cancel = new ClasslLibrary.Controls.ButtonEx();
             this.lbl_Title = new System.Windows.Forms.Label();
             this.Cmd_Delete = new ClasslLibrary.Controls.ButtonEx();
-            this.dataGridViewEx1 = new System.Windows.Forms.DataGridView();
+            this.dataGridViewEx1 = new ClasslLibrary.DataGridViewEx();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridViewEx1)).BeginInit();
             this.SuspendLayout();
             // 

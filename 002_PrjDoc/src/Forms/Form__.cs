@@ -804,7 +804,7 @@ namespace PrjDoc.Forms
             this.Cmd_Cancel = new ButtonEx();
             this.Cmd_Enter = new ButtonEx();
             this.Cmd_Close = new ButtonEx();
-            this.dataGridView1 = new DataGridView();
+            this.dataGridView1 = new ClasslLibrary.DataGridViewEx();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).BeginInit();
             this.SuspendLayout();
             // 

@@ -482,7 +482,7 @@ namespace PrjDoc.Forms
             this.Cmd_Cancel = new ClasslLibrary.Controls.ButtonEx();
             this.Cmd_Enter = new ClasslLibrary.Controls.ButtonEx();
             this.Cmd_Close = new ClasslLibrary.Controls.ButtonEx();
-            this.dataGridView2 = new System.Windows.Forms.DataGridView();
+            this.dataGridView2 = new ClasslLibrary.DataGridViewEx();
             this.splitContainer1 = new System.Windows.Forms.SplitContainer();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView2)).BeginInit();

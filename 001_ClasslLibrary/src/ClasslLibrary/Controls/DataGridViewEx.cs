@@ -1,0 +1,91 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace ClasslLibrary
+{
+	/// <summary>
+	/// A DataGridView whose new row (*) also works under Mono. Mono adds the data row as soon as the
+	/// new row is entered and removes the new row while the current cell is still in it (an
+	/// ArgumentOutOfRangeException that ends the program), then ends the added row after its first
+	/// cell. Under Mono the row is added and ended at once here and the current cell put on it; a
+	/// row left unchanged is removed again, as .NET adds none. Mono also keeps the keys that the
+	/// editing control takes from the form's KeyPreview (F5 登録, F10 閉じる); they are handed to
+	/// it here. On .NET nothing changes.
+	/// </summary>
+	public class DataGridViewEx : DataGridView
+	{
+		private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
+		private static readonly MethodInfo ProcessKeyPreviewMethod = typeof(Control).GetMethod(nameof(ProcessKeyPreview), BindingFlags.NonPublic | BindingFlags.Instance);
+
+		private DataRowView 追加行;
+		private object[] 追加時の値;
+
+		protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
+		{
+			if(!IsMono || DataSource is not BindingSource bindingSource || CurrentCell == null)
+			{
+				base.OnUserAddedRow(e);
+				return;
+			}
+			int column = CurrentCell.ColumnIndex;
+			var editMode = EditMode;
+			CancelEdit();
+			EditMode = DataGridViewEditMode.EditProgrammatically;
+			CurrentCell = null;
+			base.OnUserAddedRow(e);
+			var manager = (CurrencyManager)BindingContext[DataSource, DataMember];
+			int row = manager.Position;
+			manager.EndCurrentEdit();
+			typeof(DataGridView).GetField("new_row_editing", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, false);
+			// Rebuild the rows without the new row, which Mono would keep, then add the new row again.
+			CurrentCell = null;
+			AllowUserToAddRows = false;
+			bindingSource.ResetBindings(false);
+			AllowUserToAddRows = true;
+			EditMode = editMode;
+			CurrentCell = Rows[row].Cells[column];
+			追加行 = Rows[row].DataBoundItem as DataRowView;
+			追加時の値 = 追加行?.Row.ItemArray;
+		}
+
+		protected override bool ProcessKeyPreview(ref Message m)
+		{
+			const int WM_KEYDOWN = 0x100;
+			if(IsMono && m.Msg == WM_KEYDOWN && Parent != null && EditingControl is IDataGridViewEditingControl editing
+				&& editing.EditingControlWantsInputKey((Keys)m.WParam.ToInt32() | ModifierKeys, false))
+			{
+				// Mono's ContainerControl.Validate does nothing, so the cell and its row are committed
+				// before a function key such as F5 reaches the form.
+				var key = (Keys)m.WParam.ToInt32();
+				if(key >= Keys.F1 && key <= Keys.F24 && EndEdit() && DataSource != null)
+				{
+					var row = 追加行;
+					追加行 = null;
+					if(row != null && CurrentRow?.DataBoundItem == row && 変更なし(row))
+					{
+						CurrentCell = null;
+						row.Delete();
+					}
+					BindingContext[DataSource, DataMember].EndCurrentEdit();
+				}
+				return (bool)ProcessKeyPreviewMethod.Invoke(Parent, new object[] { m });
+			}
+			return base.ProcessKeyPreview(ref m);
+		}
+
+		protected override void OnRowLeave(DataGridViewCellEventArgs e)
+		{
+			base.OnRowLeave(e);
+			var row = 追加行;
+			if(row == null || Rows[e.RowIndex].DataBoundItem != row) return;
+			追加行 = null;
+			// Deleted once the current cell has moved on.
+			if(変更なし(row)) BeginInvoke(new Action(row.Delete));
+		}
+
+		private bool 変更なし(DataRowView row) => row.Row.RowState == DataRowState.Added && row.Row.ItemArray.SequenceEqual(追加時の値);
+	}
+}

@@ -29,7 +29,7 @@ namespace PrjDoc.Common
         public static async Task<List<CommonComboBoxItem>> GetNendoListAsync()
         {
             var table = await ClsDB.ExecuteQueryAsync("SELECT DISTINCT 年度 FROM 文書 WHERE 年度 IS NOT NULL");
-            int 今年度 = DateTime.Now.Month < 4 ? DateTime.Now.Year - 1 : DateTime.Now.Year;
+            int 今年度 = DateTime.Today.ToSeirekiNendo();
             return table.AsEnumerable().Select(r => Convert.ToInt32(r["年度"])).Append(今年度).Distinct().OrderByDescending(x => x)
                 .Select(x => new CommonComboBoxItem() { Value = x.ToString(), Display = x + "年度", SortKeyNum = x }).ToList();
         }

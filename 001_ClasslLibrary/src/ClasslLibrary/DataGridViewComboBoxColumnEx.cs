@@ -11,7 +11,14 @@ namespace ClasslLibrary
 	public class DataGridViewComboBoxColumnEx : DataGridViewComboBoxColumn
 	{
 		public Collection<string> ID { get; set; }
-		public DataGridViewComboBoxColumnEx() => this.CellTemplate = new DataGridViewComboBoxCellEx();
+		// Mono's base constructor assigns a plain cell through the setter below before this body
+		// runs; it is let through then and replaced here.
+		private readonly bool constructed;
+		public DataGridViewComboBoxColumnEx()
+		{
+			constructed = true;
+			this.CellTemplate = new DataGridViewComboBoxCellEx();
+		}
 		public override object Clone() => (DataGridViewComboBoxColumnEx)base.Clone();
 		public override DataGridViewCell CellTemplate
 		{
@@ -19,7 +26,7 @@ namespace ClasslLibrary
 			set
 			{
 				// Any other cell type throws here, including null.
-				if(value is not DataGridViewComboBoxCellEx)
+				if(constructed && value is not DataGridViewComboBoxCellEx)
 					throw new InvalidCastException("DataGridViewComboBoxCellExオブジェクトを指定してください。");
 
 				base.CellTemplate = value;

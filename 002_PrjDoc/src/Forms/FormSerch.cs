@@ -1109,14 +1109,16 @@ namespace PrjDoc.Forms
                 if (token.IsCancellationRequested) return;
 
                 col.SortMode = DataGridViewColumnSortMode.NotSortable;
-                if (ColumnName.ContainsKey(col.HeaderText))
+                if (ColumnName.ContainsKey(col.Name))
                 {
-                    col.ReadOnly = ColumnName[col.HeaderText].編集;
+                    col.ReadOnly = ColumnName[col.Name].編集;
                     col.HeaderCell.Style.Alignment = DataGridViewContentAlignment.BottomCenter;
-                    col.Visible = ColumnName[col.HeaderText].表示;
-                    col.Width = ColumnName[col.HeaderText].幅;
+                    col.Visible = ColumnName[col.Name].表示;
+                    col.Width = Math.Max(ColumnName[col.Name].幅, col.MinimumWidth);
                 }
 
+                // Mono leaves ValueType null on bound columns added by hand; .NET takes it from the data.
+                col.ValueType ??= DataTable.Columns[col.DataPropertyName]?.DataType;
                 switch (col.ValueType.Name)
                 {
                     case "Int32":
@@ -2055,7 +2057,7 @@ namespace PrjDoc.Forms
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormSerch));
             this.LblNendo = new System.Windows.Forms.Label();
             this.CmbNendo = new System.Windows.Forms.ComboBox();
-            this.dataGridView1 = new System.Windows.Forms.DataGridView();
+            this.dataGridView1 = new ClasslLibrary.DataGridViewEx();
             this.LblCount = new System.Windows.Forms.Label();
             this.Jyouken = new System.Windows.Forms.GroupBox();
             this.RdOr = new System.Windows.Forms.RadioButton();

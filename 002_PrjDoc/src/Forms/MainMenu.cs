@@ -16,6 +16,8 @@ namespace PrjDoc.Forms
 
 		private Label lbl_Title;
 
+		private ClasslLibrary.Controls.ButtonEx Cmd文書;
+
 		private ClasslLibrary.Controls.ButtonEx CmdDBSelect;
 
 		private ClasslLibrary.Controls.ButtonEx Cmd分類;
@@ -78,12 +80,18 @@ namespace PrjDoc.Forms
 
 		/// <summary>
 		/// データベースを使う画面を開く（データベースが未選択の場合は開かない）
+		/// modeless：読込が終わるまで Enabled = false の画面（ShowDialog できない）は Show で開く
 		/// </summary>
-		private void ShowDBForm(Func<Form> create)
+		private void ShowDBForm(Func<Form> create, bool modeless = false)
 		{
 			if (StaticDB.DBPathName == null)
 			{
 				_ = MessageBox.Show("データベースを選択してください。");
+				return;
+			}
+			if (modeless)
+			{
+				create().Show();
 				return;
 			}
 			using (var form = create())
@@ -112,6 +120,11 @@ namespace PrjDoc.Forms
 		private void CmdMaster_Click(object sender, EventArgs e)
 		{
 			ShowDBForm(() => new FormMaster((DBName)((Control)sender).Tag));
+		}
+
+		private void Cmd文書_Click(object sender, EventArgs e)
+		{
+			ShowDBForm(() => new FormSerch(), true);
 		}
 
 		private void Cmd分類_Click(object sender, EventArgs e)
@@ -149,6 +162,7 @@ namespace PrjDoc.Forms
 		private void InitializeComponent()
 		{
 			lbl_Title = new System.Windows.Forms.Label();
+			Cmd文書 = new ClasslLibrary.Controls.ButtonEx();
 			CmdDBSelect = new ClasslLibrary.Controls.ButtonEx();
 			Cmd分類 = new ClasslLibrary.Controls.ButtonEx();
 			Cmd定型文 = new ClasslLibrary.Controls.ButtonEx();
@@ -173,6 +187,15 @@ namespace PrjDoc.Forms
 			lbl_Title.TabIndex = 0;
 			lbl_Title.Text = "文書管理 メインメニュー";
 			lbl_Title.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+			Cmd文書.Font = new System.Drawing.Font("MS UI Gothic", 14.25f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 128);
+			Cmd文書.Location = new System.Drawing.Point(60, 84);
+			Cmd文書.Name = "Cmd文書";
+			Cmd文書.Selectable = false;
+			Cmd文書.Size = new System.Drawing.Size(231, 42);
+			Cmd文書.TabIndex = 1;
+			Cmd文書.Text = "文書検索・登録";
+			Cmd文書.UseVisualStyleBackColor = true;
+			Cmd文書.Click += new System.EventHandler(Cmd文書_Click);
 			CmdDBSelect.Font = new System.Drawing.Font("MS UI Gothic", 14.25f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 128);
 			CmdDBSelect.Location = new System.Drawing.Point(60, 228);
 			CmdDBSelect.Name = "CmdDBSelect";
@@ -284,6 +307,7 @@ namespace PrjDoc.Forms
 			base.ClientSize = new System.Drawing.Size(622, 450);
 			base.Controls.Add(CmdClose);
 			base.Controls.Add(statusStrip1);
+			base.Controls.Add(Cmd文書);
 			base.Controls.Add(CmdDBSelect);
 			base.Controls.Add(Cmd分類);
 			base.Controls.Add(Cmd定型文);

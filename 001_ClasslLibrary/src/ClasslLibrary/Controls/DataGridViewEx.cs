@@ -13,7 +13,8 @@ namespace ClasslLibrary
 	/// cell. Under Mono the row is added and ended at once here and the current cell put on it; a
 	/// row left unchanged is removed again, as .NET adds none. Mono also keeps the keys that the
 	/// editing control takes from the form's KeyPreview (F5 登録, F10 閉じる); they are handed to
-	/// it here. On .NET nothing changes.
+	/// it here. Styles that Mono hands to formatting and painting events without a font get the
+	/// grid's. On .NET nothing changes.
 	/// </summary>
 	public class DataGridViewEx : DataGridView
 	{
@@ -51,26 +52,31 @@ namespace ClasslLibrary
 			追加時の値 = 追加行?.Row.ItemArray;
 		}
 
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			// Mono's ContainerControl.Validate does nothing, so the cell and its row are committed
+			// before a function key such as F5 reaches the form.
+			var key = keyData & Keys.KeyCode;
+			if(IsMono && IsCurrentCellInEditMode && key >= Keys.F1 && key <= Keys.F24 && EndEdit() && DataSource != null)
+			{
+				var row = 追加行;
+				追加行 = null;
+				if(row != null && CurrentRow?.DataBoundItem == row && 変更なし(row))
+				{
+					CurrentCell = null;
+					row.Delete();
+				}
+				BindingContext[DataSource, DataMember].EndCurrentEdit();
+			}
+			return base.ProcessCmdKey(ref msg, keyData);
+		}
+
 		protected override bool ProcessKeyPreview(ref Message m)
 		{
 			const int WM_KEYDOWN = 0x100;
 			if(IsMono && m.Msg == WM_KEYDOWN && Parent != null && EditingControl is IDataGridViewEditingControl editing
 				&& editing.EditingControlWantsInputKey((Keys)m.WParam.ToInt32() | ModifierKeys, false))
 			{
-				// Mono's ContainerControl.Validate does nothing, so the cell and its row are committed
-				// before a function key such as F5 reaches the form.
-				var key = (Keys)m.WParam.ToInt32();
-				if(key >= Keys.F1 && key <= Keys.F24 && EndEdit() && DataSource != null)
-				{
-					var row = 追加行;
-					追加行 = null;
-					if(row != null && CurrentRow?.DataBoundItem == row && 変更なし(row))
-					{
-						CurrentCell = null;
-						row.Delete();
-					}
-					BindingContext[DataSource, DataMember].EndCurrentEdit();
-				}
 				return (bool)ProcessKeyPreviewMethod.Invoke(Parent, new object[] { m });
 			}
 			return base.ProcessKeyPreview(ref m);
@@ -84,6 +90,26 @@ namespace ClasslLibrary
 			追加行 = null;
 			// Deleted once the current cell has moved on.
 			if(変更なし(row)) BeginInvoke(new Action(row.Delete));
+		}
+
+		protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
+		{
+			base.OnCellFormatting(e);
+			// Mono's Column.InheritedStyle is the column's own style alone, without the grid's font
+			// and colours that .NET merges in; a handler that hands it on would paint with no font.
+			if(IsMono && e.CellStyle.Font == null)
+			{
+				var style = new DataGridViewCellStyle(DefaultCellStyle) { Font = Font };
+				style.ApplyStyle(e.CellStyle);
+				e.CellStyle = style;
+			}
+		}
+
+		protected override void OnRowPostPaint(DataGridViewRowPostPaintEventArgs e)
+		{
+			// Mono's row InheritedStyle (a copy) has no font either.
+			if(IsMono && e.RowIndex >= 0 && e.InheritedRowStyle.Font == null) e.InheritedRowStyle.Font = Font;
+			base.OnRowPostPaint(e);
 		}
 
 		private bool 変更なし(DataRowView row) => row.Row.RowState == DataRowState.Added && row.Row.ItemArray.SequenceEqual(追加時の値);

@@ -978,7 +978,7 @@ namespace PrjDoc.Forms
                         {
                             if (token.IsCancellationRequested) return;
 
-                            if (r.RowState != DataRowState.Deleted && r.RowState != DataRowState.Deleted && !string.IsNullOrWhiteSpace(r[Column].ToString()))
+                            if (r.RowState != DataRowState.Deleted && r.RowState != DataRowState.Detached && !string.IsNullOrWhiteSpace(r[Column].ToString()))
                             {
                                 //番号範囲を指定
                                 int.TryParse(r["文書番号"].ToString(), out int No);
@@ -1415,9 +1415,10 @@ namespace PrjDoc.Forms
 
             if (MessageBox.Show("データを削除します。", "質問", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) return;
 
-            foreach (DataGridViewRow r in dataGridView1.SelectedRows)
+            //行のデータを削除（Mono の Rows.Remove はバインドされたデータを削除しない）
+            foreach (DataRowView r in dataGridView1.SelectedRows.Cast<DataGridViewRow>().Select(x => x.DataBoundItem).ToList())
             {
-                dataGridView1.Rows.Remove(r);
+                r.Delete();
             }
         }
 
@@ -1448,6 +1449,17 @@ namespace PrjDoc.Forms
                 DBUpdateTask = ExecuteNonQueryAsync(SQLList);
 
                 await DBUpdateTask;
+
+                //追加した行の rowid を取得（続けて更新・削除できるように）
+                using var cn = new System.Data.SQLite.SQLiteConnection(GetConnectionString());
+                cn.Open();
+                using var cmd = new System.Data.SQLite.SQLiteCommand("SELECT max(rowid) FROM 文書 WHERE 年度 = @年度 AND 文書番号 = @文書番号 AND 枝番 IS @枝番", cn);
+                foreach (DataRow r in DataTable.Select(null, null, DataViewRowState.Added))
+                {
+                    cmd.Parameters.Clear();
+                    foreach (string key in new[] { "年度", "文書番号", "枝番" }) cmd.Parameters.AddWithValue("@" + key, r[key]);
+                    r["rowid"] = cmd.ExecuteScalar();
+                }
             }
             catch (Exception ex)
             {

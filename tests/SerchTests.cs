@@ -1,0 +1,175 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using PrjDoc.Csv;
+using PrjDoc.DB;
+using PrjDoc.Forms;
+using Xunit;
+using static PrjDoc.Tests.TestHelper;
+using MainMenu = PrjDoc.Forms.MainMenu;
+
+namespace PrjDoc.Tests
+{
+    public class SerchTests
+    {
+        private static readonly int 今年度 = DateTime.Today.Month < 4 ? DateTime.Today.Year - 1 : DateTime.Today.Year;
+
+        /// <summary>文書 rows of this and last fiscal year, with 分類 and 保存年.</summary>
+        private static void Data()
+        {
+            NewDatabase();
+            Sql("INSERT INTO 大分類 VALUES ('A', '総務')", "INSERT INTO 大分類 VALUES ('B', '経理')",
+                "INSERT INTO 中分類 VALUES ('A', '01', '庶務')", "INSERT INTO 中分類 VALUES ('B', '01', '予算')",
+                "INSERT INTO 小分類 (ID, ID2, ID3, Name) VALUES ('A', '01', '001', '文書管理')",
+                "INSERT INTO 保存年 VALUES ('5', '5年')",
+                $"INSERT INTO 文書 (年度, 文書番号, 発信人, 題名, 大分類, 中分類, 小分類, 保存期限, 回答期限) VALUES ({今年度}, 1, 'yamada', '会議の開催', 'A', '01', '001', '5', '{今年度 + 2}-01-01')",
+                $"INSERT INTO 文書 (年度, 文書番号, 発信人, 題名) VALUES ({今年度}, 2, 'ＡＢＣ商事', 'abc研修の案内')",
+                $"INSERT INTO 文書 (年度, 文書番号, 発信人, 題名) VALUES ({今年度}, 3, 'suzuki', '予算')",
+                $"INSERT INTO 文書 (年度, 文書番号, 発信人, 題名) VALUES ({今年度 - 1}, 1, 'tanaka', '昨年度の会議')");
+        }
+
+        private static FormSerch OpenSerch()
+        {
+            var form = Open(new FormSerch());
+            Pump(() => form.Enabled);
+            return form;
+        }
+
+        private static int[] Shown(FormSerch form)
+            => Field<DataGridView>(form, "dataGridView1").Rows.Cast<DataGridViewRow>().Select(x => Convert.ToInt32(x.Cells["文書番号"].Value)).OrderBy(x => x).ToArray();
+
+        private static void Search(FormSerch form, string text)
+        {
+            Field<TextBox>(form, "TxtSerch").Text = text;
+            Settle();
+        }
+
+        private static string[] Saved() => ClsDB.ExecuteQuery("SELECT 文書番号, 題名 FROM 文書 ORDER BY 年度, 文書番号").AsEnumerable().Select(x => x[0] + ":" + x[1]).ToArray();
+
+        [Fact]
+        public void 文書_年度を選び語句と番号で検索する()
+        {
+            Data();
+            using var menu = Open(new MainMenu());
+            Call(menu, "Cmd文書_Click", null, null);
+            var form = Application.OpenForms.OfType<FormSerch>().Single();
+            Pump(() => form.Enabled);
+            var nendo = Field<ComboBox>(form, "CmbNendo");
+            Assert.Equal($"{今年度}年度", nendo.Text);
+            Assert.Equal(new[] { 1, 2, 3 }, Shown(form));
+
+            Search(form, "ABC");                          // case and width ignored
+            Assert.Equal(new[] { 2 }, Shown(form));
+            Assert.Equal("検索件数：1 / 3 件", Field<Label>(form, "LblCount").Text);
+            Search(form, "abc,yamada");                   // AND: no row has both
+            Field<RadioButton>(form, "RdOr").Checked = true;
+            Settle();
+            Assert.Equal(new[] { 1, 2 }, Shown(form));
+            Field<TextBox>(form, "TxtMin").Text = "2";    // 文書番号 range
+            Settle();
+            Assert.Equal(new[] { 2 }, Shown(form));
+            Field<TextBox>(form, "TxtMin").Text = "";
+            form.SerchID = 5;                             // 番号 only: the words match no number
+            Settle();
+            Assert.Equal("検索件数：0 / 3 件", Field<Label>(form, "LblCount").Text);
+            Search(form, "");
+            Field<RadioButton>(form, "Rd回答期限").Checked = true;
+            Settle();
+            Assert.Equal(new[] { 1 }, Shown(form));
+
+            Field<RadioButton>(form, "RdNon").Checked = true;
+            nendo.SelectedIndex = 1;
+            Settle();
+            Assert.Equal(new[] { 1 }, Shown(form));
+            Assert.Equal("昨年度の会議", Field<DataGridView>(form, "dataGridView1").Rows[0].Cells["題名"].Value);
+            form.Close();
+        }
+
+        [Fact]
+        public void 文書_編集と削除を登録し削除後も検索できる()
+        {
+            Data();
+            using var form = OpenSerch();
+            var grid = Field<DataGridView>(form, "dataGridView1");
+            var row = grid.Rows.Cast<DataGridViewRow>().Single(x => x.Cells["文書番号"].Value.Equals(2L));
+            row.Cells["題名"].Value = "研修の案内（変更）";
+            grid.Rows.Cast<DataGridViewRow>().Single(x => x.Cells["文書番号"].Value.Equals(1L)).Cells["大分類"].Value = DBNull.Value;
+            grid.ClearSelection();
+            grid.Rows.Cast<DataGridViewRow>().Single(x => x.Cells["文書番号"].Value.Equals(3L)).Selected = true;
+            using (var answers = new MessageBoxAnswers(DialogResult.Yes))
+            {
+                Call(form, "Cmd_Delete_Click", null, null);
+                Call(form, "Cmd_Enter_Click", null, null);
+                Pump(() => answers.Texts.Count == 2);
+                Assert.Equal("登録しました。", answers.Texts[1]);
+            }
+            Assert.Equal(new[] { "1:昨年度の会議", "1:会議の開催", "2:研修の案内（変更）" }, Saved());
+            Assert.Equal(",,", string.Join(",", ClsDB.ExecuteQuery($"SELECT 大分類, 中分類, 小分類 FROM 文書 WHERE 年度 = {今年度} AND 文書番号 = 1").Rows[0].ItemArray));
+
+            Search(form, "研修");
+            Assert.Equal(new[] { 2 }, Shown(form));
+            form.Close();
+        }
+
+        [Fact]
+        public void 文書_CSVを取り込み登録し続けて変更を登録する()
+        {
+            Data();
+            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllLines(file, new[]
+            {
+                string.Join(",", ClsDB.Field_JpName[DBName.文書CSV]),
+                $"{今年度},,,,4,,,sato,,\"新規,取込\",A,総務,\"01\",庶務,\"001\",文書管理,5,5年,,,,,,,,,,,,,,,,,",
+            }, Encoding.GetEncoding("shift_jis"));
+            using var read = new csv_read(ClsDB.SelectDB_Schema(DBName.文書), ClsDB.Field_JpName[DBName.文書]);
+            Call(read, "ReadFile", file);
+            Assert.Null(read.GetTable());                 // not taken while the dialog was not closed by 取込
+            read.DialogResult = DialogResult.OK;
+            var table = read.GetTable();
+            Assert.Equal("新規,取込", table.Rows[0]["題名"]);
+            Assert.Equal("001", table.Rows[0]["小分類"]);
+
+            using var form = OpenSerch();
+            using var answers = new MessageBoxAnswers();
+            Call(form, "CsvToTable", table);
+            Call(form, "Cmd_Enter_Click", null, null);
+            Pump(() => answers.Texts.Count == 2);
+            Assert.Equal("追加：1 件\n\r更新：0 件\n\rのデータが登録されました。", answers.Texts[0]);
+            Assert.Contains("4:新規,取込", Saved());
+
+            var grid = Field<DataGridView>(form, "dataGridView1");
+            grid.Rows.Cast<DataGridViewRow>().Single(x => x.Cells["文書番号"].Value.Equals(4L)).Cells["題名"].Value = "取込後の変更";
+            Call(form, "Cmd_Enter_Click", null, null);
+            Pump(() => answers.Texts.Count == 3);
+            Assert.Equal("登録しました。", answers.Texts[2]);
+            Assert.Contains("4:取込後の変更", Saved());
+            form.Close();
+        }
+
+        [Fact]
+        public void 文書_未登録の変更は閉じる時に確認し元に戻せる()
+        {
+            Data();
+            using var form = OpenSerch();
+            var grid = Field<DataGridView>(form, "dataGridView1");
+            grid.Rows[0].Cells["題名"].Value = "変更";
+            grid.CurrentCell = grid.Rows[1].Cells["題名"];   // the user moves on to another row
+            using (var answers = new MessageBoxAnswers(DialogResult.Cancel))
+            {
+                form.Close();
+                Assert.Equal(new[] { "データの変更がありますが、登録されていません。\n\n終了しますか？" }, answers.Texts);
+            }
+            Assert.True(form.Visible);
+            using (var answers = new MessageBoxAnswers(DialogResult.Yes))
+            {
+                Call(form, "すべての編集を元に戻すToolStripMenuItem_Click", null, null);
+            }
+            Assert.Null(Field<DataTable>(form, "_DataTable").GetChanges());
+            form.Close();
+            Assert.False(form.Visible);
+        }
+    }
+}

@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace ClasslLibrary
@@ -63,5 +65,44 @@ namespace ClasslLibrary
 		}
 
 		public DataGridViewComboBoxCellEx() : base() { }
+
+		private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
+
+		// Mono shows and commits the value itself; .NET maps it to and from the DisplayMember text
+		// of the DataSource row with that ValueMember, as these two do under Mono.
+		protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle, TypeConverter valueTypeConverter, TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context)
+		{
+			if(IsMono && value != null && value != DBNull.Value && 対応(value, ValueMember, DisplayMember, out object text)) return text?.ToString();
+			return base.GetFormattedValue(value, rowIndex, ref cellStyle, valueTypeConverter, formattedValueTypeConverter, context);
+		}
+
+		public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+		{
+			if(IsMono && 対応(formattedValue, DisplayMember, ValueMember, out object value)) return value;
+			return base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+		}
+
+		public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
+		{
+			base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+			// Mono leaves the first entry selected, which the commit would then store.
+			if(IsMono && DataGridView.EditingControl is ComboBox comboBox) comboBox.Text = initialFormattedValue?.ToString();
+		}
+
+		private bool 対応(object key, string from, string to, out object result)
+		{
+			result = null;
+			if(DataSource == null || string.IsNullOrEmpty(ValueMember) || string.IsNullOrEmpty(DisplayMember)) return false;
+			foreach(object item in ListBindingHelper.GetList(DataSource) as IList ?? new object[0])
+			{
+				var properties = TypeDescriptor.GetProperties(item);
+				if(Equals(properties[from]?.GetValue(item)?.ToString(), key?.ToString()))
+				{
+					result = properties[to]?.GetValue(item);
+					return true;
+				}
+			}
+			return false;
+		}
 	}
 }

@@ -74,14 +74,21 @@ namespace PrjDoc.Forms
             Sender?.Select();
         }
 
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            // Enter picks the entry here, before the form's ProcessDialogKey moves on as with Tab.
+            if (keyData == Keys.Return && listBox1.Focused)
+            {
+                選択();
+                return true;
+            }
+            return base.ProcessDialogKey(keyData);
+        }
+
         private void listBox1_KeyDown(object sender, KeyEventArgs e)
         {
             switch (e.KeyCode)
             {
-                case Keys.Enter:
-                    選択();
-                    e.Handled = true;
-                    break;
                 case Keys.Escape:
                     閉じる();
                     e.Handled = true;

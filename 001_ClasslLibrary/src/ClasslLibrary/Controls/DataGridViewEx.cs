@@ -92,6 +92,21 @@ namespace ClasslLibrary
 			if(変更なし(row)) BeginInvoke(new Action(row.Delete));
 		}
 
+		/// <summary>
+		/// .NET's Validate ends the row's edit as well (登録 by a button); Mono's does nothing, so the
+		/// row is ended with its cell. Mono also writes back a cell left unchanged: a row with no
+		/// other value is not counted as changed.
+		/// </summary>
+		protected override void OnCellEndEdit(DataGridViewCellEventArgs e)
+		{
+			base.OnCellEndEdit(e);
+			if(!IsMono || DataSource == null || e.RowIndex < 0 || e.RowIndex >= Rows.Count
+				|| Rows[e.RowIndex].DataBoundItem is not DataRowView view || !view.IsEdit || !view.Row.HasVersion(DataRowVersion.Current)) return;
+			var row = view.Row;
+			if(row.Table.Columns.Cast<DataColumn>().All(c => Equals(row[c, DataRowVersion.Proposed], row[c, DataRowVersion.Current]))) view.CancelEdit();
+			else BeginInvoke(new Action(() => BindingContext[DataSource, DataMember].EndCurrentEdit()));
+		}
+
 		protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
 		{
 			base.OnCellFormatting(e);

@@ -24,7 +24,7 @@ namespace PrjDoc.Tests
             Sql("INSERT INTO 大分類 VALUES ('A', '総務')", "INSERT INTO 大分類 VALUES ('B', '経理')",
                 "INSERT INTO 中分類 VALUES ('A', '01', '庶務')", "INSERT INTO 中分類 VALUES ('B', '01', '予算')",
                 "INSERT INTO 小分類 (ID, ID2, ID3, Name) VALUES ('A', '01', '001', '文書管理')",
-                "INSERT INTO 保存年 VALUES ('5', '5年')",
+                "INSERT INTO 保存年 VALUES ('5', '5年')", "INSERT INTO 配布先 VALUES (1, '総務課')", "INSERT INTO 配布先 VALUES (2, '経理課')",
                 $"INSERT INTO 文書 (年度, 文書番号, 発信人, 題名, 大分類, 中分類, 小分類, 保存期限, 回答期限) VALUES ({今年度}, 1, 'yamada', '会議の開催', 'A', '01', '001', '5', '{今年度 + 2}-01-01')",
                 $"INSERT INTO 文書 (年度, 文書番号, 発信人, 題名) VALUES ({今年度}, 2, 'ＡＢＣ商事', 'abc研修の案内')",
                 $"INSERT INTO 文書 (年度, 文書番号, 発信人, 題名) VALUES ({今年度}, 3, 'suzuki', '予算')",
@@ -111,6 +111,40 @@ namespace PrjDoc.Tests
 
             Search(form, "研修");
             Assert.Equal(new[] { 2 }, Shown(form));
+            form.Close();
+        }
+
+        [Fact]
+        public void 文書_一覧から分類を選び入力支援で入力する()
+        {
+            Data();
+            using var form = OpenSerch();
+            Field<ToolStripMenuItem>(form, "すべての項目を表示するToolStripMenuItem").Checked = true;   // 表示: the 分類 columns
+            Assert.Contains("<すべての項目を表示する>True</すべての項目を表示する>", File.ReadAllText(ClsIni.GetXmlPath("文書_Setting", "xml")));
+            var grid = Field<DataGridView>(form, "dataGridView1");
+            var row = grid.Rows.Cast<DataGridViewRow>().Single(x => x.Cells["文書番号"].Value.Equals(2L));
+            Assert.True(grid.Columns["大分類"].Visible);
+
+            grid.CurrentCell = row.Cells["大分類"];      // the user picks 経理 from the list
+            grid.BeginEdit(true);
+            ((ComboBox)grid.EditingControl).Text = "B:経理";
+            grid.EndEdit();
+            Assert.Equal("B:経理", row.Cells["大分類"].FormattedValue);
+            grid.CurrentCell = row.Cells["中分類"];
+            grid.BeginEdit(true);
+            Assert.Equal(new[] { "指定なし", "01:予算" }, ((ComboBox)grid.EditingControl).Items.Cast<DataRowView>().Select(x => x["Name"]));
+            grid.CancelEdit();
+            grid.EndEdit();
+
+            grid.CurrentCell = row.Cells["配布先"];      // F1: the 配布先 master list
+            Wait((System.Threading.Tasks.Task)Call(form, "PanelOpen"));
+            Assert.True(form.Panel.Visible);
+            Field<ListBox>(form.Panel, "listBox1").SelectedIndex = 1;
+            Call(form.Panel, "選択");
+            Settle();
+            var data = ((DataRowView)row.DataBoundItem).Row;
+            Assert.Equal(new object[] { "B", "経理課" }, new[] { data["大分類"], data["配布先"] });
+            using var answers = new MessageBoxAnswers();
             form.Close();
         }
 

@@ -112,4 +112,30 @@ namespace PrjDoc.Tests
 
         public void Dispose() => timer.Dispose();
     }
+
+    /// <summary>
+    /// Closes each form that opens while it lives and that <c>which</c> picks (the screens' modal
+    /// dialogs), after handing it to <c>seen</c>.
+    /// </summary>
+    sealed class ModalForms : IDisposable
+    {
+        private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 30 };
+        public List<string> Names { get; } = new List<string>();
+
+        public ModalForms(Func<Form, bool> which, Action<Form> seen = null)
+        {
+            timer.Tick += (s, e) =>
+            {
+                foreach (var form in Application.OpenForms.Cast<Form>().Where(x => x.Visible && which(x)).ToList())
+                {
+                    Names.Add(form.GetType().Name);
+                    seen?.Invoke(form);
+                    form.Close();
+                }
+            };
+            timer.Start();
+        }
+
+        public void Dispose() => timer.Dispose();
+    }
 }

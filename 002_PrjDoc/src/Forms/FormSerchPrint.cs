@@ -320,7 +320,7 @@ System.Security.Permissions.UIPermissionWindow.AllWindows)]
                     if (col.Name == "題名")
                         col.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
                     else
-                        col.Width = HeaderDic[col.HeaderText].Width;
+                        col.Width = Math.Max(HeaderDic[col.HeaderText].Width, col.MinimumWidth);
 
                     // HeaderText is the lookup key above, so the rename must stay the last use of
                     // HeaderText in this block.

@@ -18,6 +18,8 @@ namespace PrjDoc.Forms
 
 		private ClasslLibrary.Controls.ButtonEx Cmd文書;
 
+		private ClasslLibrary.Controls.ButtonEx Cmd印刷;
+
 		private ClasslLibrary.Controls.ButtonEx CmdDBSelect;
 
 		private ClasslLibrary.Controls.ButtonEx Cmd分類;
@@ -127,6 +129,11 @@ namespace PrjDoc.Forms
 			ShowDBForm(() => new FormSerch(), true);
 		}
 
+		private void Cmd印刷_Click(object sender, EventArgs e)
+		{
+			ShowDBForm(() => new FormPrintMenu());
+		}
+
 		private void Cmd分類_Click(object sender, EventArgs e)
 		{
 			ShowDBForm(() => new Form分類());
@@ -163,6 +170,7 @@ namespace PrjDoc.Forms
 		{
 			lbl_Title = new System.Windows.Forms.Label();
 			Cmd文書 = new ClasslLibrary.Controls.ButtonEx();
+			Cmd印刷 = new ClasslLibrary.Controls.ButtonEx();
 			CmdDBSelect = new ClasslLibrary.Controls.ButtonEx();
 			Cmd分類 = new ClasslLibrary.Controls.ButtonEx();
 			Cmd定型文 = new ClasslLibrary.Controls.ButtonEx();
@@ -196,6 +204,15 @@ namespace PrjDoc.Forms
 			Cmd文書.Text = "文書検索・登録";
 			Cmd文書.UseVisualStyleBackColor = true;
 			Cmd文書.Click += new System.EventHandler(Cmd文書_Click);
+			Cmd印刷.Font = new System.Drawing.Font("MS UI Gothic", 14.25f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 128);
+			Cmd印刷.Location = new System.Drawing.Point(60, 132);
+			Cmd印刷.Name = "Cmd印刷";
+			Cmd印刷.Selectable = false;
+			Cmd印刷.Size = new System.Drawing.Size(231, 42);
+			Cmd印刷.TabIndex = 2;
+			Cmd印刷.Text = "印刷メニュー";
+			Cmd印刷.UseVisualStyleBackColor = true;
+			Cmd印刷.Click += new System.EventHandler(Cmd印刷_Click);
 			CmdDBSelect.Font = new System.Drawing.Font("MS UI Gothic", 14.25f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 128);
 			CmdDBSelect.Location = new System.Drawing.Point(60, 228);
 			CmdDBSelect.Name = "CmdDBSelect";
@@ -308,6 +325,7 @@ namespace PrjDoc.Forms
 			base.Controls.Add(CmdClose);
 			base.Controls.Add(statusStrip1);
 			base.Controls.Add(Cmd文書);
+			base.Controls.Add(Cmd印刷);
 			base.Controls.Add(CmdDBSelect);
 			base.Controls.Add(Cmd分類);
 			base.Controls.Add(Cmd定型文);

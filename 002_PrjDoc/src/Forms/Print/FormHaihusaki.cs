@@ -25,17 +25,6 @@ namespace PrjDoc.Forms
 
         protected override IEnumerable<string> 表示列 => new[] { "文書番号", "枝番", "題名", "配布先", "配布日付", "発信人", "受信人" };
 
-        protected override void 写す(DataRow 元, DataRow 帳票)
-        {
-            値(帳票, "bango", 元["文書番号"]);
-            値(帳票, "title", 元["題名"]);
-            値(帳票, "haifuyymmdd", 元["配布日付"]);
-            値(帳票, "hsn", 元["発信人"]);
-            値(帳票, "jsn", 元["受信人"]);
-            値(帳票, "haifusaki", 元["配布先"]);
-            値(帳票, "edaban", 元["枝番"]);
-        }
-
         private void InitializeComponent()
         {
             this.Lbl配布先 = new System.Windows.Forms.Label();

@@ -17,16 +17,6 @@ namespace PrjDoc.Forms
 
         protected override IEnumerable<string> 表示列 => new[] { "文書番号", "枝番", "題名", "発信人", "発行番号", "発行日付" };
 
-        protected override void 写す(DataRow 元, DataRow 帳票)
-        {
-            値(帳票, "bango", 元["文書番号"]);
-            値(帳票, "title", 元["題名"]);
-            値(帳票, "hsn", 元["発信人"]);
-            値(帳票, "rsyymmdd", 元["発行日付"]);
-            値(帳票, "rsbango", 元["発行番号"]);
-            値(帳票, "edaban", 元["枝番"]);
-        }
-
         private void InitializeComponent()
         {
             this.SuspendLayout();

@@ -20,18 +20,6 @@ namespace PrjDoc.Forms
 
         protected override string 並び順 => "ansyymmdd, bango, edaban";
 
-        protected override void 写す(DataRow 元, DataRow 帳票)
-        {
-            値(帳票, "sjyymmdd", 元["受付日付"]);
-            値(帳票, "bango", 元["文書番号"]);
-            値(帳票, "title", 元["題名"]);
-            値(帳票, "ansyymmdd", 元["回答期限"]);
-            値(帳票, "kaigiyymmdd1", 元["出張日付1"]);
-            値(帳票, "haifusaki", 元["配布先"]);
-            値(帳票, "hsn", 元["発信人"]);
-            値(帳票, "edaban", 元["枝番"]);
-        }
-
         private void InitializeComponent()
         {
             this.SuspendLayout();

@@ -55,9 +55,23 @@ namespace PrjDoc.Forms
         /// <summary>帳票の行の並び順</summary>
         protected virtual string 並び順 => "bango, edaban";
 
-        /// <summary>一覧の行を帳票の行に写す</summary>
+        /// <summary>帳票の列に入れる文書の列（FormSerchPrint と同じ対応）</summary>
+        private static readonly IReadOnlyDictionary<string, string> 文書の列 = new Dictionary<string, string>()
+        {
+            { "bango", "文書番号" }, { "edaban", "枝番" }, { "title", "題名" }, { "hsn", "発信人" }, { "jsn", "受信人" },
+            { "rsbango", "発行番号" }, { "rsyymmdd", "発行日付" }, { "sjyymmdd", "受付日付" }, { "ansyymmdd", "回答期限" },
+            { "kaigiyymmdd1", "出張日付1" }, { "kaigiKigo1", "記号1" }, { "kaigiyymmdd2", "出張日付2" }, { "kaigiKigo2", "記号2" },
+            { "kaigiyymmdd3", "出張日付3" }, { "kaigiKigo3", "記号3" }, { "kaigiyymmdd4", "出張日付4" },
+            { "basho1", "場所" }, { "haifusaki", "配布先" }, { "haifuyymmdd", "配布日付" }
+        };
+
+        /// <summary>一覧の行を帳票の行に写す（既定は文書の列）</summary>
         protected virtual void 写す(DataRow 元, DataRow 帳票)
         {
+            foreach (DataColumn column in 帳票.Table.Columns)
+            {
+                if (文書の列.TryGetValue(column.ColumnName, out string name)) 値(帳票, column.ColumnName, 元[name]);
+            }
         }
 
         /// <summary>帳票に列があれば値を入れる（空欄は DBNull）</summary>

@@ -39,11 +39,13 @@ namespace jp.co.systembase.report.renderer.gdi
             Show(0);
         }
 
-        /// <summary>Fits the columns to the window's width (each column keeps a readable width).</summary>
-        public bool StartUpZoomFit
+        /// <summary>Shares the window's width among the columns (each keeps a readable width).</summary>
+        public bool StartUpZoomFit { get; set; }
+
+        protected override void OnShown(EventArgs e)
         {
-            get => grid.AutoSizeColumnsMode == DataGridViewAutoSizeColumnsMode.Fill;
-            set => grid.AutoSizeColumnsMode = value ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
+            base.OnShown(e);
+            Show(page);
         }
 
         private static Button Button(string text, EventHandler click)
@@ -58,7 +60,11 @@ namespace jp.co.systembase.report.renderer.gdi
             if (index < 0 || index >= printer.Pages.Count) return;
             page = index;
             grid.DataSource = printer.Pages[index];
-            foreach (DataGridViewColumn column in grid.Columns) column.MinimumWidth = 90;
+            if (StartUpZoomFit && grid.Columns.Count > 0)
+            {
+                int width = Math.Max(90, (grid.ClientSize.Width - grid.RowHeadersWidth - 20) / grid.Columns.Count);
+                foreach (DataGridViewColumn column in grid.Columns) column.Width = width;
+            }
             lblPage.Text = $"{index + 1} / {printer.Pages.Count} ページ";
         }
     }

@@ -14,11 +14,13 @@ namespace ClasslLibrary
 	/// row left unchanged is removed again, as .NET adds none. Mono also keeps the keys that the
 	/// editing control takes from the form's KeyPreview (F5 登録, F10 閉じる); they are handed to
 	/// it here. Styles that Mono hands to formatting and painting events without a font get the
-	/// grid's. On .NET nothing changes.
+	/// grid's, and Ctrl+letter reaches KeyDown before Mono starts editing the cell. On .NET nothing
+	/// changes.
 	/// </summary>
 	public class DataGridViewEx : DataGridView
 	{
 		private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
+		private static readonly object KeyDownEventKey = typeof(Control).GetField("KeyDownEvent", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null) ?? new object();
 		private static readonly MethodInfo ProcessKeyPreviewMethod = typeof(Control).GetMethod(nameof(ProcessKeyPreview), BindingFlags.NonPublic | BindingFlags.Instance);
 
 		private DataRowView 追加行;
@@ -67,6 +69,15 @@ namespace ClasslLibrary
 					row.Delete();
 				}
 				BindingContext[DataSource, DataMember].EndCurrentEdit();
+			}
+			// Mono starts editing the current cell on Ctrl+letter, which .NET does not, so the grid's
+			// KeyDown (Ctrl+V on the selected cells) would come too late: it is raised here first.
+			if(IsMono && !IsCurrentCellInEditMode && (keyData & Keys.Control) != 0 && key >= Keys.A && key <= Keys.Z
+				&& Events[KeyDownEventKey] is KeyEventHandler keyDown)
+			{
+				var args = new KeyEventArgs(keyData);
+				keyDown(this, args);
+				if(args.Handled) return true;
 			}
 			return base.ProcessCmdKey(ref msg, keyData);
 		}

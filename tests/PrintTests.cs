@@ -13,8 +13,6 @@ namespace PrjDoc.Tests
 {
     public class PrintTests
     {
-        private static readonly int 今年度 = DateTime.Today.Month < 4 ? DateTime.Today.Year - 1 : DateTime.Today.Year;
-
         /// <summary>文書 rows of this fiscal year with dates, 配布先, 出張日付 and 回答期限, and 分類 rows.</summary>
         private static void Data()
         {

@@ -15,8 +15,6 @@ namespace PrjDoc.Tests
 {
     public class SerchTests
     {
-        private static readonly int 今年度 = DateTime.Today.Month < 4 ? DateTime.Today.Year - 1 : DateTime.Today.Year;
-
         /// <summary>文書 rows of this and last fiscal year, with 分類 and 保存年.</summary>
         private static void Data()
         {

@@ -21,6 +21,9 @@ namespace PrjDoc.Tests
     /// </summary>
     static class TestHelper
     {
+        /// <summary>The current fiscal year (April start).</summary>
+        public static readonly int 今年度 = DateTime.Today.Month < 4 ? DateTime.Today.Year - 1 : DateTime.Today.Year;
+
         /// <summary>A new folder with a new database made by ClsDB, selected in the settings and StaticDB.</summary>
         public static string NewDatabase()
         {

@@ -80,5 +80,32 @@ namespace PrjDoc.Tests
             }
             Assert.Equal("研修について", ClsDB.SelectDB(DBName.定型文, "ID2 = 2").Rows[0]["定型文"]);
         }
+
+        [Fact]
+        public void 定型文_区分を選んで追加し別の行を編集してから削除する()
+        {
+            NewDatabase();
+            Sql("INSERT INTO 定型文 VALUES (1, 1, '題名一')", "INSERT INTO 定型文 VALUES (1, 2, '題名二')");
+            using var form = Open(new Form定型文());
+            var categories = Field<DataGridView>(form, "dataGridView1");
+            var grid = Field<DataGridView>(form, "dataGridView2");
+            using var answers = new MessageBoxAnswers(DialogResult.Yes);
+            categories.Select();                                           // a click on 出会者, which has none
+            categories.CurrentCell = categories.Rows[2].Cells["Name"];
+            Settle();
+            Type(grid, grid.Rows[grid.NewRowIndex].Cells["定型文"], "山田");
+            Click(form, "Cmd_Enter");
+            Pump(() => answers.Texts.Count == 1);
+            Assert.Equal(new[] { "1:1:題名一", "1:2:題名二", "3:1:山田" }, Saved(DBName.定型文, "ID, ID2"));
+
+            categories.CurrentCell = categories.Rows[0].Cells["Name"];
+            Settle();
+            Type(grid, grid.Rows[1].Cells["定型文"], "題名二改");
+            grid.CurrentCell = grid.Rows[0].Cells["定型文"];
+            Click(form, "Cmd_Delete");
+            Click(form, "Cmd_Enter");
+            Pump(() => answers.Texts.Count == 3);
+            Assert.Equal(new[] { "1:2:題名二改", "3:1:山田" }, Saved(DBName.定型文, "ID, ID2"));
+        }
     }
 }

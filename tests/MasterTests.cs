@@ -13,54 +13,74 @@ namespace PrjDoc.Tests
         private static string[] Saved(DBName name)
             => ClsDB.SelectDB(name, null, "ID").AsEnumerable().Select(x => x["ID"] + ":" + x["Name"]).ToArray();
 
-        [Fact]
-        public void マスター_行を追加変更削除して登録する()
+        private static (FormMaster form, DataGridView grid) OpenMaster(DBName name)
         {
-            NewDatabase();
-            Sql("INSERT INTO 発信人 VALUES (2, '総務課')", "INSERT INTO 発信人 VALUES (1, '教務課')", "INSERT INTO 発信人 VALUES (5, '事務室')");
-            using var form = Open(new FormMaster(DBName.発信人));
-            var grid = Field<DataGridView>(form, "dataGridViewEx1");
-            Assert.Equal("発信人登録編集", form.Text);
-            Assert.Equal(new[] { "コード", "発信人" }, grid.Columns.Cast<DataGridViewColumn>().Where(x => x.Visible).Select(x => x.HeaderText));
-            Assert.Equal("教務課", grid.Rows[0].Cells["Name"].Value);
-
-            grid.CancelEdit();
-            grid.EditMode = DataGridViewEditMode.EditProgrammatically;   // no open edit of Mono's grid in the way
-            var table = Field<DataTable>(form, "dataTable");
-            var row = table.NewRow();          // a new row gets the next ID
-            row["Name"] = "財務課";
-            table.Rows.Add(row);
-            Assert.Equal(6L, row["ID"]);
-            table.Rows[1]["Name"] = "  総務部 ";
-            Field<BindingSource>(form, "bindingSource").Position = 2;
-            using (var answers = new MessageBoxAnswers(DialogResult.Yes))
-            {
-                Call(form, "Cmd_Delete_Click", null, null);
-                Call(form, "Cmd_Enter_Click", null, null);
-                Pump(() => answers.Texts.Count == 2);
-                Assert.Equal(new[] { "削除します。よろしいですか？", "登録しました。" }, answers.Texts);
-            }
-            Assert.Equal(new[] { "1:教務課", "2:総務部", "6:財務課" }, Saved(DBName.発信人));
+            var form = Open(new FormMaster(name));
+            return (form, Field<DataGridView>(form, "dataGridViewEx1"));
         }
 
         [Fact]
-        public void マスター_新規行に入力して行を追加する()
+        public void マスター_編集中のセルをF5と登録ボタンで登録する()
         {
             NewDatabase();
-            Sql("INSERT INTO 発信人 VALUES (1, '教務課')");
-            using var form = Open(new FormMaster(DBName.発信人));
-            var grid = Field<DataGridView>(form, "dataGridViewEx1");
-            grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells["Name"];   // the user enters the * line and types
-            Settle();
-            grid.EditingControl.Text = "財務課";
-            grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells["Name"];   // the next * line is left as it is
-            Settle();
-            grid.CurrentCell = grid.Rows[0].Cells["Name"];
-            Settle();
-            using var answers = new MessageBoxAnswers(DialogResult.Yes);
-            Call(form, "Cmd_Enter_Click", null, null);
+            Sql("INSERT INTO 発信人 VALUES (2, '総務課')", "INSERT INTO 発信人 VALUES (1, '教務課')");
+            var (form, grid) = OpenMaster(DBName.発信人);
+            using var _ = form;
+            Assert.Equal("発信人登録編集", form.Text);
+            Assert.Equal(new[] { "コード", "発信人" }, grid.Columns.Cast<DataGridViewColumn>().Where(x => x.Visible).Select(x => x.HeaderText));
+            using var answers = new MessageBoxAnswers();
+
+            Type(grid, grid.Rows[1].Cells["Name"], "  総務部 ");
+            Key(grid, Keys.F5);          // one press commits the cell and saves
             Pump(() => answers.Texts.Count == 1);
-            Assert.Equal(new[] { "1:教務課", "2:財務課" }, Saved(DBName.発信人));
+            Assert.Equal(new[] { "1:教務課", "2:総務部" }, Saved(DBName.発信人));
+
+            Type(grid, grid.Rows[0].Cells["Name"], "教務部");
+            Click(form, "Cmd_Enter");                   // the button saves the value still in edit
+            Pump(() => answers.Texts.Count == 2);
+            Assert.Equal(new[] { "登録しました。", "登録しました。" }, answers.Texts);
+            Assert.Equal(new[] { "1:教務部", "2:総務部" }, Saved(DBName.発信人));
+        }
+
+        [Fact]
+        public void マスター_追加して登録した行を変更し最後の行を削除する()
+        {
+            NewDatabase();
+            Sql("INSERT INTO 発信人 VALUES (1, '教務課')", "INSERT INTO 発信人 VALUES (5, '事務室')");
+            var (form, grid) = OpenMaster(DBName.発信人);
+            using var _ = form;
+            using var answers = new MessageBoxAnswers(DialogResult.Yes);
+
+            Type(grid, grid.Rows[grid.NewRowIndex].Cells["Name"], "財務課");   // the * line: the next ID
+            Key(grid, Keys.F5);
+            Pump(() => answers.Texts.Count == 1);
+            Type(grid, grid.Rows[2].Cells["Name"], "財務部");
+            Key(grid, Keys.F5);
+            Pump(() => answers.Texts.Count == 2);
+            Assert.Equal(new[] { "1:教務課", "5:事務室", "6:財務部" }, Saved(DBName.発信人));
+
+            grid.CurrentCell = grid.Rows[2].Cells["Name"];     // the last row, then the 登録 button
+            Click(form, "Cmd_Delete");
+            Click(form, "Cmd_Enter");
+            Pump(() => answers.Texts.Count == 4);
+            Assert.Equal(new[] { "削除します。よろしいですか？", "登録しました。" }, answers.Texts.Skip(2));
+            Assert.Equal(new[] { "1:教務課", "5:事務室" }, Saved(DBName.発信人));
+        }
+
+        [Fact]
+        public void マスター_別の行を編集してから削除する()
+        {
+            NewDatabase();
+            Sql("INSERT INTO 保存年 VALUES ('1', '1年')", "INSERT INTO 保存年 VALUES ('10', '10年')", "INSERT INTO 保存年 VALUES ('2', '3年')");
+            var (form, grid) = OpenMaster(DBName.保存年);
+            using var _ = form;
+            using var answers = new MessageBoxAnswers(DialogResult.Yes);
+            Type(grid, grid.Rows[2].Cells["Name"], "3年間");
+            grid.CurrentCell = grid.Rows[1].Cells["Name"];    // row '10'
+            Click(form, "Cmd_Delete");
+            Key(grid, Keys.F5);
+            Pump(() => answers.Texts.Count == 2);
+            Assert.Equal(new[] { "1:1年", "2:3年間" }, Saved(DBName.保存年));
         }
 
         [Fact]
@@ -68,27 +88,36 @@ namespace PrjDoc.Tests
         {
             NewDatabase();
             Sql("INSERT INTO 保存年 VALUES ('1', '1年')", "INSERT INTO 保存年 VALUES ('3', '3年')");
-            using var form = Open(new FormMaster(DBName.保存年));
+            var (form, grid) = OpenMaster(DBName.保存年);
+            using var _ = form;
             var table = Field<DataTable>(form, "dataTable");
-            table.Rows[1]["ID"] = "1";
             using (var answers = new MessageBoxAnswers())
             {
-                Call(form, "Cmd_Enter_Click", null, null);
-                Assert.Equal("Noが重複しています。", table.Rows[1].RowError);
-                table.Rows[1]["ID"] = " ";
-                Call(form, "Cmd_Enter_Click", null, null);
+                grid.CurrentCell = grid.Rows[1].Cells["Name"];   // cells only clicked: no change
+                grid.CurrentCell = grid.Rows[0].Cells["ID"];
+                Click(form, "Cmd_Cancel");
+                Type(grid, grid.Rows[1].Cells["ID"], "1");
+                Click(form, "Cmd_Enter");
+                Assert.Equal("Noが重複しています。", grid.Rows[1].ErrorText);   // marked, the first selected
+                Assert.Equal(grid.Rows[0].Cells["ID"], grid.CurrentCell);
+                Type(grid, grid.Rows[1].Cells["ID"], " ");
+                Click(form, "Cmd_Enter");
                 Assert.Equal("入力必須項目が未入力です。", table.Rows[1].RowError);
                 Assert.Equal(new[] { "エラーデータを修正してください。", "エラーデータを修正してください。" }, answers.Texts);
             }
             Assert.Equal(new[] { "1:1年", "3:3年" }, Saved(DBName.保存年));
 
-            // キャンセル restores the saved state, and closing then asks nothing
+            // キャンセル restores the saved state; after a save, closing asks nothing
             using (var answers = new MessageBoxAnswers(DialogResult.Yes))
             {
-                Call(form, "Cmd_Cancel_Click", null, null);
+                Click(form, "Cmd_Cancel");
                 Assert.Equal("3", table.Rows[1]["ID"]);
-                Call(form, "Cmd_Close_Click", null, null);
-                Assert.Equal(new[] { "1件の変更があります。\n\nすべての変更を、登録前の状態に戻します。" }, answers.Texts);
+                Type(grid, grid.Rows[1].Cells["Name"], "3年間");
+                Key(grid, Keys.F5);
+                Pump(() => answers.Texts.Count == 2);
+                Click(form, "Cmd_Close");
+                Assert.Equal(new[] { "1件の変更があります。\n\nすべての変更を、登録前の状態に戻します。", "登録しました。" }, answers.Texts);
+                Assert.False(form.Visible);
             }
         }
     }

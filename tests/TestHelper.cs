@@ -78,6 +78,27 @@ namespace PrjDoc.Tests
         public static T Field<T>(object target, string name)
             => (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 
+        /// <summary>The user clicks the cell and types the text: the edit begun (EditOnEnter has begun it) and the editing control's text changed.</summary>
+        public static void Type(DataGridView grid, DataGridViewCell cell, string text)
+        {
+            grid.CurrentCell = cell;
+            Settle(100);
+            grid.BeginEdit(true);
+            grid.EditingControl.Text = text;
+        }
+
+        /// <summary>A key pressed on the focused control (a grid's editing control while a cell is in edit), as the message loop hands it on: its PreProcessMessage, then its window.</summary>
+        public static void Key(Control control, Keys key)
+        {
+            if(control is DataGridView grid && grid.EditingControl != null) control = grid.EditingControl;
+            var msg = Message.Create(control.Handle, 0x100, (IntPtr)key, IntPtr.Zero);
+            if(!control.PreProcessMessage(ref msg) && !control.IsDisposed) Call(control, "WndProc", msg);
+            Settle(100);
+        }
+
+        /// <summary>A click on the form's button.</summary>
+        public static void Click(Form form, string button) => Call(Field<Button>(form, button), "OnClick", EventArgs.Empty);
+
         /// <summary>Shows the form and pumps until its Load handlers have run.</summary>
         public static T Open<T>(T form) where T : Form
         {

@@ -122,6 +122,8 @@ namespace PrjDoc.DataMaster {
 					try {
 						System.Console.WriteLine(cm.CommandText);
 						cm.ExecuteNonQuery();
+						// 追加した行の rowid（続けて修正・削除できるように）
+						if (dataTable.Columns[0].ColumnName == "rowid") { dr.Row[0] = cn.LastInsertRowId; }
 					}
 					catch (System.Data.SQLite.SQLiteException ex) {
 						System.Console.WriteLine(ex.ToString());

@@ -470,7 +470,7 @@ namespace PrjDoc.DataMaster
                 return;
             }
 
-            if (await ClsDataMasterDB.DB_Proc(this.dBName, dataTable.GetChanges()))
+            if (await ClsDataMasterDB.DB_Proc(this.dBName, dataTable))
             {
                 // Accepts the changes only when DB_Proc reports success. On failure they stay
                 // pending and can be saved again.
@@ -618,8 +618,8 @@ namespace PrjDoc.DataMaster
                 }
 
                 // A row's RowError shows up as the grid row's ErrorText. The first such row is
-                // selected and scrolled into view.
-                dataGridViewEx1.CurrentCell = dataGridViewCell.Cells[0];
+                // selected and scrolled into view, on its ID (Cells[0] is the hidden rowid).
+                dataGridViewEx1.CurrentCell = dataGridViewCell.Cells[ID];
                 this.dataGridViewEx1.FirstDisplayedScrollingRowIndex = dataGridViewEx1.CurrentCell.RowIndex;
                 this.dataGridViewEx1.Select();
                 break;

@@ -552,7 +552,7 @@ namespace PrjDoc.Forms
 
             // AcceptChanges runs only on success, so after a failed save the edits stay pending
             // and can be saved again.
-            if (await ClsDataMasterDB.DB_Proc(DBName.小分類, DataTable.GetChanges()))
+            if (await ClsDataMasterDB.DB_Proc(DBName.小分類, DataTable))
             {
                 DataTable.AcceptChanges();
                 MessageBox.Show("登録しました。", "情報", MessageBoxButtons.OK, MessageBoxIcon.Information);

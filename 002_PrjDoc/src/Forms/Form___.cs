@@ -373,9 +373,9 @@ namespace PrjDoc.Forms
                 _ = MessageBox.Show("更新されたデータがありません。", "情報", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
-            // Only the changed rows are sent. AcceptChanges runs only on success, so after a
-            // failure the edits stay pending and can be saved again.
-            if (await DataMaster.ClsDataMasterDB.DB_Proc(DBName.定型文, this.dataTable_定型文.GetChanges()))
+            // Only the changed rows are written, and the added ones get their rowid. AcceptChanges
+            // runs only on success, so after a failure the edits stay pending and can be saved again.
+            if (await DataMaster.ClsDataMasterDB.DB_Proc(DBName.定型文, this.dataTable_定型文))
             {
                 this.dataTable_定型文.AcceptChanges();
                 _ = MessageBox.Show("登録しました。", "情報", MessageBoxButtons.OK, MessageBoxIcon.Information);

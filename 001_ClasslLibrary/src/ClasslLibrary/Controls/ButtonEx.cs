@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
@@ -22,6 +23,20 @@ namespace ClasslLibrary.Controls
 		{
 			get => GetStyle(ControlStyles.Selectable);
 			set => SetStyle(ControlStyles.Selectable, value);
+		}
+
+		/// <summary>
+		/// A button that takes no focus leaves the grid's cell in edit. The click handlers call
+		/// Validate, which ends that edit on .NET and does nothing under Mono: the grid that has
+		/// the focus ends it here first.
+		/// </summary>
+		protected override void OnClick(EventArgs e)
+		{
+			Control active = Selectable ? null : FindForm();
+			while(active is ContainerControl container && container.ActiveControl != null) active = container.ActiveControl;
+			while(active != null && active is not DataGridViewEx) active = active.Parent;
+			(active as DataGridViewEx)?.編集確定();
+			base.OnClick(e);
 		}
 
 		protected override void OnPaint(PaintEventArgs pe)

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Data;
 using System.Linq;
 using System.Reflection;
@@ -14,8 +15,9 @@ namespace ClasslLibrary
 	/// row left unchanged is removed again, as .NET adds none. Mono also keeps the keys that the
 	/// editing control takes from the form's KeyPreview (F5 登録, F10 閉じる); they are handed to
 	/// it here. Styles that Mono hands to formatting and painting events without a font get the
-	/// grid's, and Ctrl+letter reaches KeyDown before Mono starts editing the cell. On .NET nothing
-	/// changes.
+	/// grid's, and Ctrl+letter reaches KeyDown before Mono starts editing the cell. Rows show their
+	/// item's error, a child list of another parent row, a removed row and a cell only entered are
+	/// taken as .NET takes them. On .NET nothing changes.
 	/// </summary>
 	public class DataGridViewEx : DataGridView
 	{
@@ -57,19 +59,12 @@ namespace ClasslLibrary
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
 		{
 			// Mono's ContainerControl.Validate does nothing, so the cell and its row are committed
-			// before a function key such as F5 reaches the form.
+			// before a function key such as F5 reaches the form. The editing control that the key
+			// was sent to leaves the grid with its edit, so the key is handed to the form's
+			// KeyPreview here.
 			var key = keyData & Keys.KeyCode;
-			if(IsMono && IsCurrentCellInEditMode && key >= Keys.F1 && key <= Keys.F24 && EndEdit() && DataSource != null)
-			{
-				var row = 追加行;
-				追加行 = null;
-				if(row != null && CurrentRow?.DataBoundItem == row && 変更なし(row))
-				{
-					CurrentCell = null;
-					row.Delete();
-				}
-				BindingContext[DataSource, DataMember].EndCurrentEdit();
-			}
+			if(key >= Keys.F1 && key <= Keys.F24 && 編集確定() && Parent != null
+				&& (bool)ProcessKeyPreviewMethod.Invoke(Parent, new object[] { msg })) return true;
 			// Mono starts editing the current cell on Ctrl+letter, which .NET does not, so the grid's
 			// KeyDown (Ctrl+V on the selected cells) would come too late: it is raised here first.
 			if(IsMono && !IsCurrentCellInEditMode && (keyData & Keys.Control) != 0 && key >= Keys.A && key <= Keys.Z
@@ -80,6 +75,38 @@ namespace ClasslLibrary
 				if(args.Handled) return true;
 			}
 			return base.ProcessCmdKey(ref msg, keyData);
+		}
+
+		/// <summary>
+		/// Under Mono, ends the cell's edit and the row's, and drops a new row left unchanged, as
+		/// .NET's Validate does before 登録 (function keys, and ButtonEx, which takes no focus).
+		/// Returns whether a cell was in edit.
+		/// </summary>
+		internal bool 編集確定()
+		{
+			bool 編集中 = IsMono && IsCurrentCellInEditMode;
+			if(!IsMono || (編集中 && !EndEdit())) return false;
+			var row = 追加行;
+			追加行 = null;
+			if(row != null && CurrentRow?.DataBoundItem == row && 変更なし(row))
+			{
+				CurrentCell = null;
+				row.Delete();
+			}
+			if(DataSource != null) BindingContext[DataSource, DataMember].EndCurrentEdit();
+			return 編集中;
+		}
+
+		protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
+		{
+			// Mono hands a new list (the child rows of another parent row) to the grid before its
+			// CurrencyManager moves the position into it, and the grid then ends the edit of an
+			// item past the list's end (IndexOutOfRangeException): the position is taken off first.
+			if(IsMono && DataSource != null && BindingContext[DataSource, DataMember] is CurrencyManager manager && manager.Position >= manager.Count)
+			{
+				manager.GetType().GetField("listposition", BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(manager, -1);
+			}
+			return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
 		}
 
 		protected override bool ProcessKeyPreview(ref Message m)
@@ -106,16 +133,52 @@ namespace ClasslLibrary
 		/// <summary>
 		/// .NET's Validate ends the row's edit as well (登録 by a button); Mono's does nothing, so the
 		/// row is ended with its cell. Mono also writes back a cell left unchanged: a row with no
-		/// other value is not counted as changed.
+		/// other value is not counted as changed, whether it was in edit or written at once.
 		/// </summary>
 		protected override void OnCellEndEdit(DataGridViewCellEventArgs e)
 		{
 			base.OnCellEndEdit(e);
 			if(!IsMono || DataSource == null || e.RowIndex < 0 || e.RowIndex >= Rows.Count
-				|| Rows[e.RowIndex].DataBoundItem is not DataRowView view || !view.IsEdit || !view.Row.HasVersion(DataRowVersion.Current)) return;
+				|| Rows[e.RowIndex].DataBoundItem is not DataRowView view || !view.Row.HasVersion(DataRowVersion.Current)) return;
 			var row = view.Row;
-			if(row.Table.Columns.Cast<DataColumn>().All(c => Equals(row[c, DataRowVersion.Proposed], row[c, DataRowVersion.Current]))) view.CancelEdit();
+			if(!view.IsEdit)
+			{
+				if(row.RowState == DataRowState.Modified && 同値(row, DataRowVersion.Original)) row.AcceptChanges();
+			}
+			else if(同値(row, DataRowVersion.Proposed)) view.CancelEdit();
 			else BeginInvoke(new Action(() => BindingContext[DataSource, DataMember].EndCurrentEdit()));
+		}
+
+		private static bool 同値(DataRow row, DataRowVersion version) => row.Table.Columns.Cast<DataColumn>().All(c => Equals(row[c, version], row[c, DataRowVersion.Current]));
+
+		protected override void OnCellBeginEdit(DataGridViewCellCancelEventArgs e)
+		{
+			base.OnCellBeginEdit(e);
+			// While Mono removes a row, it moves the current cell onto the next row and starts its
+			// edit with the list already shorter: the rows' items are then taken by a shifted index,
+			// and that edit would write another row's value into this one. No edit starts then.
+			if(IsMono && DataSource != null && Rows.Count - (AllowUserToAddRows ? 1 : 0) > BindingContext[DataSource, DataMember].Count) e.Cancel = true;
+		}
+
+		protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
+		{
+			base.OnDataBindingComplete(e);
+			// Mono's rows show no error of their item, which .NET takes from IDataErrorInfo: it is
+			// handed to the rows whenever the list changes.
+			if(IsMono && BindingContext[DataSource, DataMember] is CurrencyManager manager)
+			{
+				manager.ListChanged -= 行エラー表示;
+				manager.ListChanged += 行エラー表示;
+				行エラー表示(manager, null);
+			}
+		}
+
+		private void 行エラー表示(object sender, ListChangedEventArgs e)
+		{
+			foreach(DataGridViewRow row in Rows)
+			{
+				if(row.DataBoundItem is IDataErrorInfo item && row.ErrorText != item.Error) row.ErrorText = item.Error;
+			}
 		}
 
 		protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
@@ -133,8 +196,9 @@ namespace ClasslLibrary
 
 		protected override void OnRowPostPaint(DataGridViewRowPostPaintEventArgs e)
 		{
-			// Mono's row InheritedStyle (a copy) has no font either.
-			if(IsMono && e.RowIndex >= 0 && e.InheritedRowStyle.Font == null) e.InheritedRowStyle.Font = Font;
+			// Mono's row InheritedStyle (a copy) has no font and no colour either.
+			if(IsMono && e.RowIndex >= 0 && e.InheritedRowStyle.Font == null) e.InheritedRowStyle.Font = DefaultCellStyle.Font ?? Font;
+			if(IsMono && e.RowIndex >= 0 && e.InheritedRowStyle.ForeColor.IsEmpty) e.InheritedRowStyle.ForeColor = DefaultCellStyle.ForeColor;
 			base.OnRowPostPaint(e);
 		}
 

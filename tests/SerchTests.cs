@@ -62,7 +62,9 @@ namespace PrjDoc.Tests
             Search(form, "ABC");                          // case and width ignored
             Assert.Equal(new[] { 2 }, Shown(form));
             Assert.Equal("検索件数：1 / 3 件", Field<Label>(form, "LblCount").Text);
-            Search(form, "abc,yamada");                   // AND: no row has both
+            Search(form, "abc,yamada");                   // AND: no row has both, none shown
+            Assert.Empty(Shown(form));
+            Assert.Equal("検索件数：0 / 3 件", Field<Label>(form, "LblCount").Text);
             Field<RadioButton>(form, "RdOr").Checked = true;
             Settle();
             Assert.Equal(new[] { 1, 2 }, Shown(form));
@@ -73,7 +75,18 @@ namespace PrjDoc.Tests
             form.SerchID = 5;                             // 番号 only: the words match no number
             Settle();
             Assert.Equal("検索件数：0 / 3 件", Field<Label>(form, "LblCount").Text);
+            form.SerchID = 1;
+            Search(form, $"{今年度 + 2}/01/01");          // a date as the Japanese culture writes it
+            Assert.Equal(new[] { 1 }, Shown(form));
             Search(form, "");
+            Field<TextBox>(form, "TxtMin").Text = "3";    // a range alone, with equal and reversed ends
+            Field<TextBox>(form, "TxtMax").Text = "3";
+            Settle();
+            Assert.Equal(new[] { 3 }, Shown(form));
+            Field<TextBox>(form, "TxtMax").Text = "1";
+            Settle();
+            Assert.Equal(new[] { 1, 2, 3 }, Shown(form));
+            Field<TextBox>(form, "TxtMin").Text = Field<TextBox>(form, "TxtMax").Text = "";
             Field<RadioButton>(form, "Rd回答期限").Checked = true;
             Settle();
             Assert.Equal(new[] { 1 }, Shown(form));
@@ -147,37 +160,99 @@ namespace PrjDoc.Tests
         }
 
         [Fact]
-        public void 文書_CSVを取り込み登録し続けて変更を登録する()
+        public void 文書_表示の設定を次に開いた時に読む()
         {
             Data();
+            using (var form = OpenSerch())
+            {
+                Field<ToolStripMenuItem>(form, "すべての項目を表示するToolStripMenuItem").Checked = true;
+                Field<ToolStripMenuItem>(form, "ハイライト表示を行うToolStripMenuItem").Checked = false;
+                Field<ToolStripMenuItem>(form, "題名で固定するToolStripMenuItem").Checked = false;
+                form.Close();
+            }
+            using (var form = OpenSerch())
+            {
+                Assert.Equal(new[] { true, false, false }, new[] { "すべての項目を表示する", "ハイライト表示を行う", "題名で固定する" }
+                    .Select(x => Field<ToolStripMenuItem>(form, x + "ToolStripMenuItem").Checked));
+                Assert.True(Field<DataGridView>(form, "dataGridView1").Columns["大分類"].Visible);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void 文書_コンボのセルは選んだ項目だけを入れ一覧の下キーで行を移らない()
+        {
+            Data();
+            using var form = OpenSerch();
+            Field<ToolStripMenuItem>(form, "すべての項目を表示するToolStripMenuItem").Checked = true;
+            var grid = Field<DataGridView>(form, "dataGridView1");
+            grid.CurrentCell = grid.Rows[0].Cells["保存期限"];
+            grid.BeginEdit(true);
+            ((ComboBox)grid.EditingControl).SelectedIndex = 1;     // 5年 picked in one row
+            grid.CurrentCell = grid.Rows[1].Cells["保存期限"];     // F2 on the empty cell of another, then Tab
+            grid.BeginEdit(true);
+            Key(grid, Keys.Tab);
+            Assert.Equal(new object[] { "5", DBNull.Value }, new[] { grid.Rows[0].Cells["保存期限"].Value, grid.Rows[1].Cells["保存期限"].Value });
+
+            grid.CurrentCell = grid.Rows[0].Cells["大分類"];
+            grid.BeginEdit(true);
+            var down = Message.Create(grid.Handle, 0x100, (IntPtr)Keys.Down, IntPtr.Zero);   // the list opened by its button: the grid keeps the focus
+            if(!grid.PreProcessMessage(ref down)) Call(grid, "WndProc", down);
+            Settle();
+            Assert.Equal(grid.Rows[0].Cells["大分類"], grid.CurrentCell);   // Down moved within the list only
+            Assert.Equal("指定なし", grid.EditingControl.Text);
+            Assert.Equal(DBNull.Value, grid.Rows[1].Cells["大分類"].Value);
+            using var answers = new MessageBoxAnswers(DialogResult.Yes);
+            form.Close();
+        }
+
+        [Fact]
+        public void 文書_CSVを取り込み登録し続けて変更と削除を登録する()
+        {
+            Data();
+            Sql($"UPDATE 文書 SET 発送方法 = '郵送' WHERE 年度 = {今年度} AND 文書番号 = 3");
             var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
             File.WriteAllLines(file, new[]
             {
-                string.Join(",", ClsDB.Field_JpName[DBName.文書CSV]),
+                string.Join(",", ClsDB.Field_JpName[DBName.文書CSV]),    // as CSV作成 writes it: no 発送方法
                 $"{今年度},,,,4,,,sato,,\"新規,取込\",A,総務,\"01\",庶務,\"001\",文書管理,5,5年,,,,,,,,,,,,,,,,,",
+                $"{今年度},,,,3,,,suzuki,,予算（改）" + new string(',', 25),
             }, Encoding.GetEncoding("shift_jis"));
-            using var read = new csv_read(ClsDB.SelectDB_Schema(DBName.文書), ClsDB.Field_JpName[DBName.文書]);
-            Call(read, "ReadFile", file);
-            Assert.Null(read.GetTable());                 // not taken while the dialog was not closed by 取込
-            read.DialogResult = DialogResult.OK;
-            var table = read.GetTable();
-            Assert.Equal("新規,取込", table.Rows[0]["題名"]);
-            Assert.Equal("001", table.Rows[0]["小分類"]);
-
             using var form = OpenSerch();
-            using var answers = new MessageBoxAnswers();
-            Call(form, "CsvToTable", table);
-            Call(form, "Cmd_Enter_Click", null, null);
-            Pump(() => answers.Texts.Count == 2);
-            Assert.Equal("追加：1 件\n\r更新：0 件\n\rのデータが登録されました。", answers.Texts[0]);
-            Assert.Contains("4:新規,取込", Saved());
-
             var grid = Field<DataGridView>(form, "dataGridView1");
+            using var answers = new MessageBoxAnswers(DialogResult.Yes);
+            using (new ModalForms(x => x is csv_read, read =>
+            {
+                Call(read, "ReadFile", file);
+                Key(Field<DataGridView>(read, "dataGridView1"), Keys.F5);   // 取込
+            }))
+            {
+                Call(form, "cSVファイル取込ToolStripMenuItem_Click", null, null);
+                Pump(() => answers.Texts.Count == 1);
+            }
+            Assert.Equal("追加：1 件\n\r更新：1 件\n\rのデータが登録されました。", answers.Texts[0]);
+            Search(form, "取込");                          // the added row is found
+            Assert.Equal(new[] { 4 }, Shown(form));
+            Click(form, "Cmd_Enter");
+            Pump(() => answers.Texts.Count == 2);
+            Assert.Contains("4:新規,取込", Saved());
+            Assert.Contains("3:予算（改）", Saved());
+            var saved = ClsDB.ExecuteQuery($"SELECT 文書番号, 小分類, 発送方法 FROM 文書 WHERE 年度 = {今年度} AND 文書番号 IN (3, 4) ORDER BY 文書番号");
+            Assert.Equal("郵送", saved.Rows[0]["発送方法"]);  // not in the file: kept
+            Assert.Equal("001", saved.Rows[1]["小分類"]);
+
             grid.Rows.Cast<DataGridViewRow>().Single(x => x.Cells["文書番号"].Value.Equals(4L)).Cells["題名"].Value = "取込後の変更";
-            Call(form, "Cmd_Enter_Click", null, null);
+            Click(form, "Cmd_Enter");
             Pump(() => answers.Texts.Count == 3);
-            Assert.Equal("登録しました。", answers.Texts[2]);
             Assert.Contains("4:取込後の変更", Saved());
+            Search(form, "");
+            grid.ClearSelection();
+            grid.Rows.Cast<DataGridViewRow>().Single(x => x.Cells["文書番号"].Value.Equals(4L)).Selected = true;
+            Click(form, "Cmd_Delete");
+            Click(form, "Cmd_Enter");
+            Pump(() => answers.Texts.Count == 5);
+            Search(form, "予算");                          // the total counts the rows left
+            Assert.Equal("検索件数：1 / 3 件", Field<Label>(form, "LblCount").Text);
             form.Close();
         }
 

@@ -85,8 +85,13 @@ namespace ClasslLibrary
 		public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
 		{
 			base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
-			// Mono leaves the first entry selected, which the commit would then store.
-			if(IsMono && DataGridView.EditingControl is ComboBox comboBox) comboBox.Text = initialFormattedValue?.ToString();
+			// Mono leaves the first entry selected, which the commit would then store; for an empty
+			// value it keeps the box's previous selection, where .NET selects no entry.
+			if(IsMono && DataGridView.EditingControl is ComboBox comboBox)
+			{
+				comboBox.Text = initialFormattedValue?.ToString();
+				if(string.IsNullOrEmpty(initialFormattedValue?.ToString())) comboBox.SelectedIndex = -1;
+			}
 		}
 
 		private bool 対応(object key, string from, string to, out object result)

@@ -13,7 +13,7 @@ namespace PrjDoc.Csv
 {
     /// <summary>
     /// CSVファイル取込：CSVファイル作成で書いた Shift_JIS のファイルを読み、テーブルの形で返す
-    /// <para>見出し（日本語項目名）が FieldList にない列は読み飛ばす。</para>
+    /// <para>見出し（日本語項目名）が FieldList にない列は読み飛ばし、ファイルにない列は返さない。</para>
     /// </summary>
     public class csv_read : Form
     {
@@ -63,6 +63,9 @@ namespace PrjDoc.Csv
                     }
                     dt.Rows.Add(dr);
                 }
+
+                //ファイルにない列は返さない（取込先の値はそのまま）
+                foreach (DataColumn c in Schema.Columns) if (!index.Contains(c.Ordinal)) dt.Columns.Remove(c.ColumnName);
             }
 
             CsvRead.CsvDataTable = dt;

@@ -405,6 +405,11 @@ namespace PrjDoc.Forms
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);
+            //保存した表示の設定
+            すべての項目を表示するToolStripMenuItem.Checked = XML_Property.すべての項目を表示する;
+            ハイライト表示を行うToolStripMenuItem.Checked = XML_Property.ハイライト表示を行う;
+            題名で固定するToolStripMenuItem.Checked = XML_Property.題名で固定する;
+            WindowState = XML_Property.WindowsState;
             すべての項目を表示するToolStripMenuItem.CheckedChanged += new EventHandler(すべての項目を表示するToolStripMenuItem_CheckedChanged);
             ハイライト表示を行うToolStripMenuItem.CheckedChanged += new EventHandler(ハイライト表示を行うToolStripMenuItem_CheckedChanged);
             題名で固定するToolStripMenuItem.CheckedChanged += new EventHandler(題名で固定するToolStripMenuItem_CheckedChanged);
@@ -870,13 +875,16 @@ namespace PrjDoc.Forms
                 r["保存期限"] = DBNull.Value;
             }
 
-            DataDic = DataTable.AsEnumerable().ToLookup(x => long.Parse(x["年度"].ToString()));
+            DataDicIni();
             Action a = () => { CmbNendo.Enabled = true; };
             if (InvokeRequired)
                 Invoke(a);
             else
                 a?.Invoke();
         }
+
+        /// <summary>年度ごとの行（画面にある行すべて：CSV取込で加えた行を含み、削除した行を除く）</summary>
+        private void DataDicIni() => DataDic = DataTable.AsEnumerable().Where(x => x.RowState != DataRowState.Deleted).ToLookup(x => long.Parse(x["年度"].ToString()));
 
         private async void Common_SelectedIndexChanged(object sender, EventArgs e)
         {
@@ -936,6 +944,7 @@ namespace PrjDoc.Forms
                 }
             }
 
+            DataDicIni();
             if (!JyoukenList.Any() || !DataDic.Contains(Nendo))
             {
                 Cts?.Dispose();
@@ -1024,21 +1033,20 @@ namespace PrjDoc.Forms
 
             FilterStr = $"年度 = {Nendo}";
 
-            //番号範囲を指定
+            //番号範囲を指定（逆の範囲は入れ替える。TextSerch と同じ）
             if (int.TryParse(TxtMin.Text, out int Min) || int.TryParse(TxtMax.Text, out int Max))
             {
                 if (!int.TryParse(TxtMax.Text, out Max)) Max = int.MaxValue;
-                if (Min < Max)
-                {
-                    FilterStr += $" And (文書番号 >= {Min} And 文書番号 <= {Max})";
-                }
+                if (Min > Max) (Min, Max) = (Max, Min);
+                FilterStr += $" And (文書番号 >= {Min} And 文書番号 <= {Max})";
             }
 
             lock (LockObject)
             {
-                if (NoList.Count > 0)
+                //検索語があれば該当した番号だけ（該当なしは0件）
+                if (JyoukenList.Any())
                 {
-                    FilterStr += " And 文書番号 IN(" + string.Join(",", NoList) + ")";
+                    FilterStr += NoList.Count > 0 ? " And 文書番号 IN(" + string.Join(",", NoList) + ")" : " And 1 = 0";
                 }
             }
 
@@ -1070,6 +1078,7 @@ namespace PrjDoc.Forms
             //表示調整
             DataSourceIni();
 
+            DataDicIni();
             if (DataDic.Contains(Nendo))
                 LblCount.Text = $"検索件数：{NoList.Count():N0} / {DataDic[Nendo].Count():N0} 件";
             else
@@ -1872,6 +1881,8 @@ namespace PrjDoc.Forms
             r.Dispose();
 
             if (dt is null) return;
+            //キーの列がないファイルは、その列を空として扱う
+            foreach (string key in new[] { "年度", "文書番号", "枝番" }) if (!dt.Columns.Contains(key)) dt.Columns.Add(key);
 
             if (dt.AsEnumerable().Any(x => string.IsNullOrWhiteSpace(x["年度"].ToString())))
             {

@@ -120,6 +120,15 @@ namespace ClasslLibrary
 			return base.ProcessKeyPreview(ref m);
 		}
 
+		protected override void OnKeyDown(KeyEventArgs e)
+		{
+			// A combo cell's list opened by its button leaves the focus on the grid. Mono hands such a
+			// key to the editing control and then moves the grid by it as well: a key that the editing
+			// control takes (Down in the list) stays with it, as on .NET.
+			if(IsMono && EditingControl is IDataGridViewEditingControl editing && editing.EditingControlWantsInputKey(e.KeyData, false)) return;
+			base.OnKeyDown(e);
+		}
+
 		protected override void OnRowLeave(DataGridViewCellEventArgs e)
 		{
 			base.OnRowLeave(e);

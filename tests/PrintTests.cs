@@ -75,9 +75,19 @@ namespace PrjDoc.Tests
                 Assert.Equal(new[] { "1,総務課", "3,総務課" }, Rows(pages.Single(), "番号", "配布先"));
             }
 
-            using var answers = new MessageBoxAnswers();
-            Field<TextBox>(form, "TxtMin").Text = "8";         // nothing listed
+            var count = Field<Label>(form, "LblCount");
+            Field<TextBox>(form, "TxtMin").Text = Field<TextBox>(form, "TxtMax").Text = "3";   // equal ends
             Settle();
+            Assert.Equal("検索件数：1 / 3 件", count.Text);
+            Field<TextBox>(form, "TxtMin").Text = "2";                                        // reversed ends
+            Field<TextBox>(form, "TxtMax").Text = "1";
+            Settle();
+            Assert.Equal("検索件数：2 / 3 件", count.Text);
+            Field<TextBox>(form, "TxtMin").Text = Field<TextBox>(form, "TxtMax").Text = "";
+            Field<TextBox>(form, "TxtSerch").Text = "zzz";     // a keyword that matches nothing
+            Settle();
+            Assert.Equal("検索件数：0 / 3 件", count.Text);
+            using var answers = new MessageBoxAnswers();
             Call(form, "Cmd_Print_Click", null, null);
             Assert.Equal(new[] { "印刷データがありません。" }, answers.Texts);
         }
@@ -135,6 +145,10 @@ namespace PrjDoc.Tests
             using var preview = new ModalForms(x => x is FmPrintPreview, x => pages.AddRange(Field<Printer>(x, "printer").Pages));
             Call(form, "Cmd_Print_Click", Field<Control>(form, "Cmdラベル"), EventArgs.Empty);
             Assert.Equal(new[] { "文書管理簿", "会議録" }, Rows(pages.Single(), "簿冊名"));
+            pages.Clear();
+            Key(Field<DataGridView>(form, "dataGridView1"), Keys.F4);   // F4: 基準表, as its button
+            Pump(() => pages.Any());
+            Assert.Equal(new[] { "001,5年", "002,10年" }, Rows(pages.Single(), "小分類", "保存期間"));
         }
     }
 }

@@ -47,6 +47,8 @@ namespace PrjDoc.Forms
         public List<CommonComboBoxItem> NendoList { get => _NendoList; set { if (_NendoList == value) return; _NendoList = value; } }
         List<CommonComboBoxItem> _NendoList = new();
         HashSet<int> NoList = new();
+        /// <summary>最後の検索の検索語（SetRowfilter が見る）</summary>
+        HashSet<string> JyoukenList = new();
 
         /// <summary>
         /// Column sets for keyword search. Only "Default" names columns of the grid's table. The
@@ -392,7 +394,7 @@ System.Security.Permissions.UIPermissionWindow.AllWindows)]
 
             CancellationToken token = Cts.Token;
 
-            HashSet<string> JyoukenList = new HashSet<string>();
+            HashSet<string> JyoukenList = this.JyoukenList = new HashSet<string>();
 
             string Spstr = TxtSerch.Text.Replace(",", " ").Replace("　", " ").Replace("、", " ").Replace("，", " ");
 
@@ -498,16 +500,15 @@ System.Security.Permissions.UIPermissionWindow.AllWindows)]
             if (!int.TryParse(TxtMax.Text, out int tfa2))
                 tfa2 = int.MaxValue;
 
-            // The range applies only when min is strictly below max. A blank or non-numeric min
-            // counts as 0, and a blank max counts as int.MaxValue. For example, "10" and "" give
-            // 10 to 2147483647. "5" and "5", or a min above the max, add no range clause.
-            if (tfa < tfa2)
-                SelectString += $" And (文書番号 >= {tfa} And 文書番号 <= {tfa2})";
+            // A blank or non-numeric min counts as 0, and a blank max counts as int.MaxValue. For
+            // example, "10" and "" give 10 to 2147483647; "5" and "5" give 5; reversed ends are
+            // swapped, as the 文書 screen's search takes them.
+            if (tfa > tfa2) (tfa, tfa2) = (tfa2, tfa);
+            SelectString += $" And (文書番号 >= {tfa} And 文書番号 <= {tfa2})";
 
-            // An empty NoList adds no IN clause, so the keyword part then places no restriction on
-            // the year and number range.
-            if (NoList.Count > 0)
-                SelectString += $" And 文書番号 IN({string.Join(",", NoList.ToList())})";
+            // With keywords only the numbers they matched are shown; none matched shows none.
+            if (JyoukenList.Count > 0)
+                SelectString += NoList.Count > 0 ? $" And 文書番号 IN({string.Join(",", NoList.ToList())})" : " And 1 = 0";
 
             BindingSource.Filter = SelectString;
 

@@ -166,7 +166,8 @@ namespace PrjDoc.Forms
             switch (e.KeyCode)
             {
                 case Keys.F4:
-                    Cmd_Print.PerformClick();
+                    // PerformClick does nothing on a button that takes no focus
+                    Cmd_Print_Click(Cmd_Print, e);
                     break;
                 case Keys.F10:
                     Cmd_Close_Click(sender, e);

@@ -1078,7 +1078,6 @@ namespace PrjDoc.Forms
             //表示調整
             DataSourceIni();
 
-            DataDicIni();
             if (DataDic.Contains(Nendo))
                 LblCount.Text = $"検索件数：{NoList.Count():N0} / {DataDic[Nendo].Count():N0} 件";
             else

@@ -206,8 +206,11 @@ namespace ClasslLibrary
 		protected override void OnRowPostPaint(DataGridViewRowPostPaintEventArgs e)
 		{
 			// Mono's row InheritedStyle (a copy) has no font and no colour either.
-			if(IsMono && e.RowIndex >= 0 && e.InheritedRowStyle.Font == null) e.InheritedRowStyle.Font = DefaultCellStyle.Font ?? Font;
-			if(IsMono && e.RowIndex >= 0 && e.InheritedRowStyle.ForeColor.IsEmpty) e.InheritedRowStyle.ForeColor = DefaultCellStyle.ForeColor;
+			if(IsMono && e.RowIndex >= 0)
+			{
+				e.InheritedRowStyle.Font ??= DefaultCellStyle.Font ?? Font;
+				if(e.InheritedRowStyle.ForeColor.IsEmpty) e.InheritedRowStyle.ForeColor = DefaultCellStyle.ForeColor;
+			}
 			base.OnRowPostPaint(e);
 		}
 

@@ -22,6 +22,11 @@ namespace PrjDoc.Tests
                 "INSERT INTO 小分類 VALUES ('1', '1', '1', '', '', 1, '往復文書', '往復文書綴', '5', 'A', NULL, NULL)");
             using var form = Open(new Form分類());
             var table = Field<DataTable>(form, "DataTable");
+            var grid = Field<DataGridView>(form, "dataGridView1");   // columns in the order the screen sets, Tab past the hidden rowid
+            Assert.Equal(new[] { "ID", "大分類", "ID2", "中分類", "ID3", "Name", "簿番" }, grid.Columns.Cast<DataGridViewColumn>().Where(x => x.Visible).OrderBy(x => x.DisplayIndex).Take(7).Select(x => x.Name));
+            grid.CurrentCell = grid.Rows[0].Cells["Name"];
+            Key(grid, Keys.Tab);
+            Assert.Equal("簿番", grid.CurrentCell.OwningColumn.Name);
             Assert.Equal("総務", table.Rows[0]["大分類"]);          // names shown from their tables
             Assert.Equal("文書", table.Rows[0]["中分類"]);
 
@@ -106,6 +111,33 @@ namespace PrjDoc.Tests
             Click(form, "Cmd_Enter");
             Pump(() => answers.Texts.Count == 3);
             Assert.Equal(new[] { "1:2:題名二改", "3:1:山田" }, Saved(DBName.定型文, "ID, ID2"));
+        }
+
+        [Fact]
+        public void 定型文_何も入れない新規行は区分を替えると消える()
+        {
+            NewDatabase();
+            Sql("INSERT INTO 定型文 VALUES (1, 1, '題名一')", "INSERT INTO 定型文 VALUES (2, 1, '異動について')");
+            var form = Open(new Form定型文());
+            var categories = Field<DataGridView>(form, "dataGridView1");
+            var grid = Field<DataGridView>(form, "dataGridView2");
+            using var answers = new MessageBoxAnswers(DialogResult.Yes);
+            categories.Select();                                           // 摘要, the phrase cell of its * line, then 題名
+            categories.CurrentCell = categories.Rows[1].Cells["Name"];
+            Settle();
+            grid.Select();
+            grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells["定型文"];
+            Settle();
+            categories.Select();
+            categories.CurrentCell = categories.Rows[0].Cells["Name"];
+            Settle();
+            Type(grid, grid.Rows[0].Cells["定型文"], "題名改");
+            Click(form, "Cmd_Enter");
+            Pump(() => answers.Texts.Count == 1);
+            Click(form, "Cmd_Close");
+            Assert.Equal(new[] { "登録しました。" }, answers.Texts);
+            Assert.Equal(new[] { "1:1:題名改", "2:1:異動について" }, Saved(DBName.定型文, "ID, ID2"));
+            Assert.False(form.Visible);
         }
     }
 }

@@ -120,5 +120,29 @@ namespace PrjDoc.Tests
                 Assert.False(form.Visible);
             }
         }
+
+        [Fact]
+        public void マスター_何も入れずに新規行を離れエラーの行は一度の確認で破棄して閉じる()
+        {
+            NewDatabase();
+            Sql("INSERT INTO 保存年 VALUES ('1', '1年')");
+            var (form, grid) = OpenMaster(DBName.保存年);
+            using var _ = form;
+            var table = Field<DataTable>(form, "dataTable");
+            using var answers = new MessageBoxAnswers(DialogResult.Yes);
+            grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells["ID"];   // the * line: the row gets ID 2
+            Settle(100);
+            Key(grid, Keys.End);                                          // on to its name cell
+            grid.CurrentCell = grid.Rows[0].Cells["Name"];                // then a click on row 1
+            Settle();
+            Assert.Empty(answers.Texts);
+            Assert.Equal(1, table.Rows.Count);
+
+            Type(grid, grid.Rows[grid.NewRowIndex].Cells["ID"], "");      // a new row with its ID cleared
+            Key(grid, Keys.Tab);
+            Click(form, "Cmd_Close");
+            Assert.Equal(new[] { "データの変更がありますが、データエラーのため登録できません。\n\nデータを破棄して終了しますか？" }, answers.Texts);
+            Assert.False(form.Visible);
+        }
     }
 }

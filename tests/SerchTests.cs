@@ -56,6 +56,8 @@ namespace PrjDoc.Tests
             var form = Application.OpenForms.OfType<FormSerch>().Single();
             Pump(() => form.Enabled);
             var nendo = Field<ComboBox>(form, "CmbNendo");
+            Assert.Equal(new[] { "文書番号", "枝番", "受付日付", "配布先", "配布日付", "題名" },   // the order DgvIni sets
+                Field<DataGridView>(form, "dataGridView1").Columns.Cast<DataGridViewColumn>().Where(x => x.Visible).OrderBy(x => x.DisplayIndex).Take(6).Select(x => x.Name));
             Assert.Equal($"{今年度}年度", nendo.Text);
             Assert.Equal(new[] { 1, 2, 3 }, Shown(form));
 
@@ -122,7 +124,16 @@ namespace PrjDoc.Tests
 
             Search(form, "研修");
             Assert.Equal(new[] { 2 }, Shown(form));
-            form.Close();
+            grid.Rows[0].Selected = true;                 // the only row shown, deleted: 登録 with no row left
+            using (var answers = new MessageBoxAnswers(DialogResult.Yes))
+            {
+                Click(form, "Cmd_Delete");
+                Click(form, "Cmd_Enter");
+                Pump(() => answers.Texts.Count == 2);
+                form.Close();
+                Assert.Equal(new[] { "データを削除します。", "登録しました。" }, answers.Texts);
+            }
+            Assert.Equal(new[] { "1:昨年度の会議", "1:会議の開催" }, Saved());
         }
 
         [Fact]
@@ -132,6 +143,8 @@ namespace PrjDoc.Tests
             using var form = OpenSerch();
             Field<ToolStripMenuItem>(form, "すべての項目を表示するToolStripMenuItem").Checked = true;   // 表示: the 分類 columns
             Assert.Contains("<すべての項目を表示する>True</すべての項目を表示する>", File.ReadAllText(ClsIni.GetXmlPath("文書_Setting", "xml")));
+            form.Size = Screen.FromControl(form).WorkingArea.Size;   // maximised by the window manager
+            Assert.Contains("<WindowsState>Maximized</WindowsState>", File.ReadAllText(ClsIni.GetXmlPath("文書_Setting", "xml")));
             var grid = Field<DataGridView>(form, "dataGridView1");
             var row = grid.Rows.Cast<DataGridViewRow>().Single(x => x.Cells["文書番号"].Value.Equals(2L));
             Assert.True(grid.Columns["大分類"].Visible);

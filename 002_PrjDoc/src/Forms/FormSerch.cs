@@ -1148,7 +1148,7 @@ namespace PrjDoc.Forms
             foreach (KeyValuePair<string, (int DisplayIndex, bool Frozen)> Column in CenterAlignment)
             {
                 if (token.IsCancellationRequested) return;
-                dgv.Columns[Column.Key].DisplayIndex = Column.Value.DisplayIndex;
+                DataGridViewEx.表示位置設定(dgv.Columns[Column.Key], Column.Value.DisplayIndex);
                 if (Column.Value.Frozen)
                     dgv.Columns[Column.Key].Frozen = 題名で固定するToolStripMenuItem.Checked;
                 else
@@ -1479,14 +1479,18 @@ namespace PrjDoc.Forms
 
 
 
-            int clmIndex = CurrentCell.ColumnIndex;
-            int rowIndex = CurrentCell.RowIndex;
+            // The grid may show no row (a search with no hit, every shown row deleted): no cell to return to.
+            int clmIndex = CurrentCell?.ColumnIndex ?? -1;
+            int rowIndex = CurrentCell?.RowIndex ?? -1;
 
             int scrollIdx = dataGridView1.FirstDisplayedScrollingRowIndex;
             DataTable.AcceptChanges();
             DataSourceIni();
-            dataGridView1.FirstDisplayedScrollingRowIndex = scrollIdx;
-            dataGridView1.CurrentCell = dataGridView1[clmIndex, rowIndex];
+            if (rowIndex >= 0)
+            {
+                dataGridView1.FirstDisplayedScrollingRowIndex = scrollIdx;
+                dataGridView1.CurrentCell = dataGridView1[clmIndex, rowIndex];
+            }
             MessageBox.Show("登録しました。", "情報", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
@@ -2051,7 +2055,11 @@ namespace PrjDoc.Forms
 
         private void FormSerch_Resize(object sender, EventArgs e)
         {
-            XML_Property.WindowsState = this.WindowState;
+            // Mono (X11, 64-bit) reads a state that the window manager maximised as Normal: there a window
+            // that fills the screen's working area is stored as maximised.
+            var area = Screen.FromControl(this).WorkingArea;
+            XML_Property.WindowsState = WindowState == FormWindowState.Normal && Type.GetType("Mono.Runtime") != null
+                && Width >= area.Width && Height >= area.Height ? FormWindowState.Maximized : WindowState;
         }
 
         protected override void Dispose(bool disposing)

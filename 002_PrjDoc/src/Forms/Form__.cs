@@ -499,7 +499,7 @@ namespace PrjDoc.Forms
                 // With no columns generated there is nothing to order.
                 if (dgv.Columns.Count > 0)
                 {
-                    dgv.Columns[c.Key].DisplayIndex = c.Value;
+                    ClasslLibrary.DataGridViewEx.表示位置設定(dgv.Columns[c.Key], c.Value);
                 }
                 else
                 {

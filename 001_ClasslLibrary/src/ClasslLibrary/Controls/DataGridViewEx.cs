@@ -17,7 +17,8 @@ namespace ClasslLibrary
 	/// it here. Styles that Mono hands to formatting and painting events without a font get the
 	/// grid's, and Ctrl+letter reaches KeyDown before Mono starts editing the cell. Rows show their
 	/// item's error, a child list of another parent row, a removed row and a cell only entered are
-	/// taken as .NET takes them. On .NET nothing changes.
+	/// taken as .NET takes them, Tab skips hidden columns and 表示位置設定 sets a DisplayIndex as .NET
+	/// does. On .NET nothing changes.
 	/// </summary>
 	public class DataGridViewEx : DataGridView
 	{
@@ -88,7 +89,7 @@ namespace ClasslLibrary
 			if(!IsMono || (編集中 && !EndEdit())) return false;
 			var row = 追加行;
 			追加行 = null;
-			if(row != null && CurrentRow?.DataBoundItem == row && 変更なし(row))
+			if(row != null && CurrentRow?.DataBoundItem == row && 変更なし(row, 追加時の値))
 			{
 				CurrentCell = null;
 				row.Delete();
@@ -106,6 +107,14 @@ namespace ClasslLibrary
 			{
 				manager.GetType().GetField("listposition", BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(manager, -1);
 			}
+			// Mono moves the current cell off a row whose item has already left the list (RejectChanges,
+			// a deleted row) and would write the cell's edit into it: the edit is dropped instead. The
+			// last row's cell goes to the row above, not to the new row (*), where Mono would add a row.
+			if(行が一覧より多い)
+			{
+				if(IsCurrentCellInEditMode) CancelEdit();
+				if(rowIndex == NewRowIndex && columnIndex >= 0) (columnIndex, rowIndex) = rowIndex < 2 ? (-1, -1) : (columnIndex, rowIndex - 2);
+			}
 			return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
 		}
 
@@ -120,6 +129,22 @@ namespace ClasslLibrary
 			return base.ProcessKeyPreview(ref m);
 		}
 
+		protected override bool ProcessDataGridViewKey(KeyEventArgs e)
+		{
+			// Mono's Tab takes the next column by display index even when it is hidden, and from there the
+			// first visible one by Index: hidden columns are skipped in display order, as .NET skips them.
+			if(IsMono && e.KeyCode == Keys.Tab && !e.Control && CurrentCell != null)
+			{
+				var columns = Columns.Cast<DataGridViewColumn>().Where(x => x.Visible).OrderBy(x => x.DisplayIndex).ToList();
+				int i = columns.IndexOf(CurrentCell.OwningColumn) + (e.Shift ? -1 : 1);
+				int row = CurrentCell.RowIndex + (i < 0 ? -1 : i >= columns.Count ? 1 : 0);
+				if(row < 0 || row >= Rows.Count) return false;
+				CurrentCell = this[columns[(i + columns.Count) % columns.Count].Index, row];
+				return true;
+			}
+			return base.ProcessDataGridViewKey(e);
+		}
+
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
 			// A combo cell's list opened by its button leaves the focus on the grid. Mono hands such a
@@ -132,11 +157,15 @@ namespace ClasslLibrary
 		protected override void OnRowLeave(DataGridViewCellEventArgs e)
 		{
 			base.OnRowLeave(e);
-			var row = 追加行;
+			var (row, values) = (追加行, 追加時の値);
 			if(row == null || Rows[e.RowIndex].DataBoundItem != row) return;
-			追加行 = null;
-			// Deleted once the current cell has moved on.
-			if(変更なし(row)) BeginInvoke(new Action(row.Delete));
+			// Mono leaves the row at each of its cells: deleted once the current cell has moved to another row.
+			BeginInvoke(new Action(() =>
+			{
+				if(CurrentRow?.DataBoundItem == row) return;
+				if(追加行 == row) 追加行 = null;
+				if(変更なし(row, values)) row.Delete();
+			}));
 		}
 
 		/// <summary>
@@ -166,8 +195,28 @@ namespace ClasslLibrary
 			// While Mono removes a row, it moves the current cell onto the next row and starts its
 			// edit with the list already shorter: the rows' items are then taken by a shifted index,
 			// and that edit would write another row's value into this one. No edit starts then.
-			if(IsMono && DataSource != null && Rows.Count - (AllowUserToAddRows ? 1 : 0) > BindingContext[DataSource, DataMember].Count) e.Cancel = true;
+			if(行が一覧より多い) e.Cancel = true;
 		}
+
+		/// <summary>
+		/// Sets the column's DisplayIndex as .NET does: the column moves there, the others keep their order.
+		/// Mono only stores the index and sorts again, so of the two columns that hold it either may come
+		/// first: there the columns are moved to the end one by one, past the last index (Mono takes it).
+		/// </summary>
+		public static void 表示位置設定(DataGridViewColumn column, int displayIndex)
+		{
+			if(!IsMono || column.DataGridView == null)
+			{
+				column.DisplayIndex = displayIndex;
+				return;
+			}
+			var columns = column.DataGridView.Columns;
+			var order = columns.Cast<DataGridViewColumn>().Where(x => x != column).OrderBy(x => x.DisplayIndex).ToList();
+			order.Insert(displayIndex, column);
+			foreach(var x in order) x.DisplayIndex = columns.Count;
+		}
+
+		private bool 行が一覧より多い => IsMono && DataSource != null && Rows.Count - (AllowUserToAddRows ? 1 : 0) > BindingContext[DataSource, DataMember].Count;
 
 		protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
 		{
@@ -184,6 +233,12 @@ namespace ClasslLibrary
 
 		private void 行エラー表示(object sender, ListChangedEventArgs e)
 		{
+			// A new row left unchanged in a list no longer shown (the child list of another parent row) is dropped, as .NET drops it.
+			if(追加行 != null && ((CurrencyManager)sender).List.IndexOf(追加行) < 0)
+			{
+				if(変更なし(追加行, 追加時の値)) 追加行.Delete();
+				追加行 = null;
+			}
 			foreach(DataGridViewRow row in Rows)
 			{
 				if(row.DataBoundItem is IDataErrorInfo item && row.ErrorText != item.Error) row.ErrorText = item.Error;
@@ -214,6 +269,6 @@ namespace ClasslLibrary
 			base.OnRowPostPaint(e);
 		}
 
-		private bool 変更なし(DataRowView row) => row.Row.RowState == DataRowState.Added && row.Row.ItemArray.SequenceEqual(追加時の値);
+		private static bool 変更なし(DataRowView row, object[] values) => row.Row.RowState == DataRowState.Added && row.Row.ItemArray.SequenceEqual(values);
 	}
 }

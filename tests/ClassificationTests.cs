@@ -118,7 +118,7 @@ namespace PrjDoc.Tests
         {
             NewDatabase();
             Sql("INSERT INTO 定型文 VALUES (1, 1, '題名一')", "INSERT INTO 定型文 VALUES (2, 1, '異動について')");
-            var form = Open(new Form定型文());
+            using var form = Open(new Form定型文());
             var categories = Field<DataGridView>(form, "dataGridView1");
             var grid = Field<DataGridView>(form, "dataGridView2");
             using var answers = new MessageBoxAnswers(DialogResult.Yes);

@@ -13,6 +13,14 @@ namespace PrjDoc.Tests
         private static string[] Saved(DBName name, string order)
             => ClsDB.SelectDB(name, null, order).AsEnumerable().Select(x => string.Join(":", x.ItemArray)).ToArray();
 
+        /// <summary>A click on the category's row in the left grid.</summary>
+        private static void 区分を選ぶ(DataGridView categories, int row)
+        {
+            categories.Select();
+            categories.CurrentCell = categories.Rows[row].Cells["Name"];
+            Settle();
+        }
+
         [Fact]
         public void 分類_小分類を登録し大分類と中分類を作り直す()
         {
@@ -95,16 +103,13 @@ namespace PrjDoc.Tests
             var categories = Field<DataGridView>(form, "dataGridView1");
             var grid = Field<DataGridView>(form, "dataGridView2");
             using var answers = new MessageBoxAnswers(DialogResult.Yes);
-            categories.Select();                                           // a click on 出会者, which has none
-            categories.CurrentCell = categories.Rows[2].Cells["Name"];
-            Settle();
+            区分を選ぶ(categories, 2);                                      // 出会者, which has none
             Type(grid, grid.Rows[grid.NewRowIndex].Cells["定型文"], "山田");
             Click(form, "Cmd_Enter");
             Pump(() => answers.Texts.Count == 1);
             Assert.Equal(new[] { "1:1:題名一", "1:2:題名二", "3:1:山田" }, Saved(DBName.定型文, "ID, ID2"));
 
-            categories.CurrentCell = categories.Rows[0].Cells["Name"];
-            Settle();
+            区分を選ぶ(categories, 0);
             Type(grid, grid.Rows[1].Cells["定型文"], "題名二改");
             grid.CurrentCell = grid.Rows[0].Cells["定型文"];
             Click(form, "Cmd_Delete");
@@ -122,15 +127,11 @@ namespace PrjDoc.Tests
             var categories = Field<DataGridView>(form, "dataGridView1");
             var grid = Field<DataGridView>(form, "dataGridView2");
             using var answers = new MessageBoxAnswers(DialogResult.Yes);
-            categories.Select();                                           // 摘要, the phrase cell of its * line, then 題名
-            categories.CurrentCell = categories.Rows[1].Cells["Name"];
-            Settle();
+            区分を選ぶ(categories, 1);                                      // 摘要, the phrase cell of its * line, then 題名
             grid.Select();
             grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells["定型文"];
             Settle();
-            categories.Select();
-            categories.CurrentCell = categories.Rows[0].Cells["Name"];
-            Settle();
+            区分を選ぶ(categories, 0);
             Type(grid, grid.Rows[0].Cells["定型文"], "題名改");
             Click(form, "Cmd_Enter");
             Pump(() => answers.Texts.Count == 1);

@@ -162,9 +162,7 @@ namespace ClasslLibrary
 			// Mono leaves the row at each of its cells: deleted once the current cell has moved to another row.
 			BeginInvoke(new Action(() =>
 			{
-				if(CurrentRow?.DataBoundItem == row) return;
-				if(追加行 == row) 追加行 = null;
-				if(変更なし(row, values)) row.Delete();
+				if(CurrentRow?.DataBoundItem != row) 追加行を外す(row, values);
 			}));
 		}
 
@@ -234,11 +232,7 @@ namespace ClasslLibrary
 		private void 行エラー表示(object sender, ListChangedEventArgs e)
 		{
 			// A new row left unchanged in a list no longer shown (the child list of another parent row) is dropped, as .NET drops it.
-			if(追加行 != null && ((CurrencyManager)sender).List.IndexOf(追加行) < 0)
-			{
-				if(変更なし(追加行, 追加時の値)) 追加行.Delete();
-				追加行 = null;
-			}
+			if(追加行 != null && ((CurrencyManager)sender).List.IndexOf(追加行) < 0) 追加行を外す(追加行, 追加時の値);
 			foreach(DataGridViewRow row in Rows)
 			{
 				if(row.DataBoundItem is IDataErrorInfo item && row.ErrorText != item.Error) row.ErrorText = item.Error;
@@ -267,6 +261,13 @@ namespace ClasslLibrary
 				if(e.InheritedRowStyle.ForeColor.IsEmpty) e.InheritedRowStyle.ForeColor = DefaultCellStyle.ForeColor;
 			}
 			base.OnRowPostPaint(e);
+		}
+
+		/// <summary>The added row is no longer followed; deleted if it was left unchanged.</summary>
+		private void 追加行を外す(DataRowView row, object[] values)
+		{
+			if(追加行 == row) 追加行 = null;
+			if(変更なし(row, values)) row.Delete();
 		}
 
 		private static bool 変更なし(DataRowView row, object[] values) => row.Row.RowState == DataRowState.Added && row.Row.ItemArray.SequenceEqual(values);

@@ -58,6 +58,9 @@ namespace PrjDoc.Tests
                 Assert.Equal(new[] { "エラーデータを修正してください。" }, answers.Texts);
             }
             Assert.Equal(2, ClsDB.SelectDB(DBName.小分類).Rows.Count);
+            grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells["Name"];   // the * line alone: nothing to delete
+            Settle(100);
+            Assert.False(Field<Button>(form, "Cmd_Delete").Enabled);
         }
 
         [Fact]

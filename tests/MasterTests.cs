@@ -68,6 +68,29 @@ namespace PrjDoc.Tests
         }
 
         [Fact]
+        public void マスター_新規行を選んだだけでは削除できず入力した新規行は確認なしで消える()
+        {
+            NewDatabase();
+            Sql("INSERT INTO 配布先 VALUES (1, 'Soumu')", "INSERT INTO 配布先 VALUES (2, 'Keiri')");
+            var (form, grid) = OpenMaster(DBName.配布先);
+            using var _ = form;
+            var delete = Field<Button>(form, "Cmd_Delete");
+            using var answers = new MessageBoxAnswers(DialogResult.Yes);
+            grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells["Name"];   // the * line: as .NET's placeholder, nothing to delete
+            Settle(100);
+            Assert.False(delete.Enabled);
+            Key(grid, Keys.Left);                                           // its ID cell: still nothing entered
+            Assert.False(delete.Enabled);
+            Type(grid, grid.Rows[2].Cells["Name"], "Jinji");                // a value typed: the new row goes without a prompt
+            Assert.True(delete.Enabled);
+            Click(form, "Cmd_Delete");
+            Click(form, "Cmd_Enter");
+            Pump(() => answers.Texts.Count == 1);
+            Assert.Equal(new[] { "更新されたデータがありません。" }, answers.Texts);
+            Assert.Equal(new[] { "1:Soumu", "2:Keiri" }, Saved(DBName.配布先));
+        }
+
+        [Fact]
         public void マスター_別の行を編集してから削除する()
         {
             NewDatabase();

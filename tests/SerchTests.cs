@@ -56,8 +56,14 @@ namespace PrjDoc.Tests
             var form = Application.OpenForms.OfType<FormSerch>().Single();
             Pump(() => form.Enabled);
             var nendo = Field<ComboBox>(form, "CmbNendo");
+            var grid = Field<DataGridView>(form, "dataGridView1");
             Assert.Equal(new[] { "文書番号", "枝番", "受付日付", "配布先", "配布日付", "題名" },   // the order DgvIni sets
-                Field<DataGridView>(form, "dataGridView1").Columns.Cast<DataGridViewColumn>().Where(x => x.Visible).OrderBy(x => x.DisplayIndex).Take(6).Select(x => x.Name));
+                grid.Columns.Cast<DataGridViewColumn>().Where(x => x.Visible).OrderBy(x => x.DisplayIndex).Take(6).Select(x => x.Name));
+            // Right and Left past the hidden columns, within the row
+            Field<ToolStripMenuItem>(form, "すべての項目を表示するToolStripMenuItem").Checked = false;
+            grid.CurrentCell = grid.Rows[0].Cells["題名"];
+            Assert.Equal(new[] { "出会者1", "出会者2", "出会者2", "出会者1", "題名" }, new[] { Keys.Right, Keys.Right, Keys.Right, Keys.Left, Keys.Left }
+                .Select(x => { Key(grid, x); return grid.CurrentCell.OwningColumn.Name; }));
             Assert.Equal($"{今年度}年度", nendo.Text);
             Assert.Equal(new[] { 1, 2, 3 }, Shown(form));
 
@@ -97,7 +103,7 @@ namespace PrjDoc.Tests
             nendo.SelectedIndex = 1;
             Settle();
             Assert.Equal(new[] { 1 }, Shown(form));
-            Assert.Equal("昨年度の会議", Field<DataGridView>(form, "dataGridView1").Rows[0].Cells["題名"].Value);
+            Assert.Equal("昨年度の会議", grid.Rows[0].Cells["題名"].Value);
             form.Close();
         }
 

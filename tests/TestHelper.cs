@@ -96,8 +96,12 @@ namespace PrjDoc.Tests
             Settle(100);
         }
 
-        /// <summary>A click on the form's button.</summary>
-        public static void Click(Form form, string button) => Call(Field<Button>(form, button), "OnClick", EventArgs.Empty);
+        /// <summary>A click on the form's button; a disabled one takes no click, as for the user.</summary>
+        public static void Click(Form form, string button)
+        {
+            var control = Field<Button>(form, button);
+            if(control.Enabled) Call(control, "OnClick", EventArgs.Empty);
+        }
 
         /// <summary>Shows the form and pumps until its Load handlers have run.</summary>
         public static T Open<T>(T form) where T : Form

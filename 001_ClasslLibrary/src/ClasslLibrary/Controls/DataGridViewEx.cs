@@ -17,14 +17,17 @@ namespace ClasslLibrary
 	/// it here. Styles that Mono hands to formatting and painting events without a font get the
 	/// grid's, and Ctrl+letter reaches KeyDown before Mono starts editing the cell. Rows show their
 	/// item's error, a child list of another parent row, a removed row and a cell only entered are
-	/// taken as .NET takes them, Tab skips hidden columns and 表示位置設定 sets a DisplayIndex as .NET
-	/// does. On .NET nothing changes.
+	/// taken as .NET takes them, the screen is not told of the added row as its current one until a
+	/// value is typed (as of .NET's placeholder), Tab, Left and Right skip hidden columns and
+	/// 表示位置設定 sets a DisplayIndex as .NET does. On .NET nothing changes.
 	/// </summary>
 	public class DataGridViewEx : DataGridView
 	{
 		private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
 		private static readonly object KeyDownEventKey = typeof(Control).GetField("KeyDownEvent", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null) ?? new object();
 		private static readonly MethodInfo ProcessKeyPreviewMethod = typeof(Control).GetMethod(nameof(ProcessKeyPreview), BindingFlags.NonPublic | BindingFlags.Instance);
+		private static readonly PropertyInfo EventsProperty = typeof(Component).GetProperty(nameof(Events), BindingFlags.NonPublic | BindingFlags.Instance);
+		private static readonly object CurrentChangedEventKey = typeof(BindingSource).GetField("CurrentChangedEvent", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null) ?? new object();
 
 		private DataRowView 追加行;
 		private object[] 追加時の値;
@@ -44,15 +47,20 @@ namespace ClasslLibrary
 			base.OnUserAddedRow(e);
 			var manager = (CurrencyManager)BindingContext[DataSource, DataMember];
 			int row = manager.Position;
-			manager.EndCurrentEdit();
-			typeof(DataGridView).GetField("new_row_editing", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, false);
-			// Rebuild the rows without the new row, which Mono would keep, then add the new row again.
-			CurrentCell = null;
-			AllowUserToAddRows = false;
-			bindingSource.ResetBindings(false);
-			AllowUserToAddRows = true;
-			EditMode = editMode;
-			CurrentCell = Rows[row].Cells[column];
+			// The screen has seen the new row's placeholder (Detached) become current, and keeps it until a
+			// value is entered, as on .NET (削除 stays disabled): the row ended here is not announced again.
+			現在行を告げずに(() =>
+			{
+				manager.EndCurrentEdit();
+				typeof(DataGridView).GetField("new_row_editing", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, false);
+				// Rebuild the rows without the new row, which Mono would keep, then add the new row again.
+				CurrentCell = null;
+				AllowUserToAddRows = false;
+				bindingSource.ResetBindings(false);
+				AllowUserToAddRows = true;
+				EditMode = editMode;
+				CurrentCell = Rows[row].Cells[column];
+			});
 			追加行 = Rows[row].DataBoundItem as DataRowView;
 			追加時の値 = 追加行?.Row.ItemArray;
 		}
@@ -107,6 +115,10 @@ namespace ClasslLibrary
 			{
 				manager.GetType().GetField("listposition", BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(manager, -1);
 			}
+			// Mono writes a cell left unchanged back into its row: in the untouched new row that counts as an
+			// entry (FormMaster enables 削除 on it), so the edit is dropped instead, as .NET writes nothing.
+			if(IsMono && IsCurrentCellInEditMode && 追加行 != null && CurrentRow?.DataBoundItem == 追加行
+				&& Equals(CurrentCell.EditedFormattedValue, CurrentCell.FormattedValue)) CancelEdit();
 			// Mono moves the current cell off a row whose item has already left the list (RejectChanges,
 			// a deleted row) and would write the cell's edit into it: the edit is dropped instead. The
 			// last row's cell goes to the row above, not to the new row (*), where Mono would add a row.
@@ -131,12 +143,15 @@ namespace ClasslLibrary
 
 		protected override bool ProcessDataGridViewKey(KeyEventArgs e)
 		{
-			// Mono's Tab takes the next column by display index even when it is hidden, and from there the
-			// first visible one by Index: hidden columns are skipped in display order, as .NET skips them.
-			if(IsMono && e.KeyCode == Keys.Tab && !e.Control && CurrentCell != null)
+			// Mono's Tab, Left and Right take the next column by display index even when it is hidden, and Tab
+			// from there the first visible one by Index: hidden columns are skipped in display order, as .NET
+			// skips them. Left and Right stay within the row.
+			bool 矢印 = e.KeyData == Keys.Left || e.KeyData == Keys.Right;
+			if(IsMono && (矢印 || (e.KeyCode == Keys.Tab && !e.Control)) && CurrentCell != null)
 			{
 				var columns = Columns.Cast<DataGridViewColumn>().Where(x => x.Visible).OrderBy(x => x.DisplayIndex).ToList();
-				int i = columns.IndexOf(CurrentCell.OwningColumn) + (e.Shift ? -1 : 1);
+				int i = columns.IndexOf(CurrentCell.OwningColumn) + (e.Shift || e.KeyData == Keys.Left ? -1 : 1);
+				if(矢印 && (i < 0 || i >= columns.Count)) return true;
 				int row = CurrentCell.RowIndex + (i < 0 ? -1 : i >= columns.Count ? 1 : 0);
 				if(row < 0 || row >= Rows.Count) return false;
 				CurrentCell = this[columns[(i + columns.Count) % columns.Count].Index, row];
@@ -183,6 +198,21 @@ namespace ClasslLibrary
 			}
 			else if(同値(row, DataRowVersion.Proposed)) view.CancelEdit();
 			else BeginInvoke(new Action(() => BindingContext[DataSource, DataMember].EndCurrentEdit()));
+		}
+
+		protected override void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
+		{
+			base.OnEditingControlShowing(e);
+			if(!IsMono) return;
+			e.Control.TextChanged -= 新規行に入力;
+			e.Control.TextChanged += 新規行に入力;
+		}
+
+		/// <summary>A value typed into the new row: the screen is told of the row as its current one (削除 enabled for it).</summary>
+		private void 新規行に入力(object sender, EventArgs e)
+		{
+			if(追加行 != null && CurrentRow?.DataBoundItem == 追加行 && !Equals(((Control)sender).Text, CurrentCell.FormattedValue) && DataSource is BindingSource source)
+				(((EventHandlerList)EventsProperty.GetValue(source))[CurrentChangedEventKey] as EventHandler)?.Invoke(source, EventArgs.Empty);
 		}
 
 		private static bool 同値(DataRow row, DataRowVersion version) => row.Table.Columns.Cast<DataColumn>().All(c => Equals(row[c, version], row[c, DataRowVersion.Current]));
@@ -267,7 +297,18 @@ namespace ClasslLibrary
 		private void 追加行を外す(DataRowView row, object[] values)
 		{
 			if(追加行 == row) 追加行 = null;
-			if(変更なし(row, values)) row.Delete();
+			// The current row, which the screen has been told of, stays: only its index may shift.
+			if(変更なし(row, values)) 現在行を告げずに(row.Delete);
+		}
+
+		/// <summary>Runs the action with the BindingSource's CurrentChanged kept from the screen's handlers.</summary>
+		private void 現在行を告げずに(Action action)
+		{
+			var events = DataSource is BindingSource source ? (EventHandlerList)EventsProperty.GetValue(source) : new EventHandlerList();
+			var handlers = events[CurrentChangedEventKey];
+			events[CurrentChangedEventKey] = null;
+			try { action(); }
+			finally { events[CurrentChangedEventKey] = handlers; }
 		}
 
 		private static bool 変更なし(DataRowView row, object[] values) => row.Row.RowState == DataRowState.Added && row.Row.ItemArray.SequenceEqual(values);

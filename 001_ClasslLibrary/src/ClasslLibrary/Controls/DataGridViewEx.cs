@@ -211,8 +211,8 @@ namespace ClasslLibrary
 		/// <summary>A value typed into the new row: the screen is told of the row as its current one (削除 enabled for it).</summary>
 		private void 新規行に入力(object sender, EventArgs e)
 		{
-			if(追加行 != null && CurrentRow?.DataBoundItem == 追加行 && !Equals(((Control)sender).Text, CurrentCell.FormattedValue) && DataSource is BindingSource source)
-				(((EventHandlerList)EventsProperty.GetValue(source))[CurrentChangedEventKey] as EventHandler)?.Invoke(source, EventArgs.Empty);
+			if(追加行 != null && CurrentRow?.DataBoundItem == 追加行 && !Equals(((Control)sender).Text, CurrentCell.FormattedValue))
+				(画面への通知[CurrentChangedEventKey] as EventHandler)?.Invoke(DataSource, EventArgs.Empty);
 		}
 
 		private static bool 同値(DataRow row, DataRowVersion version) => row.Table.Columns.Cast<DataColumn>().All(c => Equals(row[c, version], row[c, DataRowVersion.Current]));
@@ -301,10 +301,13 @@ namespace ClasslLibrary
 			if(変更なし(row, values)) 現在行を告げずに(row.Delete);
 		}
 
+		/// <summary>The handlers of the BindingSource's events (the screen's CurrentChanged among them).</summary>
+		private EventHandlerList 画面への通知 => DataSource is BindingSource source ? (EventHandlerList)EventsProperty.GetValue(source) : new EventHandlerList();
+
 		/// <summary>Runs the action with the BindingSource's CurrentChanged kept from the screen's handlers.</summary>
 		private void 現在行を告げずに(Action action)
 		{
-			var events = DataSource is BindingSource source ? (EventHandlerList)EventsProperty.GetValue(source) : new EventHandlerList();
+			var events = 画面への通知;
 			var handlers = events[CurrentChangedEventKey];
 			events[CurrentChangedEventKey] = null;
 			try { action(); }

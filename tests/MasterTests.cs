@@ -79,14 +79,21 @@ namespace PrjDoc.Tests
             grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells["Name"];   // the * line: as .NET's placeholder, nothing to delete
             Settle(100);
             Assert.False(delete.Enabled);
-            Key(grid, Keys.Left);                                           // its ID cell: still nothing entered
+            Key(grid, Keys.Left);                                           // its ID cell, then its name cell clicked: still nothing entered
+            ClickCell(grid, grid.Rows[2].Cells["Name"]);
             Assert.False(delete.Enabled);
-            Type(grid, grid.Rows[2].Cells["Name"], "Jinji");                // a value typed: the new row goes without a prompt
+            Click(form, "Cmd_Enter");                                       // 登録 saves nothing and leaves nothing to delete
+            Pump(() => answers.Texts.Count == 1);
+            Assert.False(delete.Enabled);
+            ClickCell(grid, grid.Rows[1].Cells["Name"]);                    // until a saved row is clicked
             Assert.True(delete.Enabled);
+            Type(grid, grid.Rows[grid.NewRowIndex].Cells["Name"], "Jinji"); // a value typed, even if erased: the new row goes without a prompt
+            Assert.True(delete.Enabled);
+            grid.EditingControl.Text = "";
             Click(form, "Cmd_Delete");
             Click(form, "Cmd_Enter");
-            Pump(() => answers.Texts.Count == 1);
-            Assert.Equal(new[] { "更新されたデータがありません。" }, answers.Texts);
+            Pump(() => answers.Texts.Count == 2);
+            Assert.Equal(new[] { "更新されたデータがありません。", "更新されたデータがありません。" }, answers.Texts);
             Assert.Equal(new[] { "1:Soumu", "2:Keiri" }, Saved(DBName.配布先));
         }
 

@@ -59,11 +59,13 @@ namespace PrjDoc.Tests
             var grid = Field<DataGridView>(form, "dataGridView1");
             Assert.Equal(new[] { "文書番号", "枝番", "受付日付", "配布先", "配布日付", "題名" },   // the order DgvIni sets
                 grid.Columns.Cast<DataGridViewColumn>().Where(x => x.Visible).OrderBy(x => x.DisplayIndex).Take(6).Select(x => x.Name));
-            // Right and Left past the hidden columns, within the row
+            // Right, Left and End past the hidden columns, within the row; Ctrl+End to the last row
             Field<ToolStripMenuItem>(form, "すべての項目を表示するToolStripMenuItem").Checked = false;
             grid.CurrentCell = grid.Rows[0].Cells["題名"];
-            Assert.Equal(new[] { "出会者1", "出会者2", "出会者2", "出会者1", "題名" }, new[] { Keys.Right, Keys.Right, Keys.Right, Keys.Left, Keys.Left }
+            Assert.Equal(new[] { "出会者1", "出会者2", "出会者2", "出会者1", "題名", "出会者1", "題名", "文書番号", "出会者2", "文書番号", "出会者2", "出会者2" },
+                new[] { Keys.Right, Keys.Right, Keys.Right, Keys.Left, Keys.Left, Keys.Shift | Keys.Right, Keys.Shift | Keys.Left, Keys.Home, Keys.End, Keys.Home, Keys.Control | Keys.Right, Keys.Control | Keys.End }
                 .Select(x => { Key(grid, x); return grid.CurrentCell.OwningColumn.Name; }));
+            Assert.Equal(2, grid.CurrentCell.RowIndex);
             Assert.Equal($"{今年度}年度", nendo.Text);
             Assert.Equal(new[] { 1, 2, 3 }, Shown(form));
 

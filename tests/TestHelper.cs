@@ -87,6 +87,16 @@ namespace PrjDoc.Tests
             grid.EditingControl.Text = text;
         }
 
+        /// <summary>A mouse click on the grid's cell, as the grid takes it.</summary>
+        public static void ClickCell(DataGridView grid, DataGridViewCell cell)
+        {
+            var bounds = grid.GetCellDisplayRectangle(cell.ColumnIndex, cell.RowIndex, false);
+            var args = new MouseEventArgs(MouseButtons.Left, 1, bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2, 0);
+            Call(grid, "OnMouseDown", args);
+            Call(grid, "OnMouseUp", args);
+            Settle(100);
+        }
+
         /// <summary>A key pressed on the focused control (a grid's editing control while a cell is in edit), as the message loop hands it on: its PreProcessMessage, then its window.</summary>
         public static void Key(Control control, Keys key)
         {

@@ -18,19 +18,22 @@ namespace ClasslLibrary
 	/// grid's, and Ctrl+letter reaches KeyDown before Mono starts editing the cell. Rows show their
 	/// item's error, a child list of another parent row, a removed row and a cell only entered are
 	/// taken as .NET takes them, the screen is not told of the added row as its current one until a
-	/// value is typed (as of .NET's placeholder), Tab, Left and Right skip hidden columns and
+	/// value is typed (as of .NET's placeholder), Tab, Left, Right and End skip hidden columns and
 	/// 表示位置設定 sets a DisplayIndex as .NET does. On .NET nothing changes.
 	/// </summary>
 	public class DataGridViewEx : DataGridView
 	{
 		private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
 		private static readonly object KeyDownEventKey = typeof(Control).GetField("KeyDownEvent", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null) ?? new object();
+		private static readonly MethodInfo MoveCurrentCellMethod = typeof(DataGridView).GetMethod("MoveCurrentCell", BindingFlags.NonPublic | BindingFlags.Instance);
 		private static readonly MethodInfo ProcessKeyPreviewMethod = typeof(Control).GetMethod(nameof(ProcessKeyPreview), BindingFlags.NonPublic | BindingFlags.Instance);
 		private static readonly PropertyInfo EventsProperty = typeof(Component).GetProperty(nameof(Events), BindingFlags.NonPublic | BindingFlags.Instance);
 		private static readonly object CurrentChangedEventKey = typeof(BindingSource).GetField("CurrentChangedEvent", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null) ?? new object();
 
 		private DataRowView 追加行;
 		private object[] 追加時の値;
+		/// <summary>An untouched new row was dropped while the screen still held it as its current one.</summary>
+		private bool 新規行を告げたまま;
 
 		protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
 		{
@@ -94,13 +97,17 @@ namespace ClasslLibrary
 		internal bool 編集確定()
 		{
 			bool 編集中 = IsMono && IsCurrentCellInEditMode;
+			未変更の新規行を書き戻さない();
 			if(!IsMono || (編集中 && !EndEdit())) return false;
 			var row = 追加行;
 			追加行 = null;
 			if(row != null && CurrentRow?.DataBoundItem == row && 変更なし(row, 追加時の値))
 			{
+				// The screen keeps the new row as its current one, as on .NET (削除 disabled): the row that
+				// takes its place is announced once the user enters it.
 				CurrentCell = null;
-				row.Delete();
+				現在行を告げずに(row.Delete);
+				新規行を告げたまま = true;
 			}
 			if(DataSource != null) BindingContext[DataSource, DataMember].EndCurrentEdit();
 			return 編集中;
@@ -115,10 +122,7 @@ namespace ClasslLibrary
 			{
 				manager.GetType().GetField("listposition", BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(manager, -1);
 			}
-			// Mono writes a cell left unchanged back into its row: in the untouched new row that counts as an
-			// entry (FormMaster enables 削除 on it), so the edit is dropped instead, as .NET writes nothing.
-			if(IsMono && IsCurrentCellInEditMode && 追加行 != null && CurrentRow?.DataBoundItem == 追加行
-				&& Equals(CurrentCell.EditedFormattedValue, CurrentCell.FormattedValue)) CancelEdit();
+			未変更の新規行を書き戻さない();
 			// Mono moves the current cell off a row whose item has already left the list (RejectChanges,
 			// a deleted row) and would write the cell's edit into it: the edit is dropped instead. The
 			// last row's cell goes to the row above, not to the new row (*), where Mono would add a row.
@@ -127,7 +131,28 @@ namespace ClasslLibrary
 				if(IsCurrentCellInEditMode) CancelEdit();
 				if(rowIndex == NewRowIndex && columnIndex >= 0) (columnIndex, rowIndex) = rowIndex < 2 ? (-1, -1) : (columnIndex, rowIndex - 2);
 			}
-			return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
+			bool 告げる = 新規行を告げたまま && rowIndex >= 0 && rowIndex == BindingContext[DataSource, DataMember].Position;
+			if(rowIndex >= 0) 新規行を告げたまま = false;
+			bool result = base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
+			if(告げる) 画面に現在行を告げる();
+			return result;
+		}
+
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			// Mono ends the cell's edit before the click moves the current cell.
+			未変更の新規行を書き戻さない();
+			base.OnMouseDown(e);
+		}
+
+		/// <summary>
+		/// Mono writes a cell left unchanged back into its row: in the untouched new row that counts as an
+		/// entry (FormMaster enables 削除 on it), so the edit is dropped instead, as .NET writes nothing.
+		/// </summary>
+		private void 未変更の新規行を書き戻さない()
+		{
+			if(IsMono && IsCurrentCellInEditMode && 追加行 != null && CurrentRow?.DataBoundItem == 追加行
+				&& Equals(CurrentCell.EditedFormattedValue, CurrentCell.FormattedValue)) CancelEdit();
 		}
 
 		protected override bool ProcessKeyPreview(ref Message m)
@@ -143,15 +168,22 @@ namespace ClasslLibrary
 
 		protected override bool ProcessDataGridViewKey(KeyEventArgs e)
 		{
-			// Mono's Tab, Left and Right take the next column by display index even when it is hidden, and Tab
-			// from there the first visible one by Index: hidden columns are skipped in display order, as .NET
-			// skips them. Left and Right stay within the row.
-			bool 矢印 = e.KeyData == Keys.Left || e.KeyData == Keys.Right;
-			if(IsMono && (矢印 || (e.KeyCode == Keys.Tab && !e.Control)) && CurrentCell != null)
+			// Mono's Tab, Left, Right and End take the next or the last column by display index even when it is
+			// hidden (End, Ctrl+Right and Ctrl+End then leave no current cell), and Tab from there the first
+			// visible one by Index: the visible columns are taken in display order, as .NET takes them. Left,
+			// Right and End (Shift extending the selection) stay within the row, Ctrl+End goes to the last row.
+			var key = e.KeyCode;
+			if(IsMono && !e.Alt && (key is Keys.Left or Keys.Right or Keys.End || (key == Keys.Tab && !e.Control)) && CurrentCell != null)
 			{
 				var columns = Columns.Cast<DataGridViewColumn>().Where(x => x.Visible).OrderBy(x => x.DisplayIndex).ToList();
-				int i = columns.IndexOf(CurrentCell.OwningColumn) + (e.Shift || e.KeyData == Keys.Left ? -1 : 1);
-				if(矢印 && (i < 0 || i >= columns.Count)) return true;
+				bool 左へ = key == Keys.Left || (key == Keys.Tab && e.Shift);
+				int i = key == Keys.End || (e.Control && key != Keys.Tab) ? (左へ ? 0 : columns.Count - 1) : columns.IndexOf(CurrentCell.OwningColumn) + (左へ ? -1 : 1);
+				if(key != Keys.Tab)
+				{
+					if(i >= 0 && i < columns.Count) MoveCurrentCellMethod.Invoke(this,
+						new object[] { columns[i].Index, key == Keys.End && e.Control ? Rows.Count - 1 : CurrentCell.RowIndex, true, e.Control, e.Shift, true });
+					return true;
+				}
 				int row = CurrentCell.RowIndex + (i < 0 ? -1 : i >= columns.Count ? 1 : 0);
 				if(row < 0 || row >= Rows.Count) return false;
 				CurrentCell = this[columns[(i + columns.Count) % columns.Count].Index, row];
@@ -208,12 +240,18 @@ namespace ClasslLibrary
 			e.Control.TextChanged += 新規行に入力;
 		}
 
-		/// <summary>A value typed into the new row: the screen is told of the row as its current one (削除 enabled for it).</summary>
+		/// <summary>
+		/// A value typed into the new row: the screen is told of the row as its current one (削除 enabled for
+		/// it), and the row is the user's from then on, kept even if the value is erased again, as on .NET.
+		/// </summary>
 		private void 新規行に入力(object sender, EventArgs e)
 		{
-			if(追加行 != null && CurrentRow?.DataBoundItem == 追加行 && !Equals(((Control)sender).Text, CurrentCell.FormattedValue))
-				(画面への通知[CurrentChangedEventKey] as EventHandler)?.Invoke(DataSource, EventArgs.Empty);
+			if(追加行 == null || CurrentRow?.DataBoundItem != 追加行 || Equals(((Control)sender).Text, CurrentCell.FormattedValue)) return;
+			追加行 = null;
+			画面に現在行を告げる();
 		}
+
+		private void 画面に現在行を告げる() => (画面への通知[CurrentChangedEventKey] as EventHandler)?.Invoke(DataSource, EventArgs.Empty);
 
 		private static bool 同値(DataRow row, DataRowVersion version) => row.Table.Columns.Cast<DataColumn>().All(c => Equals(row[c, version], row[c, DataRowVersion.Current]));
 

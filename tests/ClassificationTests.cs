@@ -21,6 +21,13 @@ namespace PrjDoc.Tests
             Settle();
         }
 
+        /// <summary>The 定型文 screen with its category grid (left) and phrase grid (right).</summary>
+        private static (Form定型文 form, DataGridView categories, DataGridView grid) Open定型文()
+        {
+            var form = Open(new Form定型文());
+            return (form, Field<DataGridView>(form, "dataGridView1"), Field<DataGridView>(form, "dataGridView2"));
+        }
+
         [Fact]
         public void 分類_小分類を登録し大分類と中分類を作り直す()
         {
@@ -102,9 +109,8 @@ namespace PrjDoc.Tests
         {
             NewDatabase();
             Sql("INSERT INTO 定型文 VALUES (1, 1, '題名一')", "INSERT INTO 定型文 VALUES (1, 2, '題名二')");
-            using var form = Open(new Form定型文());
-            var categories = Field<DataGridView>(form, "dataGridView1");
-            var grid = Field<DataGridView>(form, "dataGridView2");
+            var (form, categories, grid) = Open定型文();
+            using var _ = form;
             using var answers = new MessageBoxAnswers(DialogResult.Yes);
             区分を選ぶ(categories, 2);                                      // 出会者, which has none
             Type(grid, grid.Rows[grid.NewRowIndex].Cells["定型文"], "山田");
@@ -126,9 +132,8 @@ namespace PrjDoc.Tests
         {
             NewDatabase();
             Sql("INSERT INTO 定型文 VALUES (1, 1, '題名一')", "INSERT INTO 定型文 VALUES (2, 1, '異動について')");
-            using var form = Open(new Form定型文());
-            var categories = Field<DataGridView>(form, "dataGridView1");
-            var grid = Field<DataGridView>(form, "dataGridView2");
+            var (form, categories, grid) = Open定型文();
+            using var _ = form;
             using var answers = new MessageBoxAnswers(DialogResult.Yes);
             区分を選ぶ(categories, 1);                                      // 摘要, the phrase cell of its * line, then 題名
             grid.Select();

@@ -59,9 +59,11 @@ namespace PrjDoc.Tests
             Pump(() => answers.Texts.Count == 2);
             Assert.Equal(new[] { "1:教務課", "5:事務室", "6:財務部" }, Saved(DBName.発信人));
 
-            grid.CurrentCell = grid.Rows[2].Cells["Name"];     // the last row, then the 登録 button
+            ClickCell(grid, grid.Rows[2].Cells["Name"]);       // the last row: the selection follows the row made current
             Click(form, "Cmd_Delete");
-            Click(form, "Cmd_Enter");
+            Assert.Equal(new[] { grid.Rows[1].Cells["Name"] }, grid.SelectedCells.Cast<DataGridViewCell>());
+            Assert.Equal(grid.Rows[1].Cells["Name"], grid.CurrentCell);
+            Click(form, "Cmd_Enter");                           // then the 登録 button
             Pump(() => answers.Texts.Count == 4);
             Assert.Equal(new[] { "削除します。よろしいですか？", "登録しました。" }, answers.Texts.Skip(2));
             Assert.Equal(new[] { "1:教務課", "5:事務室" }, Saved(DBName.発信人));

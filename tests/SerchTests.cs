@@ -66,6 +66,16 @@ namespace PrjDoc.Tests
                 new[] { Keys.Right, Keys.Right, Keys.Right, Keys.Left, Keys.Left, Keys.Shift | Keys.Right, Keys.Shift | Keys.Left, Keys.Home, Keys.End, Keys.Home, Keys.Control | Keys.Right, Keys.Control | Keys.End }
                 .Select(x => { Key(grid, x); return grid.CurrentCell.OwningColumn.Name; }));
             Assert.Equal(2, grid.CurrentCell.RowIndex);
+            // all 31 columns, wider than the grid: the cell that End and each Left reach is scrolled into view
+            Field<ToolStripMenuItem>(form, "すべての項目を表示するToolStripMenuItem").Checked = true;
+            grid.CurrentCell = grid.Rows[0].Cells["文書番号"];
+            Assert.Empty(new[] { Keys.End }.Concat(Enumerable.Repeat(Keys.Left, 30)).Select(x =>
+            {
+                Key(grid, x);
+                var cell = grid.GetCellDisplayRectangle(grid.CurrentCell.ColumnIndex, 0, false);
+                return cell.Width > 0 && cell.Right <= grid.ClientSize.Width - grid.Controls.OfType<VScrollBar>().Where(y => y.Visible).Sum(y => y.Width) ? null : grid.CurrentCell.OwningColumn.Name;
+            }).Where(x => x != null).ToList());
+            Assert.Equal("文書番号", grid.CurrentCell.OwningColumn.Name);
             Assert.Equal($"{今年度}年度", nendo.Text);
             Assert.Equal(new[] { 1, 2, 3 }, Shown(form));
 

@@ -18,13 +18,15 @@ namespace ClasslLibrary
 	/// grid's, and Ctrl+letter reaches KeyDown before Mono starts editing the cell. Rows show their
 	/// item's error, a child list of another parent row, a removed row and a cell only entered are
 	/// taken as .NET takes them, the screen is not told of the added row as its current one until a
-	/// value is typed (as of .NET's placeholder), Tab, Left, Right and End skip hidden columns and
-	/// 表示位置設定 sets a DisplayIndex as .NET does. On .NET nothing changes.
+	/// value is typed (as of .NET's placeholder), the selection follows the row made current when the last
+	/// row is removed, Tab, Left, Right and End skip hidden columns, the current cell is scrolled into view
+	/// and 表示位置設定 sets a DisplayIndex as .NET does. On .NET nothing changes.
 	/// </summary>
 	public class DataGridViewEx : DataGridView
 	{
 		private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
 		private static readonly object KeyDownEventKey = typeof(Control).GetField("KeyDownEvent", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null) ?? new object();
+		private static readonly FieldInfo FirstColumnField = typeof(DataGridView).GetField("first_col_index", BindingFlags.NonPublic | BindingFlags.Instance);
 		private static readonly MethodInfo MoveCurrentCellMethod = typeof(DataGridView).GetMethod("MoveCurrentCell", BindingFlags.NonPublic | BindingFlags.Instance);
 		private static readonly MethodInfo ProcessKeyPreviewMethod = typeof(Control).GetMethod(nameof(ProcessKeyPreview), BindingFlags.NonPublic | BindingFlags.Instance);
 		private static readonly PropertyInfo EventsProperty = typeof(Component).GetProperty(nameof(Events), BindingFlags.NonPublic | BindingFlags.Instance);
@@ -34,6 +36,8 @@ namespace ClasslLibrary
 		private object[] 追加時の値;
 		/// <summary>An untouched new row was dropped while the screen still held it as its current one.</summary>
 		private bool 新規行を告げたまま;
+		/// <summary>The last row is being removed: Mono selects the new row (*), not the row above that is made current.</summary>
+		private bool 選択を現在セルに戻す;
 
 		protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
 		{
@@ -129,13 +133,38 @@ namespace ClasslLibrary
 			if(行が一覧より多い)
 			{
 				if(IsCurrentCellInEditMode) CancelEdit();
-				if(rowIndex == NewRowIndex && columnIndex >= 0) (columnIndex, rowIndex) = rowIndex < 2 ? (-1, -1) : (columnIndex, rowIndex - 2);
+				if(rowIndex == NewRowIndex && columnIndex >= 0) (columnIndex, rowIndex, 選択を現在セルに戻す) = rowIndex < 2 ? (-1, -1, false) : (columnIndex, rowIndex - 2, true);
 			}
 			bool 告げる = 新規行を告げたまま && rowIndex >= 0 && rowIndex == BindingContext[DataSource, DataMember].Position;
 			if(rowIndex >= 0) 新規行を告げたまま = false;
 			bool result = base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
 			if(告げる) 画面に現在行を告げる();
+			if(IsMono && result && columnIndex >= 0 && !throughMouseClick && HorizontalScrollBar.Visible) 列を表示(Columns[columnIndex].DisplayIndex);
 			return result;
+		}
+
+		/// <summary>
+		/// Scrolls the columns so that the one at the display index is shown in full, as .NET does for the current cell.
+		/// Mono's own scrolling maps the scroll bar to columns by Index, not by display order, and counts hidden columns,
+		/// so the cell that a key reaches may stay out of view; with the column shown here, Mono finds nothing to scroll.
+		/// </summary>
+		private void 列を表示(int displayIndex)
+		{
+			int 元 = (int)FirstColumnField.GetValue(this), first = Math.Min(元, displayIndex);
+			FirstColumnField.SetValue(this, first);
+			while(first < displayIndex && displayIndex >= first + DisplayedColumnCount(false)) FirstColumnField.SetValue(this, ++first);
+			if(first == 元) return;
+			HorizontalScrollingOffset = Columns.Cast<DataGridViewColumn>().Where(x => x.Visible && x.DisplayIndex < first).Sum(x => x.Width);
+			HorizontalScrollBar.Value = Math.Min(HorizontalScrollingOffset, HorizontalScrollBar.Maximum);
+			Invalidate();
+		}
+
+		protected override void OnRowsRemoved(DataGridViewRowsRemovedEventArgs e)
+		{
+			base.OnRowsRemoved(e);
+			// The selection follows the current cell, as on .NET, so 削除 asks about the row shown selected.
+			if(選択を現在セルに戻す && CurrentCell != null) MoveCurrentCellMethod.Invoke(this, new object[] { CurrentCell.ColumnIndex, CurrentCell.RowIndex, true, false, false, true });
+			選択を現在セルに戻す = false;
 		}
 
 		protected override void OnMouseDown(MouseEventArgs e)

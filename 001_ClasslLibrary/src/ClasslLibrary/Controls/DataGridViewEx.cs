@@ -162,8 +162,9 @@ namespace ClasslLibrary
 		protected override void OnRowsRemoved(DataGridViewRowsRemovedEventArgs e)
 		{
 			base.OnRowsRemoved(e);
-			// The selection follows the current cell, as on .NET, so 削除 asks about the row shown selected.
-			if(選択を現在セルに戻す && CurrentCell != null) MoveCurrentCellMethod.Invoke(this, new object[] { CurrentCell.ColumnIndex, CurrentCell.RowIndex, true, false, false, true });
+			// The selection follows the current cell, as on .NET, so 削除 asks about the row shown selected: Mono's
+			// CurrentCell setter selects the cell it is given, also when it is the current one.
+			if(選択を現在セルに戻す && CurrentCell != null) CurrentCell = CurrentCell;
 			選択を現在セルに戻す = false;
 		}
 

@@ -120,6 +120,41 @@ namespace PrjDoc.Tests
         }
 
         [Fact]
+        public void 文書_すべての項目の表示を外すと現在セルは表示の列に移る()
+        {
+            Data();
+            using var form = OpenSerch();
+            var grid = Field<DataGridView>(form, "dataGridView1");
+            var 全項目 = Field<ToolStripMenuItem>(form, "すべての項目を表示するToolStripMenuItem");
+            全項目.Checked = true;
+            ClickCell(grid, grid.Rows[0].Cells["文書番号"]);
+            Key(grid, Keys.Control | Keys.End);
+            Assert.Equal("伺い内容", grid.CurrentCell.OwningColumn.Name);
+            全項目.PerformClick();                        // 伺い内容 is hidden: what is typed goes to a shown cell of the row
+            Assert.Equal((true, 2, true), (grid.CurrentCell.OwningColumn.Visible, grid.CurrentCell.RowIndex, grid.CurrentCell.Selected));
+            form.Close();
+        }
+
+        [Fact]
+        public void 文書_表示の列が収まる時は横に送らない()
+        {
+            Data();
+            using var form = OpenSerch();
+            var grid = Field<DataGridView>(form, "dataGridView1");
+            var 全項目 = Field<ToolStripMenuItem>(form, "すべての項目を表示するToolStripMenuItem");
+            全項目.Checked = false;
+            Func<string[]> 見えない列 = () => grid.Columns.Cast<DataGridViewColumn>().Where(x => x.Visible && grid.GetColumnDisplayRectangle(x.Index, false).Width == 0).Select(x => x.Name).ToArray();
+            ClickCell(grid, grid.Rows[0].Cells["文書番号"]);
+            Key(grid, Keys.End);                          // the 8 columns fit: no scroll bar, nothing scrolled
+            Assert.Empty(見えない列());
+            全項目.PerformClick();                        // all columns, scrolled to the last one, then the 8 again
+            Key(grid, Keys.End);
+            全項目.PerformClick();
+            Assert.Empty(見えない列());
+            form.Close();
+        }
+
+        [Fact]
         public void 文書_編集と削除を登録し削除後も検索できる()
         {
             Data();

@@ -20,6 +20,7 @@ namespace ClasslLibrary
 	/// taken as .NET takes them, the screen is not told of the added row as its current one until a
 	/// value is typed (as of .NET's placeholder), the selection follows the row made current when the last
 	/// row is removed, Tab, Left, Right and End skip hidden columns, the current cell is scrolled into view
+	/// (not where the shown columns fit), a current cell whose column is hidden moves to a shown one of its row
 	/// and 表示位置設定 sets a DisplayIndex as .NET does. On .NET nothing changes.
 	/// </summary>
 	public class DataGridViewEx : DataGridView
@@ -38,6 +39,8 @@ namespace ClasslLibrary
 		private bool 新規行を告げたまま;
 		/// <summary>The last row is being removed: Mono selects the new row (*), not the row above that is made current.</summary>
 		private bool 選択を現在セルに戻す;
+		/// <summary>The current cell is being moved off a column that was hidden.</summary>
+		private bool 隠れた列から移す;
 
 		protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
 		{
@@ -139,7 +142,7 @@ namespace ClasslLibrary
 			if(rowIndex >= 0) 新規行を告げたまま = false;
 			bool result = base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
 			if(告げる) 画面に現在行を告げる();
-			if(IsMono && result && columnIndex >= 0 && !throughMouseClick && HorizontalScrollBar.Visible) 列を表示(Columns[columnIndex].DisplayIndex);
+			if(IsMono && result && columnIndex >= 0 && !throughMouseClick && !列が収まる) 列を表示(Columns[columnIndex].DisplayIndex);
 			return result;
 		}
 
@@ -158,6 +161,34 @@ namespace ClasslLibrary
 			HorizontalScrollBar.Value = Math.Min(HorizontalScrollingOffset, HorizontalScrollBar.Maximum);
 			Invalidate();
 		}
+
+		protected override void OnInvalidated(InvalidateEventArgs e)
+		{
+			base.OnInvalidated(e);
+			if(!IsMono) return;
+			// Mono's column Visible setter only repaints the grid. A current cell in a column hidden moves to the next
+			// shown cell of its row (the one before it at the end), as on .NET, so that what is typed goes there.
+			// The move ends the cell's edit, which repaints the grid again.
+			if(!隠れた列から移す && CurrentCell is { OwningColumn: { Visible: false } } cell)
+			{
+				var columns = Columns.Cast<DataGridViewColumn>().Where(x => x.Visible).OrderBy(x => x.DisplayIndex).ToList();
+				var column = columns.FirstOrDefault(x => x.DisplayIndex > cell.OwningColumn.DisplayIndex) ?? columns.LastOrDefault();
+				隠れた列から移す = true;
+				try { CurrentCell = column == null ? null : this[column.Index, cell.RowIndex]; }
+				finally { 隠れた列から移す = false; }
+			}
+			// Where the shown columns fit, the grid shows them from the first, as on .NET: Mono scrolls by the widths of
+			// hidden columns too, and keeps the scrolling when columns are hidden.
+			if((int)FirstColumnField.GetValue(this) != 0 && 列が収まる)
+			{
+				FirstColumnField.SetValue(this, 0);
+				HorizontalScrollingOffset = HorizontalScrollBar.Value = 0;
+			}
+		}
+
+		/// <summary>The shown columns fit in the grid: Mono shows no horizontal scroll bar, also before it next paints the grid.</summary>
+		private bool 列が収まる => Columns.Cast<DataGridViewColumn>().Where(x => x.Visible).Sum(x => x.Width) + (RowHeadersVisible ? RowHeadersWidth : 0)
+			<= Width - (VerticalScrollBar.Visible ? VerticalScrollBar.Width : 0);
 
 		protected override void OnRowsRemoved(DataGridViewRowsRemovedEventArgs e)
 		{

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Linq;
@@ -157,7 +158,7 @@ namespace ClasslLibrary
 			FirstColumnField.SetValue(this, first);
 			while(first < displayIndex && displayIndex >= first + DisplayedColumnCount(false)) FirstColumnField.SetValue(this, ++first);
 			if(first == 元) return;
-			HorizontalScrollingOffset = Columns.Cast<DataGridViewColumn>().Where(x => x.Visible && x.DisplayIndex < first).Sum(x => x.Width);
+			HorizontalScrollingOffset = 表示列.TakeWhile(x => x.DisplayIndex < first).Sum(x => x.Width);
 			HorizontalScrollBar.Value = Math.Min(HorizontalScrollingOffset, HorizontalScrollBar.Maximum);
 			Invalidate();
 		}
@@ -171,7 +172,7 @@ namespace ClasslLibrary
 			// The move ends the cell's edit, which repaints the grid again.
 			if(!隠れた列から移す && CurrentCell is { OwningColumn: { Visible: false } } cell)
 			{
-				var columns = Columns.Cast<DataGridViewColumn>().Where(x => x.Visible).OrderBy(x => x.DisplayIndex).ToList();
+				var columns = 表示列;
 				var column = columns.FirstOrDefault(x => x.DisplayIndex > cell.OwningColumn.DisplayIndex) ?? columns.LastOrDefault();
 				隠れた列から移す = true;
 				try { CurrentCell = column == null ? null : this[column.Index, cell.RowIndex]; }
@@ -187,8 +188,10 @@ namespace ClasslLibrary
 		}
 
 		/// <summary>The shown columns fit in the grid: Mono shows no horizontal scroll bar, also before it next paints the grid.</summary>
-		private bool 列が収まる => Columns.Cast<DataGridViewColumn>().Where(x => x.Visible).Sum(x => x.Width) + (RowHeadersVisible ? RowHeadersWidth : 0)
-			<= Width - (VerticalScrollBar.Visible ? VerticalScrollBar.Width : 0);
+		private bool 列が収まる => 表示列.Sum(x => x.Width) + (RowHeadersVisible ? RowHeadersWidth : 0) <= Width - (VerticalScrollBar.Visible ? VerticalScrollBar.Width : 0);
+
+		/// <summary>The visible columns in display order.</summary>
+		private List<DataGridViewColumn> 表示列 => Columns.Cast<DataGridViewColumn>().Where(x => x.Visible).OrderBy(x => x.DisplayIndex).ToList();
 
 		protected override void OnRowsRemoved(DataGridViewRowsRemovedEventArgs e)
 		{
@@ -236,7 +239,7 @@ namespace ClasslLibrary
 			var key = e.KeyCode;
 			if(IsMono && !e.Alt && (key is Keys.Left or Keys.Right or Keys.End || (key == Keys.Tab && !e.Control)) && CurrentCell != null)
 			{
-				var columns = Columns.Cast<DataGridViewColumn>().Where(x => x.Visible).OrderBy(x => x.DisplayIndex).ToList();
+				var columns = 表示列;
 				bool 左へ = key == Keys.Left || (key == Keys.Tab && e.Shift);
 				int i = key == Keys.End || (e.Control && key != Keys.Tab) ? (左へ ? 0 : columns.Count - 1) : columns.IndexOf(CurrentCell.OwningColumn) + (左へ ? -1 : 1);
 				if(key != Keys.Tab)

@@ -155,6 +155,39 @@ namespace PrjDoc.Tests
         }
 
         [Fact]
+        public void 文書_受付日付の月と日の変わり目に線を引く()
+        {
+            Data();
+            Sql("UPDATE 文書 SET 受付日付 = '2026-05-15' WHERE 文書番号 = 3", "UPDATE 文書 SET 受付日付 = '2026-05-20' WHERE 文書番号 = 2",
+                "UPDATE 文書 SET 受付日付 = '2026-04-10' WHERE 文書番号 = 1");
+            using var form = OpenSerch();
+            var grid = Field<DataGridView>(form, "dataGridView1");
+            // the colour at the top edge of rows 2 and 1, at the right end of the current cell as shown, or in the row headers
+            Func<bool, string> 線 = 行見出し =>
+            {
+                using var bitmap = new System.Drawing.Bitmap(grid.Width, grid.Height);
+                grid.DrawToBitmap(bitmap, new System.Drawing.Rectangle(0, 0, grid.Width, grid.Height));
+                var cell = grid.GetCellDisplayRectangle(grid.CurrentCell.ColumnIndex, 0, false);
+                int x = 行見出し ? grid.RowHeadersWidth / 2 : Math.Min(cell.Right, grid.ClientSize.Width) - 5;
+                return string.Join(",", Enumerable.Range(1, 2).Select(i => bitmap.GetPixel(x, grid.GetRowDisplayRectangle(i, false).Top).Name));
+            };
+            Field<ToolStripMenuItem>(form, "すべての項目を表示するToolStripMenuItem").Checked = false;
+            ClickCell(grid, grid.Rows[0].Cells["題名"]);
+            Assert.Equal(new[] { 3, 2, 1 }, grid.Rows.Cast<DataGridViewRow>().Select(x => Convert.ToInt32(x.Cells["文書番号"].Value)));
+            Assert.Equal("ff00008b,ffff0000", 線(false));  // dark blue above 2, another day; red above 1, another month
+            Field<ToolStripMenuItem>(form, "すべての項目を表示するToolStripMenuItem").PerformClick();
+            Key(grid, Keys.End);                          // scrolled sideways: across the cells, not into the row headers
+            Assert.Equal("ff00008b,ffff0000", 線(false));
+            Assert.DoesNotContain("ffff0000", 線(true));
+            var bar = grid.Controls.OfType<HScrollBar>().Single();  // and with the scroll bar's right arrow, by less than a column
+            var arrow = new MouseEventArgs(MouseButtons.Left, 1, bar.Width - 5, bar.Height / 2, 0);
+            Call(bar, "OnMouseDown", arrow);
+            Call(bar, "OnMouseUp", arrow);
+            Assert.Equal("ff00008b,ffff0000", 線(false));
+            form.Close();
+        }
+
+        [Fact]
         public void 文書_編集と削除を登録し削除後も検索できる()
         {
             Data();

@@ -1973,7 +1973,7 @@ namespace PrjDoc.Forms
             if (GetColor(sender, e) == Color.Empty) return;
             int x1 = dgv.RowHeadersVisible ? dgv.RowHeadersWidth : 0;
             int y = e.RowBounds.Top;
-            int x2 = x1 + dgv.Columns.GetColumnsWidth(DataGridViewElementStates.Visible) - dgv.HorizontalScrollingOffset;
+            int x2 = x1 + dgv.Columns.Cast<DataGridViewColumn>().Where(x => x.Visible).Sum(x => x.Width) - dgv.HorizontalScrollingOffset;
 
             e.Graphics.DrawLine(new Pen(GetColor(sender, e), 2), x1, y, x2, y);
         }

@@ -21,7 +21,8 @@ namespace ClasslLibrary
 	/// taken as .NET takes them, the screen is not told of the added row as its current one until a
 	/// value is typed (as of .NET's placeholder), the selection follows the row made current when the last
 	/// row is removed, Tab, Left, Right and End skip hidden columns, the current cell is scrolled into view
-	/// (not where the shown columns fit), a current cell whose column is hidden moves to a shown one of its row
+	/// (not where the shown columns fit), HorizontalScrollingOffset is the width scrolled out when the rows are painted,
+	/// a current cell whose column is hidden moves to a shown one of its row
 	/// and 表示位置設定 sets a DisplayIndex as .NET does. On .NET nothing changes.
 	/// </summary>
 	public class DataGridViewEx : DataGridView
@@ -158,7 +159,7 @@ namespace ClasslLibrary
 			FirstColumnField.SetValue(this, first);
 			while(first < displayIndex && displayIndex >= first + DisplayedColumnCount(false)) FirstColumnField.SetValue(this, ++first);
 			if(first == 元) return;
-			HorizontalScrollingOffset = 表示列.TakeWhile(x => x.DisplayIndex < first).Sum(x => x.Width);
+			HorizontalScrollingOffset = 左に送った幅;
 			HorizontalScrollBar.Value = Math.Min(HorizontalScrollingOffset, HorizontalScrollBar.Maximum);
 			Invalidate();
 		}
@@ -186,6 +187,17 @@ namespace ClasslLibrary
 				HorizontalScrollingOffset = HorizontalScrollBar.Value = 0;
 			}
 		}
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			// The offset that the rows are painted with (文書's lines) is the width scrolled out, as on .NET: Mono sets it to
+			// its scroll bar's value, though it shows whole columns from its first one.
+			if(IsMono) HorizontalScrollingOffset = 左に送った幅;
+			base.OnPaint(e);
+		}
+
+		/// <summary>The width of the shown columns before Mono's first shown one.</summary>
+		private int 左に送った幅 => 表示列.TakeWhile(x => x.DisplayIndex < (int)FirstColumnField.GetValue(this)).Sum(x => x.Width);
 
 		/// <summary>The shown columns fit in the grid: Mono shows no horizontal scroll bar, also before it next paints the grid.</summary>
 		private bool 列が収まる => 表示列.Sum(x => x.Width) + (RowHeadersVisible ? RowHeadersWidth : 0) <= Width - (VerticalScrollBar.Visible ? VerticalScrollBar.Width : 0);

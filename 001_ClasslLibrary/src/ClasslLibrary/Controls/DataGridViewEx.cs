@@ -159,8 +159,7 @@ namespace ClasslLibrary
 			FirstColumnField.SetValue(this, first);
 			while(first < displayIndex && displayIndex >= first + DisplayedColumnCount(false)) FirstColumnField.SetValue(this, ++first);
 			if(first == 元) return;
-			HorizontalScrollingOffset = 左に送った幅;
-			HorizontalScrollBar.Value = Math.Min(HorizontalScrollingOffset, HorizontalScrollBar.Maximum);
+			HorizontalScrollBar.Value = Math.Min(左に送った幅, HorizontalScrollBar.Maximum);
 			Invalidate();
 		}
 
@@ -184,7 +183,7 @@ namespace ClasslLibrary
 			if((int)FirstColumnField.GetValue(this) != 0 && 列が収まる)
 			{
 				FirstColumnField.SetValue(this, 0);
-				HorizontalScrollingOffset = HorizontalScrollBar.Value = 0;
+				HorizontalScrollBar.Value = 0;
 			}
 		}
 

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using ClasslLibrary.Controls;
 using jp.co.systembase.report.renderer.gdi;
 using PrjDoc.Forms;
 using Xunit;
@@ -90,6 +92,18 @@ namespace PrjDoc.Tests
             using var answers = new MessageBoxAnswers();
             Call(form, "Cmd_Print_Click", null, null);
             Assert.Equal(new[] { "印刷データがありません。" }, answers.Texts);
+        }
+
+        [Fact]
+        public void 印刷_選択とすべてのボタンは一部を描き直しても外周に枠を描く()
+        {
+            Data();
+            using var form = OpenPrint(new FormSerchPrint());
+            var button = Field<RadioButtonEx>(form, "Cmd_All");
+            using var bitmap = new Bitmap(button.Width, button.Height);
+            using (var graphics = Graphics.FromImage(bitmap))   // the right half only, as when a window is dragged off it
+                Call(button, "OnPaint", new PaintEventArgs(graphics, new Rectangle(button.Width / 2, 0, button.Width - button.Width / 2, button.Height)));
+            Assert.Equal(button.BackColor.ToArgb(), bitmap.GetPixel(button.Width / 2 + 1, 3).ToArgb());
         }
 
         [Fact]

@@ -67,6 +67,8 @@ namespace PrjDoc
         /// <returns>作成された和暦年(令和 元 年)</returns>
         public static string ToWarekinenString(this DateTime date, bool nendo_Flag = false)
         {
+            //和暦の範囲外ならnullで返す
+            if (ToWarekiYearString(date, nendo_Flag) is null) return null;
             if (nendo_Flag == true)
             {
                 //元号記号 + 年 + 年を付けて文字を返す

@@ -30,12 +30,15 @@ namespace ClasslLibrary
 			pe.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
 
 			// 親コンテナの範囲を塗りつぶし
-			pe.Graphics.FillRectangle(new SolidBrush(Parent.BackColor), Rectangle.Inflate(ClientRectangle, -1, -1));
+			using(var parentBrush = new SolidBrush(Parent.BackColor))
+				pe.Graphics.FillRectangle(parentBrush, Rectangle.Inflate(ClientRectangle, -1, -1));
 
 			// 背景を塗りつぶし
-			pe.Graphics.FillPath(new SolidBrush(BackColor), path);
+			using(var backBrush = new SolidBrush(BackColor))
+				pe.Graphics.FillPath(backBrush, path);
 			// path is built in OnResize, so painting assumes at least one resize has happened.
-			pe.Graphics.DrawPath(new Pen(Color.DarkGray, 1), path);
+			using(var borderPen = new Pen(Color.DarkGray, 1))
+				pe.Graphics.DrawPath(borderPen, path);
 
 			// ChakRectangle上に×描く
 			Rectangle ChakRectangle = Rectangle.Inflate
@@ -60,6 +63,7 @@ namespace ClasslLibrary
 			base.OnResize(eventargs);
 			// The drawn circle is inset 3 pixels while the clip region is inset 2, so the
 			// one-pixel outline stays inside the visible area.
+			path?.Dispose();
 			path = new GraphicsPath();
 			path.StartFigure();
 			path.AddEllipse(Rectangle.Inflate(new Rectangle(0, 0, Height, Height), -3, -3));
@@ -68,7 +72,7 @@ namespace ClasslLibrary
 
 		private void RejionUpdate()
 		{
-			GraphicsPath path = new GraphicsPath();
+			using GraphicsPath path = new GraphicsPath();
 			path.StartFigure();
 			path.AddEllipse(Rectangle.Inflate(new Rectangle(0, 0, Height, Height), -2, -2));
 			// Replacing Region makes clicks and painting outside the circle go to the parent.

@@ -21,7 +21,12 @@ namespace ClasslLibrary
 			constructed = true;
 			this.CellTemplate = new DataGridViewComboBoxCellEx();
 		}
-		public override object Clone() => (DataGridViewComboBoxColumnEx)base.Clone();
+		public override object Clone()
+		{
+			var column = (DataGridViewComboBoxColumnEx)base.Clone();
+			column.ID = ID;
+			return column;
+		}
 		public override DataGridViewCell CellTemplate
 		{
 			get => base.CellTemplate;

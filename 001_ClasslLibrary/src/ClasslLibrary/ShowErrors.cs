@@ -58,11 +58,9 @@ namespace ClasslLibrary
 		{
 			switch(e)
 			{
-				// Each inner exception of an AggregateException gets its own message box, and
+				// The inner exceptions of an AggregateException share one message box, and
 				// cancellations are skipped without a message.
 				case AggregateException AggregateEx:
-					// ErrorList is created once outside the loop, so each later box also repeats
-					// the text of earlier inner exceptions.
 					var ErrorList = new List<string> { MemberName ?? "", filePath ?? "", $"{lineNumber}" };
 
 					foreach(var item in AggregateEx.InnerExceptions)
@@ -73,28 +71,33 @@ namespace ClasslLibrary
 							ErrorList.Add(string.Empty);
 							ErrorList.Add(item.Source);
 							ErrorList.Add(item.StackTrace);
-
-							// Message boxes for a control are marshalled to its UI thread when
-							// called from a worker thread; Invoke blocks until the box is closed.
-							if(sender?.InvokeRequired == true)
-							{
-								sender?.Invoke(new Action(() =>
-								{
-									MessageBox.Show(string.Join("\r\n", ErrorList), MemberName, MessageBoxButtons.OK, MessageBoxIcon.Information);
-								}));
-							}
-							else
-							{
-								MessageBox.Show(string.Join("\r\n", ErrorList), MemberName, MessageBoxButtons.OK, MessageBoxIcon.Information);
-							}
-							Console.WriteLine(string.Join("\r\n", ErrorList));
 						}
 					}
+					// Only cancellations: nothing is shown.
+					if(ErrorList.Count == 3) break;
+
+					// Message boxes for a control are marshalled to its UI thread when
+					// called from a worker thread; Invoke blocks until the box is closed.
+					if(sender?.InvokeRequired == true)
+					{
+						sender?.Invoke(new Action(() =>
+						{
+							MessageBox.Show(string.Join("\r\n", ErrorList), MemberName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+						}));
+					}
+					else
+					{
+						MessageBox.Show(string.Join("\r\n", ErrorList), MemberName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+					}
+					Console.WriteLine(string.Join("\r\n", ErrorList));
+					break;
+
+				// A cancellation passes silently.
+				case OperationCanceledException:
 					break;
 
 				default:
-					// Any non-aggregate exception, including OperationCanceledException, is shown
-					// with its full ToString text.
+					// Any other exception is shown with its full ToString text.
 					if(sender?.InvokeRequired == true)
 					{
 						sender?.Invoke(new Action(() =>

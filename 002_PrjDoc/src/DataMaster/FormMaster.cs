@@ -429,6 +429,8 @@ namespace PrjDoc.DataMaster
         /// <param name="e"></param>
         private async void Cmd_Enter_Click(object sender, EventArgs e)
         {
+            // While a save is still running, F5 or the button sends nothing again.
+            if (DBUpdateTask?.IsCompleted == false) return;
             // Validate commits the cell still being edited, so it is included in the check and the
             // save.
             this.Validate();

@@ -949,7 +949,7 @@ namespace PrjDoc.Forms
             {
                 Cts?.Dispose();
                 Cts = null;
-                NoList.Clear();
+                lock (LockObject) NoList.Clear();
                 SetRowfilter();
                 return;
             }
@@ -969,46 +969,51 @@ namespace PrjDoc.Forms
 
             await Task.Run(() =>
             {
-                NoList.Clear();
-
-                if (!DataDic.Contains(Nendo)) return;
-                foreach (DataRow r in DataDic[Nendo])
+                // A newer search waits here until this one has seen its cancellation, so the two never
+                // read the terms or write the hits at the same time.
+                lock (LockObject)
                 {
-                    if (token.IsCancellationRequested) return;
+                    NoList.Clear();
 
-
-                    bool flg = RdAnd.Checked;
-                    bool flg2;
-
-                    foreach (string jyouken in JyoukenList)
+                    if (!DataDic.Contains(Nendo)) return;
+                    foreach (DataRow r in DataDic[Nendo])
                     {
-                        flg2 = false;
-                        foreach (string Column in SerchDataColumnList[SerchID])
+                        if (token.IsCancellationRequested) return;
+
+
+                        bool flg = RdAnd.Checked;
+                        bool flg2;
+
+                        foreach (string jyouken in JyoukenList)
                         {
-                            if (token.IsCancellationRequested) return;
-
-                            if (r.RowState != DataRowState.Deleted && r.RowState != DataRowState.Detached && !string.IsNullOrWhiteSpace(r[Column].ToString()))
+                            flg2 = false;
+                            foreach (string Column in SerchDataColumnList[SerchID])
                             {
-                                //番号範囲を指定
-                                int.TryParse(r["文書番号"].ToString(), out int No);
-                                if (No < Min || No > Max) continue;
+                                if (token.IsCancellationRequested) return;
 
-                                if (StringUtils.ContainsIgnoreCaseWidth(r[Column].ToString(), jyouken))
+                                if (r.RowState != DataRowState.Deleted && r.RowState != DataRowState.Detached && !string.IsNullOrWhiteSpace(r[Column].ToString()))
                                 {
-                                    flg2 = true;
-                                    break;
+                                    //番号範囲を指定
+                                    int.TryParse(r["文書番号"].ToString(), out int No);
+                                    if (No < Min || No > Max) continue;
+
+                                    if (StringUtils.ContainsIgnoreCaseWidth(r[Column].ToString(), jyouken))
+                                    {
+                                        flg2 = true;
+                                        break;
+                                    }
                                 }
                             }
+                            if (RdAnd.Checked)
+                                flg &= flg2;
+                            else
+                                flg |= flg2;
                         }
-                        if (RdAnd.Checked)
-                            flg &= flg2;
-                        else
-                            flg |= flg2;
-                    }
 
-                    if (flg)
-                    {
-                        NoList.Add(int.Parse(r["文書番号"].ToString()));
+                        if (flg)
+                        {
+                            NoList.Add(int.Parse(r["文書番号"].ToString()));
+                        }
                     }
                 }
                 if (token.IsCancellationRequested) return;
@@ -1975,7 +1980,8 @@ namespace PrjDoc.Forms
             int y = e.RowBounds.Top;
             int x2 = x1 + dgv.Columns.Cast<DataGridViewColumn>().Where(x => x.Visible).Sum(x => x.Width) - dgv.HorizontalScrollingOffset;
 
-            e.Graphics.DrawLine(new Pen(GetColor(sender, e), 2), x1, y, x2, y);
+            using var pen = new Pen(GetColor(sender, e), 2);
+            e.Graphics.DrawLine(pen, x1, y, x2, y);
         }
 
         private bool Modified(int RowIndex) => ((DataRowView)dataGridView1.Rows[RowIndex].DataBoundItem).Row.RowState == DataRowState.Modified;

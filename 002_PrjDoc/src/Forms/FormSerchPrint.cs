@@ -246,17 +246,21 @@ System.Security.Permissions.UIPermissionWindow.AllWindows)]
 
             DataTable dataTable = await ClsDB.SelectDBAsync(DBName.文書, "年度 IN (" + string.Join(",", r.ToList()) + ")", null);
 
-            DataTable.Merge(dataTable);
-
-            //辞書作成
-            foreach (DataRow row in dataTable.Rows)
+            // A search running on the pool thread reads the table and DataDic under the same lock.
+            lock (LockObject)
             {
-                if (long.TryParse(row["年度"].ToString(), out var year))
+                DataTable.Merge(dataTable);
+
+                //辞書作成
+                foreach (DataRow row in dataTable.Rows)
                 {
-                    if (DataDic.ContainsKey(year))
-                        DataDic[year].Add(row);
-                    else
-                        DataDic[year] = new HashSet<DataRow> { row };
+                    if (long.TryParse(row["年度"].ToString(), out var year))
+                    {
+                        if (DataDic.ContainsKey(year))
+                            DataDic[year].Add(row);
+                        else
+                            DataDic[year] = new HashSet<DataRow> { row };
+                    }
                 }
             }
 

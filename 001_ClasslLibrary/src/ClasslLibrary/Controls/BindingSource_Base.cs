@@ -15,17 +15,16 @@ namespace ClasslLibrary.Controls
 		#region Event無効化
 
 		/// <summary>メソッド名と紐づくもの</summary>
-		private readonly Dictionary<string, bool> Dic = new();
+		private readonly Dictionary<string, int> Dic = new();
 
 		/// <summary>
 		/// A name never set counts as enabled, so events fire by default.
 		/// </summary>
-		private bool GetCanEventHandle([CallerMemberName] string Name = "") => !Dic.ContainsKey(Name) || Dic[Name];
+		private bool GetCanEventHandle([CallerMemberName] string Name = "") => !Dic.TryGetValue(Name, out var Count) || Count == 0;
 
 		private void SetCanEventHandle(bool value, [CallerMemberName] string Name = "")
 		{
-			if(Dic.ContainsKey(Name) && Dic[Name] == value) return;
-			Dic[Name] = value;
+			Dic[Name] = (Dic.TryGetValue(Name, out var Count) ? Count : 0) + (value ? -1 : 1);
 		}
 
 		/// <summary>呼び出し元のメソッド名から Disable_ を除いた名称を取得する</summary>
@@ -58,42 +57,38 @@ namespace ClasslLibrary.Controls
 
 		public void Disable_Event(string Name, Action Action)
 		{
-			// The previous state is restored rather than set to true, so nested suppressions of
-			// the same event leave it off until the outermost call ends.
-			bool LocalBackup = GetCanEventHandle(Name);
+			// The switch-off is counted and taken back, so nested or overlapping suppressions of
+			// the same event leave it off until the last of them ends.
 			SetCanEventHandle(false, Name);
 			try { Action(); }
 			catch(Exception) { throw; }
-			finally { SetCanEventHandle(LocalBackup, Name); }
+			finally { SetCanEventHandle(true, Name); }
 		}
 
 		public T Disable_Event<T>(string Name, Func<T> Func)
 		{
-			bool LocalBackup = GetCanEventHandle(Name);
 			SetCanEventHandle(false, Name);
 			try { return Func(); }
 			catch(Exception) { throw; }
-			finally { SetCanEventHandle(LocalBackup, Name); }
+			finally { SetCanEventHandle(true, Name); }
 		}
 
 		public async Task Disable_Event(string Name, Func<Task> Func)
 		{
-			bool Backup = GetCanEventHandle(Name);
 			SetCanEventHandle(false, Name);
 			// The event stays suppressed across the await, so any position change raised by other
 			// code during that time is also dropped.
 			try { await Func(); }
 			catch(Exception) { throw; }
-			finally { SetCanEventHandle(Backup, Name); }
+			finally { SetCanEventHandle(true, Name); }
 		}
 
 		public async Task<T> Disable_Event<T>(string Name, Func<Task<T>> Func)
 		{
-			bool Backup = GetCanEventHandle(Name);
 			SetCanEventHandle(false, Name);
 			try { return await Func(); }
 			catch(Exception) { throw; }
-			finally { SetCanEventHandle(Backup, Name); }
+			finally { SetCanEventHandle(true, Name); }
 		}
 
 

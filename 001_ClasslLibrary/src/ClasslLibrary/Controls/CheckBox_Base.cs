@@ -15,12 +15,12 @@ namespace ClasslLibrary.Controls
 		#region Event無効化
 
 		/// <summary>メソッド名と紐づくもの</summary>
-		private readonly Dictionary<string, bool> Dic = new();
+		private readonly Dictionary<string, int> Dic = new();
 
 		/// <summary>
 		/// Missing keys count as enabled, so suppression exists only inside a Disable_ call.
 		/// </summary>
-		private bool GetCanEventHandle([CallerMemberName] string Name = "") => !Dic.ContainsKey(Name) || Dic[Name];
+		private bool GetCanEventHandle([CallerMemberName] string Name = "") => !Dic.TryGetValue(Name, out var Count) || Count == 0;
 
 		/// <summary>呼び出し元のメソッド名から Disable_ を除いた名称を取得する</summary>
 		/// <param name="Name"></param>
@@ -29,8 +29,7 @@ namespace ClasslLibrary.Controls
 
 		private void SetCanEventHandle(bool value, [CallerMemberName] string Name = "")
 		{
-			if(Dic.ContainsKey(Name) && Dic[Name] == value) return;
-			Dic[Name] = value;
+			Dic[Name] = (Dic.TryGetValue(Name, out var Count) ? Count : 0) + (value ? -1 : 1);
 		}
 
 		protected override void OnEnabledChanged(EventArgs e)
@@ -57,42 +56,38 @@ namespace ClasslLibrary.Controls
 
 		public void Disable_Event(string Name, Action Action)
 		{
-			// Saving and restoring the prior flag lets nested calls for the same event work, and
-			// finally restores it even if the action throws.
-			bool LocalBackup = GetCanEventHandle(Name);
+			// Counting the switch-off lets nested or overlapping calls for the same event work, and
+			// finally takes it back even if the action throws.
 			SetCanEventHandle(false, Name);
 			try { Action(); }
 			catch(Exception) { throw; }
-			finally { SetCanEventHandle(LocalBackup, Name); }
+			finally { SetCanEventHandle(true, Name); }
 		}
 
 		public T Disable_Event<T>(string Name, Func<T> Func)
 		{
-			bool LocalBackup = GetCanEventHandle(Name);
 			SetCanEventHandle(false, Name);
 			try { return Func(); }
 			catch(Exception) { throw; }
-			finally { SetCanEventHandle(LocalBackup, Name); }
+			finally { SetCanEventHandle(true, Name); }
 		}
 
 		public async Task Disable_Event(string Name, Func<Task> Func)
 		{
 			// Suppression lasts until the awaited task finishes, covering any UI events raised in
 			// between on the same control.
-			bool Backup = GetCanEventHandle(Name);
 			SetCanEventHandle(false, Name);
 			try { await Func(); }
 			catch(Exception) { throw; }
-			finally { SetCanEventHandle(Backup, Name); }
+			finally { SetCanEventHandle(true, Name); }
 		}
 
 		public async Task<T> Disable_Event<T>(string Name, Func<Task<T>> Func)
 		{
-			bool Backup = GetCanEventHandle(Name);
 			SetCanEventHandle(false, Name);
 			try { return await Func(); }
 			catch(Exception) { throw; }
-			finally { SetCanEventHandle(Backup, Name); }
+			finally { SetCanEventHandle(true, Name); }
 		}
 
 		#region イベント無効化

@@ -17,23 +17,21 @@ namespace ClasslLibrary.Controls
         //================================================================================
         // プロパティー
         //================================================================================
-        private readonly Dictionary<string, bool> Dic = new Dictionary<string, bool>();
+        private readonly Dictionary<string, int> Dic = new Dictionary<string, int>();
 
         /// <summary>
         /// A name with no entry counts as enabled, so every notification is raised until something
         /// switches it off. The name defaults to the calling member, so inside an override the key
         /// is that override's own name.
         /// </summary>
-        bool GetCanEventHandle([CallerMemberName] string Name = "") => !Dic.ContainsKey(Name) || Dic[Name];
+        bool GetCanEventHandle([CallerMemberName] string Name = "") => !Dic.TryGetValue(Name, out var Count) || Count == 0;
         /// <summary>
-        /// Stores whether the named notification may run. With no explicit name the key is the
-        /// caller's member name.
+        /// Counts the switch-offs of the named notification: false adds one, true takes one back.
+        /// With no explicit name the key is the caller's member name.
         /// </summary>
         void SetCanEventHandle(bool value, [CallerMemberName] string Name = "")
         {
-            // Writing the same value again leaves the table unchanged.
-            if ((Dic.ContainsKey(Name) && Dic[Name] == value)) return;
-            Dic[Name] = value;
+            Dic[Name] = (Dic.TryGetValue(Name, out var Count) ? Count : 0) + (value ? -1 : 1);
         }
 
         /// <summary>
@@ -101,13 +99,12 @@ namespace ClasslLibrary.Controls
         #endregion
 
         /// <summary>
-        /// Switches off one notification for the length of the delegate. The previous value is
-        /// saved first and written back in finally. That way a nested call for the same name, which
-        /// sees false, leaves it off, and only the outermost call turns it back on.
+        /// Switches off one notification for the length of the delegate, and takes the switch-off
+        /// back in finally. That way nested or overlapping calls for the same name leave it off until
+        /// the last of them ends.
         /// </summary>
         void Disable_Event(string Name, Action Action)
         {
-            var Backup = GetCanEventHandle(Name);
             SetCanEventHandle(false, Name);
             try
             {
@@ -115,18 +112,17 @@ namespace ClasslLibrary.Controls
             }
             catch (Exception)
             {
-                // The rethrow keeps the delegate's exception. The finally block still restores the
-                // flag.
+                // The rethrow keeps the delegate's exception. The finally block still takes the
+                // switch-off back.
                 throw;
             }
             finally
             {
-                SetCanEventHandle(Backup, Name);
+                SetCanEventHandle(true, Name);
             }
         }
         T Disable_Event<T>(string Name, Func<T> Func)
         {
-            var Backup = GetCanEventHandle(Name);
             SetCanEventHandle(false, Name);
             try
             {
@@ -138,7 +134,7 @@ namespace ClasslLibrary.Controls
             }
             finally
             {
-                SetCanEventHandle(Backup, Name);
+                SetCanEventHandle(true, Name);
             }
         }
         /// <summary>
@@ -147,7 +143,6 @@ namespace ClasslLibrary.Controls
         /// </summary>
         async Task Disable_Event(string Name, Func<Task> Func)
         {
-            var Backup = GetCanEventHandle(Name);
             SetCanEventHandle(false, Name);
             try
             {
@@ -159,12 +154,11 @@ namespace ClasslLibrary.Controls
             }
             finally
             {
-                SetCanEventHandle(Backup, Name);
+                SetCanEventHandle(true, Name);
             }
         }
         async Task<T> Disable_Event<T>(string Name, Func<Task<T>> Func)
         {
-            var Backup = GetCanEventHandle(Name);
             SetCanEventHandle(false, Name);
             try
             {
@@ -176,7 +170,7 @@ namespace ClasslLibrary.Controls
             }
             finally
             {
-                SetCanEventHandle(Backup, Name);
+                SetCanEventHandle(true, Name);
             }
         }
 
@@ -186,9 +180,8 @@ namespace ClasslLibrary.Controls
         #region Disable_EventHandler
         public void Disable_EventHandler(Action Action)
         {
-            // All six flags are captured before any is changed, so each is restored to its own
-            // earlier value. That includes flags a caller had already switched off individually.
-            var Backup = MethodNames.ToDictionary(x => x, x => GetCanEventHandle(x));
+            // Each of the six is switched off once more and taken back once, so one that a caller
+            // had already switched off individually stays off after this.
             foreach (var m in MethodNames) SetCanEventHandle(false, m);
             try
             {
@@ -200,13 +193,12 @@ namespace ClasslLibrary.Controls
             }
             finally
             {
-                // Restores every flag whether the delegate returned normally or threw.
-                foreach (var m in MethodNames) SetCanEventHandle(Backup[m], m);
+                // Takes every switch-off back whether the delegate returned normally or threw.
+                foreach (var m in MethodNames) SetCanEventHandle(true, m);
             }
         }
         public T Disable_EventHandler<T>(Func<T> Func)
         {
-            var Backup = MethodNames.ToDictionary(x => x, x => GetCanEventHandle(x));
             foreach (var m in MethodNames) SetCanEventHandle(false, m);
             try
             {
@@ -218,7 +210,7 @@ namespace ClasslLibrary.Controls
             }
             finally
             {
-                foreach (var m in MethodNames) SetCanEventHandle(Backup[m], m);
+                foreach (var m in MethodNames) SetCanEventHandle(true, m);
             }
         }
         /// <summary>
@@ -227,7 +219,6 @@ namespace ClasslLibrary.Controls
         /// </summary>
         public async Task Disable_EventHandler(Func<Task> Func)
         {
-            var Backup = MethodNames.ToDictionary(x => x, x => GetCanEventHandle(x));
             foreach (var m in MethodNames) SetCanEventHandle(false, m);
             try
             {
@@ -239,12 +230,11 @@ namespace ClasslLibrary.Controls
             }
             finally
             {
-                foreach (var m in MethodNames) SetCanEventHandle(Backup[m], m);
+                foreach (var m in MethodNames) SetCanEventHandle(true, m);
             }
         }
         public async Task<T> Disable_EventHandler<T>(Func<Task<T>> Func)
         {
-            var Backup = MethodNames.ToDictionary(x => x, x => GetCanEventHandle(x));
             foreach (var m in MethodNames) SetCanEventHandle(false, m);
             try
             {
@@ -256,7 +246,7 @@ namespace ClasslLibrary.Controls
             }
             finally
             {
-                foreach (var m in MethodNames) SetCanEventHandle(Backup[m], m);
+                foreach (var m in MethodNames) SetCanEventHandle(true, m);
             }
         }
         #endregion

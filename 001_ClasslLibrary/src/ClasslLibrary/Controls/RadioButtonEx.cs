@@ -229,18 +229,22 @@ namespace ClasslLibrary.Controls
             var forePen = IsMouseEnter ? Color.FromArgb(0, 120, 212) : Color.FromArgb(201, 201, 201);
 
             // The fill is inset 2 px and the border 1 px, each then shrunk 1 px more. For a 100×30
-            // clip the fill is 95×25 at (2,2) and the border 97×27 at (1,1).
-            var backRec = Rectangle.Inflate(pe.ClipRectangle, -2, -2); backRec.Width -= 1; backRec.Height -= 1;
-            var foreRec = Rectangle.Inflate(pe.ClipRectangle, -1, -1); foreRec.Width -= 1; foreRec.Height -= 1;
+            // button the fill is 95×25 at (2,2) and the border 97×27 at (1,1), whatever part of it
+            // is being repainted.
+            var backRec = Rectangle.Inflate(this.ClientRectangle, -2, -2); backRec.Width -= 1; backRec.Height -= 1;
+            var foreRec = Rectangle.Inflate(this.ClientRectangle, -1, -1); foreRec.Width -= 1; foreRec.Height -= 1;
 
             // The whole area is first painted with the parent's background so the corners outside
             // the border match the container. This needs a parent.
-            pe.Graphics.FillRectangle(new SolidBrush(this.Parent.BackColor), pe.ClipRectangle);
-            pe.Graphics.FillRectangle(new SolidBrush(this.BackColor), backRec);
-            pe.Graphics.DrawRectangle(new Pen(forePen, 1), foreRec);
+            using var parentBrush = new SolidBrush(this.Parent.BackColor);
+            using var backBrush = new SolidBrush(this.BackColor);
+            using var pen = new Pen(forePen, 1);
+            pe.Graphics.FillRectangle(parentBrush, this.ClientRectangle);
+            pe.Graphics.FillRectangle(backBrush, backRec);
+            pe.Graphics.DrawRectangle(pen, foreRec);
 
             // The text uses the computed ForeColor, so hover and checked colours apply.
-            TextRenderer.DrawText(pe.Graphics, this.Text, this.Font, pe.ClipRectangle, this.ForeColor);
+            TextRenderer.DrawText(pe.Graphics, this.Text, this.Font, this.ClientRectangle, this.ForeColor);
         }
         // Mouse Action
 

@@ -15,17 +15,16 @@ namespace ClasslLibrary.Controls
         //================================================================================
         // プロパティー
         //================================================================================
-        readonly Dictionary<string, bool> Dic = new Dictionary<string, bool>();
+        readonly Dictionary<string, int> Dic = new Dictionary<string, int>();
 
         /// <summary>
         /// Missing names count as enabled. The default key is the calling member's name.
         /// </summary>
-        bool GetCanEventHandle([CallerMemberName] string Name = "") => !Dic.ContainsKey(Name) || Dic[Name];
+        bool GetCanEventHandle([CallerMemberName] string Name = "") => !Dic.TryGetValue(Name, out var Count) || Count == 0;
         void SetCanEventHandle(bool value, [CallerMemberName] string Name = "")
         {
-            // Writing the same value again leaves the dictionary unchanged.
-            if ((Dic.ContainsKey(Name) && Dic[Name] == value)) return;
-            Dic[Name] = value;
+            // Counts the switch-offs: false adds one, true takes one back.
+            Dic[Name] = (Dic.TryGetValue(Name, out var Count) ? Count : 0) + (value ? -1 : 1);
         }
 
         /// <summary>
@@ -70,9 +69,8 @@ namespace ClasslLibrary.Controls
         #region Disable_EventHandler
         public void Disable_Event(string Name, Action Action)
         {
-            // Saves the previous value so nested calls for the same name keep it off until the
-            // outermost call returns.
-            var Backup = GetCanEventHandle(Name);
+            // Counted, so nested or overlapping calls for the same name keep it off until the last
+            // of them returns.
             SetCanEventHandle(false, Name);
             try
             {
@@ -84,12 +82,11 @@ namespace ClasslLibrary.Controls
             }
             finally
             {
-                SetCanEventHandle(Backup, Name);
+                SetCanEventHandle(true, Name);
             }
         }
         public T Disable_Event<T>(string Name, Func<T> Func)
         {
-            var Backup = GetCanEventHandle(Name);
             SetCanEventHandle(false, Name);
             try
             {
@@ -101,7 +98,7 @@ namespace ClasslLibrary.Controls
             }
             finally
             {
-                SetCanEventHandle(Backup, Name);
+                SetCanEventHandle(true, Name);
             }
         }
         /// <summary>
@@ -110,7 +107,6 @@ namespace ClasslLibrary.Controls
         /// </summary>
         public async Task Disable_Event(string Name, Func<Task> Func)
         {
-            var Backup = GetCanEventHandle(Name);
             SetCanEventHandle(false, Name);
             try
             {
@@ -122,12 +118,11 @@ namespace ClasslLibrary.Controls
             }
             finally
             {
-                SetCanEventHandle(Backup, Name);
+                SetCanEventHandle(true, Name);
             }
         }
         public async Task<T> Disable_Event<T>(string Name, Func<Task<T>> Func)
         {
-            var Backup = GetCanEventHandle(Name);
             SetCanEventHandle(false, Name);
             try
             {
@@ -139,7 +134,7 @@ namespace ClasslLibrary.Controls
             }
             finally
             {
-                SetCanEventHandle(Backup, Name);
+                SetCanEventHandle(true, Name);
             }
         }
         #endregion

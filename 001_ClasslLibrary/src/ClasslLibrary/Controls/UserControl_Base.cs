@@ -42,13 +42,12 @@ namespace ClasslLibrary.Controls
         //================================================================================
         // プロパティー
         //================================================================================
-        readonly Dictionary<string, bool> Dic = new Dictionary<string, bool>();
+        readonly Dictionary<string, int> Dic = new Dictionary<string, int>();
 
-        bool GetCanEventHandle([CallerMemberName] string Name = "") => !Dic.ContainsKey(Name) || Dic[Name];
+        bool GetCanEventHandle([CallerMemberName] string Name = "") => !Dic.TryGetValue(Name, out var Count) || Count == 0;
         void SetCanEventHandle(bool value, [CallerMemberName] string Name = "")
         {
-            if ((Dic.ContainsKey(Name) && Dic[Name] == value)) return;
-            Dic[Name] = value;
+            Dic[Name] = (Dic.TryGetValue(Name, out var Count) ? Count : 0) + (value ? -1 : 1);
         }
 
         //================================================================================
@@ -116,9 +115,8 @@ namespace ClasslLibrary.Controls
         #region Disable_EventHandler
         public void Disable_Event(string Name, Action Action)
         {
-            // Saves the previous value so nested calls for the same name keep it off until the
-            // outermost call finishes.
-            var Backup = GetCanEventHandle(Name);
+            // Counted, so nested or overlapping calls for the same name keep it off until the last
+            // of them finishes.
             SetCanEventHandle(false, Name);
             try
             {
@@ -130,12 +128,11 @@ namespace ClasslLibrary.Controls
             }
             finally
             {
-                SetCanEventHandle(Backup, Name);
+                SetCanEventHandle(true, Name);
             }
         }
         public T Disable_Event<T>(string Name, Func<T> Func)
         {
-            var Backup = GetCanEventHandle(Name);
             SetCanEventHandle(false, Name);
             try
             {
@@ -147,7 +144,7 @@ namespace ClasslLibrary.Controls
             }
             finally
             {
-                SetCanEventHandle(Backup, Name);
+                SetCanEventHandle(true, Name);
             }
         }
         /// <summary>
@@ -156,7 +153,6 @@ namespace ClasslLibrary.Controls
         /// </summary>
         public async Task Disable_Event(string Name, Func<Task> Func)
         {
-            var Backup = GetCanEventHandle(Name);
             SetCanEventHandle(false, Name);
             try
             {
@@ -168,12 +164,11 @@ namespace ClasslLibrary.Controls
             }
             finally
             {
-                SetCanEventHandle(Backup, Name);
+                SetCanEventHandle(true, Name);
             }
         }
         public async Task<T> Disable_Event<T>(string Name, Func<Task<T>> Func)
         {
-            var Backup = GetCanEventHandle(Name);
             SetCanEventHandle(false, Name);
             try
             {
@@ -185,7 +180,7 @@ namespace ClasslLibrary.Controls
             }
             finally
             {
-                SetCanEventHandle(Backup, Name);
+                SetCanEventHandle(true, Name);
             }
         }
         #endregion

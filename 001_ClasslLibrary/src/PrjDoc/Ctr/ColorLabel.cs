@@ -84,7 +84,7 @@ namespace PrjDoc.Ctr
             {
                 AllText += item.Text;
             }
-            var usefont = IsAutoFontSize ? GetFont(pe.Graphics, AllText, this.Font) : (Font)this.Font.Clone();
+            using var usefont = IsAutoFontSize ? GetFont(pe.Graphics, AllText, this.Font) : (Font)this.Font.Clone();
             // This measure of all runs joined is used only for alignment. It uses the same
             // NoPadding flags as the per-run measure below, so the block and its runs agree.
             var datasize = TextRenderer.MeasureText(pe.Graphics, AllText, usefont, new Size(Int32.MaxValue, Int32.MaxValue), flags);
@@ -158,13 +158,14 @@ namespace PrjDoc.Ctr
         private Font GetFont(Graphics graphics, string str, Font font)
         {
             TextFormatFlags flags = TextFormatFlags.NoPadding;
-            var tfont = (Font)font.Clone();
+            using var tfont = (Font)font.Clone();
             // Steps down from the current size by 0.5 pt and stops at 5 pt. For example, 12 pt
             // tries 12, 11.5, … 5. Only family and size carry over, so the style of the control's
             // font is not kept.
             for (float ivar = tfont.Size; ivar >= 5; ivar -= 0.5f)
             {
-                var tex = TextRenderer.MeasureText(graphics, str, new Font(tfont.FontFamily, ivar), new Size(Int32.MaxValue, Int32.MaxValue), flags);
+                using var stepFont = new Font(tfont.FontFamily, ivar);
+                var tex = TextRenderer.MeasureText(graphics, str, stepFont, new Size(Int32.MaxValue, Int32.MaxValue), flags);
                 // The whole text must fit inside the full control size; Padding is not subtracted.
                 if (tex.Width <= this.Width && tex.Height <= this.Height)
                 {

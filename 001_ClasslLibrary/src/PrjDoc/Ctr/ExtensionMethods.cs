@@ -38,6 +38,8 @@ namespace PrjDoc.Ctr
         /// <returns></returns>
         public static string ToWarekinenString(this DateTime date, bool nendo_Flag = false)
         {
+            // A date outside the Japanese calendar's range gives null, as the methods it joins do.
+            if (date.ToWarekiYearString(nendo_Flag) is null) return null;
             if (nendo_Flag)
             {
                 // Only a two-digit year of exactly "01" becomes 元. For example, era year 1 gives

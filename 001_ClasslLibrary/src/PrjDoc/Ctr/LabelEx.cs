@@ -274,7 +274,8 @@ namespace PrjDoc.Ctr
                         break;
                 }
                 // Drawn along the bottom edge whatever the vertical alignment.
-                pe.Graphics.DrawLine(new Pen(this.CheckedUnderbarColor, 2), new Point(XPoint, this.Height - 1), new Point(XPoint + TextSize.Width, this.Height - 1));
+                using var pen = new Pen(this.CheckedUnderbarColor, 2);
+                pe.Graphics.DrawLine(pen, new Point(XPoint, this.Height - 1), new Point(XPoint + TextSize.Width, this.Height - 1));
             }
         }
 

@@ -49,7 +49,9 @@ namespace PrjDoc.Tests
             using (var answers = new MessageBoxAnswers())
             {
                 Call(form, "Cmd_Enter_Click", null, null);
+                Call(form, "Cmd_Enter_Click", null, null);   // F5 again while the save runs: nothing sent
                 Pump(() => answers.Texts.Count == 1);
+                Settle();
                 Assert.Equal(new[] { "登録しました。" }, answers.Texts);
             }
             Assert.Equal(new[] { "1:総務", "2:人事" }, Saved(DBName.大分類, "ID"));
@@ -68,6 +70,18 @@ namespace PrjDoc.Tests
             grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells["Name"];   // the * line alone: nothing to delete
             Settle(100);
             Assert.False(Field<Button>(form, "Cmd_Delete").Enabled);
+
+            // 登録して終了 while another user writes: the failure is told and closing asks again
+            table.Rows[2].Delete();
+            table.Rows[0]["簿冊名"] = "往復綴";
+            using (var answers = new MessageBoxAnswers(DialogResult.Yes))
+            using (Locked())
+            {
+                Click(form, "Cmd_Close");
+                Pump(() => answers.Texts.Count == 3, 30000);
+                Assert.Equal("データの変更がありますが、登録されていません。\n\n終了しますか？", answers.Texts[2]);
+            }
+            Assert.False(form.Visible);
         }
 
         [Fact]
@@ -115,7 +129,9 @@ namespace PrjDoc.Tests
             区分を選ぶ(categories, 2);                                      // 出会者, which has none
             Type(grid, grid.Rows[grid.NewRowIndex].Cells["定型文"], "山田");
             Click(form, "Cmd_Enter");
+            Click(form, "Cmd_Enter");                                      // again while the save runs: nothing sent
             Pump(() => answers.Texts.Count == 1);
+            Settle();
             Assert.Equal(new[] { "1:1:題名一", "1:2:題名二", "3:1:山田" }, Saved(DBName.定型文, "ID, ID2"));
 
             区分を選ぶ(categories, 0);
@@ -125,6 +141,15 @@ namespace PrjDoc.Tests
             Click(form, "Cmd_Enter");
             Pump(() => answers.Texts.Count == 3);
             Assert.Equal(new[] { "1:2:題名二改", "3:1:山田" }, Saved(DBName.定型文, "ID, ID2"));
+
+            Type(grid, grid.Rows[0].Cells["定型文"], "題名二再");
+            using (Locked())                                               // 登録して終了 while another user writes
+            {
+                Click(form, "Cmd_Close");
+                Pump(() => answers.Texts.Count == 6, 30000);
+            }
+            Assert.Equal("データの変更がありますが、登録されていません。\n\n終了しますか？", answers.Texts[5]);
+            Assert.False(form.Visible);
         }
 
         [Fact]

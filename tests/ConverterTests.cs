@@ -68,6 +68,17 @@ namespace PrjDoc.Tests
             Assert.Equal("1:総務", Rows(DBName.大分類));
             Assert.Equal("1:1:文書/1:2:人事", Rows(DBName.中分類));
             Assert.Equal("1:1:1:総務:文書:1:往復:往復文書綴:5:A::庶務/1:2:1:総務:人事:2:任免:任免綴:10:B::庶務", Rows(DBName.小分類));
+
+            // an old document without a year, which the new table refuses, is told; F5 meanwhile starts no second copy
+            ClsDB.ExecuteNonQuery(new[] { "INSERT INTO DbunshoD (nendo, bango, title) VALUES (NULL, 9, '年度なし')" }, old);
+            using (var answers = new MessageBoxAnswers())
+            {
+                Call(form, "CmdCopy_Click", null, null);
+                Key(form, Keys.F5);
+                Pump(() => answers.Texts.Count == 1, 30000);
+                Settle();
+                Assert.Equal(new[] { "文書の登録に失敗しました。" }, answers.Texts);
+            }
         }
     }
 }

@@ -176,5 +176,32 @@ namespace PrjDoc.Tests
             Assert.Equal(new[] { "データの変更がありますが、データエラーのため登録できません。\n\nデータを破棄して終了しますか？" }, answers.Texts);
             Assert.False(form.Visible);
         }
+
+        [Fact]
+        public void マスター_登録中の二度目の登録は送らず閉じる時の登録の失敗は知らせて確認する()
+        {
+            NewDatabase();
+            Sql("INSERT INTO 発信人 VALUES (1, '教務課')");
+            var (form, grid) = OpenMaster(DBName.発信人);
+            using var _ = form;
+            using var answers = new MessageBoxAnswers(DialogResult.Yes);
+            Type(grid, grid.Rows[grid.NewRowIndex].Cells["Name"], "財務課");
+            grid.CurrentCell = grid.Rows[0].Cells["Name"];                // a click on row 1
+            Call(form, "Cmd_Enter_Click", null, null);   // F5 twice, the second while the save runs
+            Call(form, "Cmd_Enter_Click", null, null);
+            Pump(() => answers.Texts.Count == 1);
+            Settle();
+            Assert.Equal(new[] { "登録しました。" }, answers.Texts);
+            Assert.Equal(new[] { "1:教務課", "2:財務課" }, Saved(DBName.発信人));
+
+            Type(grid, grid.Rows[0].Cells["Name"], "教務部");
+            using (Locked())
+            {
+                Click(form, "Cmd_Close");   // 登録して終了: Yes; the save fails; 終了しますか: Yes
+                Pump(() => answers.Texts.Count == 4, 30000);
+            }
+            Assert.Equal("データの変更がありますが、登録されていません。\n\n終了しますか？", answers.Texts[3]);
+            Assert.False(form.Visible);
+        }
     }
 }

@@ -363,6 +363,7 @@ namespace PrjDoc.Tests
             var grid = Field<DataGridView>(form, "dataGridView1");
             grid.Rows[0].Cells["題名"].Value = "変更";
             grid.CurrentCell = grid.Rows[1].Cells["題名"];   // the user moves on to another row
+            Field<TextBox>(form, "TxtSerch").Text = "予算";    // and closes while that search still runs
             using (var answers = new MessageBoxAnswers(DialogResult.Cancel))
             {
                 form.Close();
@@ -376,6 +377,19 @@ namespace PrjDoc.Tests
             Assert.Null(Field<DataTable>(form, "_DataTable").GetChanges());
             form.Close();
             Assert.False(form.Visible);
+        }
+
+        [Fact]
+        public void 文書_読めない時は知らせて画面を閉じる()
+        {
+            Data();
+            using var answers = new MessageBoxAnswers();
+            using (Locked())                               // another user writing the database
+            {
+                using var form = Open(new FormSerch());
+                Pump(() => answers.Texts.Count == 1, 30000);
+                Assert.False(form.Visible);
+            }
         }
     }
 }

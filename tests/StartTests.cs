@@ -86,6 +86,19 @@ namespace PrjDoc.Tests
         }
 
         [Fact]
+        public void データベース_表の列が変わった時だけ作り直し行を残す()
+        {
+            NewDatabase();
+            Sql("INSERT INTO 配布先 (rowid, ID, Name) VALUES (9, 1, '総務課')",
+                "DROP TABLE 保存年", "CREATE TABLE 保存年 (ID TEXT, Name TEXT, 旧 TEXT)", "INSERT INTO 保存年 VALUES ('5', '5年', 'x')");
+            Wait(ClsDB.TableCheckAsync(DBName.配布先));   // the columns it is made with: left as it is
+            Wait(ClsDB.TableCheckAsync(DBName.保存年));   // an older layout: made anew, with its rows
+            var tables = ClsDB.ExecuteQuery(new[] { ("SELECT rowid, * FROM 配布先", "配布先"), ("SELECT * FROM 保存年", "保存年") }).ToList();
+            Assert.Equal("9:1:総務課", string.Join(":", tables[0].Rows[0].ItemArray));
+            Assert.Equal("5:5年", string.Join(":", tables[1].Rows.Cast<System.Data.DataRow>().Single().ItemArray));
+        }
+
+        [Fact]
         public void 起動_データベースが無い場合は未選択と表示し画面を開かない()
         {
             NewDatabase();

@@ -41,6 +41,15 @@ namespace PrjDoc.Tests
             return file;
         }
 
+        /// <summary>Another user's write on the selected database, which holds it locked until disposed.</summary>
+        public static IDisposable Locked()
+        {
+            var cn = new System.Data.SQLite.SQLiteConnection(ClsDB.GetConnectionString());
+            cn.Open();
+            using (var cmd = new System.Data.SQLite.SQLiteCommand("BEGIN EXCLUSIVE", cn)) cmd.ExecuteNonQuery();
+            return cn;
+        }
+
         /// <summary>Runs SQL on the selected database (test data).</summary>
         public static void Sql(params string[] sql) => ClsDB.ExecuteNonQuery(sql);
 

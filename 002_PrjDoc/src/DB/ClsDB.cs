@@ -65,7 +65,9 @@ namespace PrjDoc.DB
             // if a later step fails the table stays empty.
             await Execute_SQLAsync(dBName, $"DROP TABLE [{TableName[dBName]}]");
             AddTable(DBPathName, dBName);
-            var NewSchemaDataTable = await SelectDB_SchemaAsync(dBName);
+            // With rowid, as DB_ProcAsync's INSERT names it; the old rows have none, so it is left
+            // to SQLite.
+            var NewSchemaDataTable = await SelectDB_SchemaAsync(dBName, true);
             foreach (DataRow row in OldDataTable.Rows)
             {
                 // The rows added here are in the Added state, so DB_ProcAsync turns every one into
@@ -191,7 +193,7 @@ namespace PrjDoc.DB
         {
             List<DataTable_Base> dts = new List<DataTable_Base>();
             using (var cn = new SQLiteConnection(GetConnectionString(FileName)))
-            using (var cmd = new SQLiteCommand())
+            using (var cmd = new SQLiteCommand(cn))
             using (var da = new SQLiteDataAdapter((string)null, cn))
             {
                 foreach (var item in querys)
@@ -525,22 +527,22 @@ namespace PrjDoc.DB
             { DBName.文書CSV取込, new List<string> { "年度", "発行番号", "発行日付", "受付日付", "発送日付", "発信人", "受信人", "題名", "大分類", "中分類", "小分類", "保存期限", "回答期限", "出張日付1", "記号1", "出張日付2", "記号2", "出張日付3", "記号3", "出張日付4", "開催地", "場所", "出会者1", "出会者2", "配布先", "その他", "備考", "配布日付", "発送方法", "伺い内容" } }
             };
         /// <summary>
-        /// DBNamesの名前をSELECTで取り出せるリスト形式に変換　読み込む場合
+        /// DBNamesの名前をSELECTで取り出せるリスト形式に変換　読み込む場合（TableMakeSQL の列名）
         /// </summary>
         /// <param name="dBName"></param>
         /// <returns></returns>
         public static readonly IReadOnlyDictionary<DBName, IList<string>> FieldName = new Dictionary<DBName, IList<string>>
         {
-            { DBName.発信人, new List<string> { "コード", "発信人" } },
-            { DBName.受信人, new List<string> { "コード", "受信人" } },
-            { DBName.場所, new List<string> { "コード", "場所" } },
-            { DBName.開催地, new List<string> { "コード", "開催地" } },
-            { DBName.配布先, new List<string> { "コード", "配布先" } },
-            { DBName.大分類, new List<string> { "コード","大分類名"} },
-            { DBName.中分類, new List<string> { "大分類コード","コード", "中分類名"} },
-            { DBName.小分類, new List<string> { "大分類コード", "中分類コード","小分類コード", "分類名", "簿番", "簿冊名", "保管期間", "保管庫番号", "備　考", "係　名" } },
-            { DBName.保存年, new List<string> { "コード", "保存年" } },
-            { DBName.定型文, new List<string> { "定型区分コード","コード", "定型文" } }
+            { DBName.発信人, new List<string> { "ID", "Name" } },
+            { DBName.受信人, new List<string> { "ID", "Name" } },
+            { DBName.場所, new List<string> { "ID", "Name" } },
+            { DBName.開催地, new List<string> { "ID", "Name" } },
+            { DBName.配布先, new List<string> { "ID", "Name" } },
+            { DBName.大分類, new List<string> { "ID","Name"} },
+            { DBName.中分類, new List<string> { "ID","ID2", "Name"} },
+            { DBName.小分類, new List<string> { "ID", "ID2","ID3", "大分類", "中分類", "簿番", "Name", "簿冊名", "保存期間", "保管庫番号", "備考", "係名" } },
+            { DBName.保存年, new List<string> { "ID", "Name" } },
+            { DBName.定型文, new List<string> { "ID","ID2", "定型文" } }
         };
         /// <summary>
         /// 各テーブルの生成SQL

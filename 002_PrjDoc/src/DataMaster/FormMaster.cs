@@ -524,9 +524,18 @@ namespace PrjDoc.DataMaster
                     case DialogResult.Cancel:
                         break;
                     case DialogResult.Yes:
-                        // Close is called even if the save reports failure. The changes are then
-                        // still pending, so FormClosing asks again.
-                        await this.DB_Update();
+                        // Close is called even if the save reports failure or throws. The changes
+                        // are then still pending, so FormClosing asks again. Kept in the field, as
+                        // 登録 does, so that FormClosing refuses to close while the save runs.
+                        DBUpdateTask = this.DB_Update();
+                        try
+                        {
+                            await DBUpdateTask;
+                        }
+                        catch (Exception ex)
+                        {
+                            _ = System.Windows.Forms.MessageBox.Show(ex.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                        }
                         this.Close();
                         break;
                     case DialogResult.No:

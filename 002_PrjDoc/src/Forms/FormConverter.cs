@@ -119,7 +119,9 @@ namespace PrjDoc.Forms
             // reports from a worker thread.
             var progress = new Progress<int>(ShowProgress);
 
-            CmdCopy.Enabled = false;
+            // The files cannot be changed while the copy reads their paths.
+            CmdCopy.Enabled = CmdBaseFile.Enabled = CmdNewFile.Enabled = false;
+            tbBaseFile.ReadOnly = tbNewFile.ReadOnly = true;
 
             try
             {
@@ -141,7 +143,8 @@ namespace PrjDoc.Forms
 
                 CopyTask = null;
 
-                CmdCopy.Enabled = true;
+                CmdCopy.Enabled = CmdBaseFile.Enabled = CmdNewFile.Enabled = true;
+                tbBaseFile.ReadOnly = tbNewFile.ReadOnly = false;
             }
         }
 
@@ -192,7 +195,7 @@ namespace PrjDoc.Forms
                     ClsDB.ExecuteNonQuery("DELETE FROM 文書", tbNewFile.Text);
                     DataCopy();
 
-                    DB_Proc(tbNewFile.Text, item.Value.NewTable, DataTableB);
+                    if (!DB_Proc(tbNewFile.Text, item.Value.NewTable, DataTableB)) throw new Exception(item.Value.NewTable + "の登録に失敗しました。");
                 }
                 else if (item.Value.NewTable == "分類")
                 {
@@ -222,7 +225,7 @@ namespace PrjDoc.Forms
                     // empty.
                     ClsDB.ExecuteNonQuery("DELETE FROM " + item.Value.NewTable, tbNewFile.Text);
 
-                    DB_Proc(tbNewFile.Text, item.Value.NewTable, DataTableB);
+                    if (!DB_Proc(tbNewFile.Text, item.Value.NewTable, DataTableB)) throw new Exception(item.Value.NewTable + "の登録に失敗しました。");
                 }
             }
         }
@@ -411,9 +414,9 @@ namespace PrjDoc.Forms
                 "DELETE FROM 小分類;"
             }, tbNewFile.Text) ;
 
-            var dt1 = ClsDB.ExecuteQuery("SELECT * FROM 大分類 Limit 0");
-            var dt2 = ClsDB.ExecuteQuery("SELECT * FROM 中分類 Limit 0");
-            var dt3 = ClsDB.ExecuteQuery("SELECT * FROM 小分類 Limit 0");
+            var dt1 = ClsDB.ExecuteQuery("SELECT * FROM 大分類 Limit 0", tbNewFile.Text);
+            var dt2 = ClsDB.ExecuteQuery("SELECT * FROM 中分類 Limit 0", tbNewFile.Text);
+            var dt3 = ClsDB.ExecuteQuery("SELECT * FROM 小分類 Limit 0", tbNewFile.Text);
 
             var dt1ID = new Dictionary<string, string>();
             var dt2ID = new Dictionary<(string, string), string>();
@@ -478,9 +481,8 @@ namespace PrjDoc.Forms
                 dt3.Rows.Add(r2);
             }
 
-            DB_Proc(tbNewFile.Text, "大分類", dt1);
-            DB_Proc(tbNewFile.Text, "中分類", dt2);
-            DB_Proc(tbNewFile.Text, "小分類", dt3);
+            if (!DB_Proc(tbNewFile.Text, "大分類", dt1) || !DB_Proc(tbNewFile.Text, "中分類", dt2) || !DB_Proc(tbNewFile.Text, "小分類", dt3))
+                throw new Exception("分類の登録に失敗しました。");
         }
 
         #region DB_Proc
@@ -661,7 +663,8 @@ namespace PrjDoc.Forms
             switch (e.KeyCode)
             {
                 case Keys.F5:
-                    CmdCopy_Click(CmdCopy, new EventArgs());
+                    // Not while a copy runs, as the disabled button.
+                    if (CmdCopy.Enabled) CmdCopy_Click(CmdCopy, new EventArgs());
                     break;
 
                 case Keys.F10:

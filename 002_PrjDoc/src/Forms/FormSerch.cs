@@ -528,8 +528,12 @@ namespace PrjDoc.Forms
             {
                 await task;
             }
-            catch
+            catch (Exception ex)
             {
+                // A year list or rows that cannot be read are told, and the screen, which cannot
+                // work without them, is closed (enabled first: Mono closes no disabled form); a
+                // close during the load passes silently.
+                if (!token.IsCancellationRequested) { MessageBox.Show(ex.Message); Enabled = true; Close(); }
                 return;
             }
 
@@ -539,7 +543,7 @@ namespace PrjDoc.Forms
             }
             catch (Exception ex)
             {
-                Console.WriteLine(ex.Message);
+                if (!token.IsCancellationRequested) { MessageBox.Show(ex.Message); Enabled = true; Close(); }
                 return;
             }
 
@@ -1382,12 +1386,6 @@ namespace PrjDoc.Forms
         [SuppressMessage("Reliability", "CA2012:#.をアクティブ化", Justification = "対処不要のため")]
         private void FormSerch_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (!(Cts is null))
-            {
-                Cts.Cancel();
-                return;
-            }
-
             if (!(DBUpdateTask?.IsCompleted ?? true))
             {
                 MessageBox.Show("データベース登録中です。", "確認", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -1407,6 +1405,14 @@ namespace PrjDoc.Forms
                 {
                     DataTable.RejectChanges();
                 }
+            }
+
+            // A search or load still running is stopped only once the screen is to close, after
+            // the question on unsaved changes.
+            if (!(Cts is null))
+            {
+                Cts.Cancel();
+                return;
             }
 
             foreach (DataGridViewColumn Column in dataGridView1.Columns)

@@ -357,8 +357,9 @@ System.Security.Permissions.UIPermissionWindow.AllWindows)]
         private async void Common_TextChanged(object sender, EventArgs e)
         {
             // out writes the field Nendo here, which DataTableIi depends on. TextSerch and
-            // SetRowfilter parse into locals of the same name instead.
-            if (!int.TryParse((CmbNendo.SelectedItem as CommonComboBoxItem).Value, out Nendo))
+            // SetRowfilter parse into locals of the same name instead. Before the year list is
+            // loaded there is no year, and nothing is done.
+            if (!int.TryParse((CmbNendo.SelectedItem as CommonComboBoxItem)?.Value, out Nendo))
                 return;
 
             try

@@ -211,9 +211,11 @@ namespace PrjDoc.Forms
             ClsDB.ExecuteNonQuery("DELETE FROM 中分類");
 
             // The schema tables start empty, so every row added above is in the Added state and
-            // GetChanges returns all of them.
-            await ClsDataMasterDB.DB_Proc(DBName.大分類, 大分類.GetChanges());
-            await ClsDataMasterDB.DB_Proc(DBName.中分類, 中分類.GetChanges());
+            // GetChanges returns all of them. A failure stops the save before 小分類 is written
+            // and is shown; the edits stay pending, so a later save rebuilds both tables.
+            if (!await ClsDataMasterDB.DB_Proc(DBName.大分類, 大分類.GetChanges())
+                || !await ClsDataMasterDB.DB_Proc(DBName.中分類, 中分類.GetChanges()))
+                throw new Exception("大分類・中分類の登録に失敗しました。");
         }
 
         private void DataTable_ColumnChanged(object sender, DataColumnChangeEventArgs e)
@@ -512,6 +514,9 @@ namespace PrjDoc.Forms
 
         private async void Cmd_Enter_Click(object sender, EventArgs e)
         {
+            // While a save is still running, F5 or the button sends nothing again.
+            if (DBUpdateTask?.IsCompleted == false) return;
+
             // フォーカスが残っている場合、CurrentChanged イベントが発生しないため
             this.Validate();
 
@@ -599,8 +604,18 @@ namespace PrjDoc.Forms
                 {
                     case DialogResult.Yes:
                         // After a successful save no changes remain and FormClosing closes without
-                        // asking. If the save did not succeed, FormClosing asks again.
-                        await DB_Update();
+                        // asking. If the save did not succeed or threw, FormClosing asks again.
+                        // Kept in the field, as 登録 does, so that FormClosing refuses to close
+                        // while the save runs.
+                        DBUpdateTask = DB_Update();
+                        try
+                        {
+                            await DBUpdateTask;
+                        }
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show(ex.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        }
 
                         Close();
 

@@ -300,6 +300,8 @@ namespace PrjDoc.Forms
         //──────登録ボタン
         private async void Cmd_Enter_Click(object sender, EventArgs e)
         {
+            // While a save is still running, F5 or the button sends nothing again.
+            if (this.DBUpdateTask?.IsCompleted == false) return;
             // Commits any cell still being edited, so HasErrors sees the latest input.
             this.Validate();
 
@@ -353,9 +355,18 @@ namespace PrjDoc.Forms
                 switch (MessageBox.Show("データの変更がありますが、登録されていません。\n\n登録して終了しますか？", "確認", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button3))
                 {
                     case DialogResult.Yes:
-                        // If the save fails, the changes remain, and FormClosing asks again before
-                        // the form closes.
-                        await this.DB_Update();
+                        // If the save fails or throws, the changes remain, and FormClosing asks
+                        // again before the form closes. Kept in the field, as 登録 does, so that
+                        // FormClosing refuses to close while the save runs.
+                        this.DBUpdateTask = this.DB_Update();
+                        try
+                        {
+                            await DBUpdateTask;
+                        }
+                        catch (Exception ex)
+                        {
+                            _ = MessageBox.Show(ex.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        }
                         this.Close();
                         break;
                     case DialogResult.No:

@@ -80,7 +80,7 @@ namespace PrjDoc.Forms
 		/// <returns></returns>
 		private async Task SelectFolder()
 		{
-			var FBD = new FolderBrowserDialog
+			using var FBD = new FolderBrowserDialog
 			{
 				SelectedPath = FolderName,
 				Description = "データベースフォルダーの選択",
@@ -189,7 +189,7 @@ namespace PrjDoc.Forms
 		private async void
 			CreateNewDB()
 		{
-			var SFD = new SaveFileDialog
+			using var SFD = new SaveFileDialog
 			{
 				OverwritePrompt = false,
 				FileName = "文書_" + DateTime.Today.Year.ToString() + ".db",
@@ -296,7 +296,7 @@ namespace PrjDoc.Forms
 		}
 		private void 基本データベースの選択ToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			var OFD = new OpenFileDialog
+			using var OFD = new OpenFileDialog
 			{
 				FileName = "Kihon.db",
 				InitialDirectory = StaticDB.KihonDBFolderPath,

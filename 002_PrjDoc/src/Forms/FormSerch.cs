@@ -563,7 +563,8 @@ namespace PrjDoc.Forms
 
         private void DataTable_ColumnChanging(object sender, DataColumnChangeEventArgs e)
         {
-            if (DateTime.TryParse(e.ProposedValue?.ToString(), out DateTime d))
+            // Only a date column takes the value as a date (out of the calendar's range: empty).
+            if (e.Column.DataType == typeof(DateTime) && DateTime.TryParse(e.ProposedValue?.ToString(), out DateTime d))
             {
                 if (d >= Common.Common.MinSupportedDateTime && d <= Common.Common.MaxSupportedDateTime) e.ProposedValue = d;
                 else e.ProposedValue = DBNull.Value;

@@ -681,7 +681,7 @@ System.Security.Permissions.UIPermissionWindow.AllWindows)]
             // selection order.
             report.Fill(new ReportDataSource(new DataView(dataTable) { Sort = "bango, edaban" }.ToTable()));
 
-            FmPrintPreview preview = new FmPrintPreview(new Printer(report.GetPages()));
+            using FmPrintPreview preview = new FmPrintPreview(new Printer(report.GetPages()));
             preview.StartUpZoomFit = true;
             preview.ShowDialog();
         }
@@ -811,7 +811,7 @@ System.Security.Permissions.UIPermissionWindow.AllWindows)]
 
             Report report = new Report(jp.co.systembase.json.Json.Read(layoutName));
             report.Fill(new ReportDataSource(new DataView(dataTable) { Sort = "bango, edaban" }.ToTable()));
-            FmPrintPreview preview = new FmPrintPreview(new Printer(report.GetPages()));
+            using FmPrintPreview preview = new FmPrintPreview(new Printer(report.GetPages()));
             preview.StartUpZoomFit = true;
             preview.ShowDialog();
         }

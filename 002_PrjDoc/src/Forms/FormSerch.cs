@@ -527,22 +527,13 @@ namespace PrjDoc.Forms
             try
             {
                 await task;
+                await DataTableIniAsync(token);
             }
             catch (Exception ex)
             {
                 // A year list or rows that cannot be read are told, and the screen, which cannot
                 // work without them, is closed (enabled first: Mono closes no disabled form); a
                 // close during the load passes silently.
-                if (!token.IsCancellationRequested) { MessageBox.Show(ex.Message); Enabled = true; Close(); }
-                return;
-            }
-
-            try
-            {
-                await DataTableIniAsync(token);
-            }
-            catch (Exception ex)
-            {
                 if (!token.IsCancellationRequested) { MessageBox.Show(ex.Message); Enabled = true; Close(); }
                 return;
             }

@@ -40,8 +40,8 @@ namespace ClasslLibrary
 			using(var borderPen = new Pen(Color.DarkGray, 1))
 				pe.Graphics.DrawPath(borderPen, path);
 
-			// ChakRectangle上に×描く
-			Rectangle ChakRectangle = Rectangle.Inflate
+			// CrossRectangle上に×描く
+			Rectangle CrossRectangle = Rectangle.Inflate
 				(
 				new Rectangle(0, 0, Height, Height),
 				-(int)((double)Height / 1.5),
@@ -49,12 +49,12 @@ namespace ClasslLibrary
 				);
 
 			// The X is inset by Height/1.5 on each side, e.g. Height 30 gives an inset of 20.
-			ChakRectangle.Location = new Point(ChakRectangle.Location.X, ChakRectangle.Location.Y);
+			CrossRectangle.Location = new Point(CrossRectangle.Location.X, CrossRectangle.Location.Y);
 
 			using (var pen = new Pen(ForeColor, 2))
 			{
-				pe.Graphics.DrawLine(pen, new Point(ChakRectangle.X, ChakRectangle.Y), new Point(ChakRectangle.Right, ChakRectangle.Bottom));
-				pe.Graphics.DrawLine(pen, new Point(ChakRectangle.Right, ChakRectangle.Top), new Point(ChakRectangle.Left, ChakRectangle.Bottom));
+				pe.Graphics.DrawLine(pen, new Point(CrossRectangle.X, CrossRectangle.Y), new Point(CrossRectangle.Right, CrossRectangle.Bottom));
+				pe.Graphics.DrawLine(pen, new Point(CrossRectangle.Right, CrossRectangle.Top), new Point(CrossRectangle.Left, CrossRectangle.Bottom));
 			}
 		}
 
@@ -67,10 +67,10 @@ namespace ClasslLibrary
 			path = new GraphicsPath();
 			path.StartFigure();
 			path.AddEllipse(Rectangle.Inflate(new Rectangle(0, 0, Height, Height), -3, -3));
-			RejionUpdate();
+			RegionUpdate();
 		}
 
-		private void RejionUpdate()
+		private void RegionUpdate()
 		{
 			using GraphicsPath path = new GraphicsPath();
 			path.StartFigure();

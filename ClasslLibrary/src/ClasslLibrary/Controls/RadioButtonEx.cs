@@ -226,7 +226,7 @@ namespace ClasslLibrary.Controls
             pe.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 
             // The border is blue while the pointer is over the button and grey otherwise.
-            var forePen = IsMouseEnter ? Color.FromArgb(0, 120, 212) : Color.FromArgb(201, 201, 201);
+            var borderColor = IsMouseEnter ? Color.FromArgb(0, 120, 212) : Color.FromArgb(201, 201, 201);
 
             // The fill is inset 2 px and the border 1 px, each then shrunk 1 px more. For a 100×30
             // button the fill is 95×25 at (2,2) and the border 97×27 at (1,1), whatever part of it
@@ -238,7 +238,7 @@ namespace ClasslLibrary.Controls
             // the border match the container. This needs a parent.
             using var parentBrush = new SolidBrush(this.Parent.BackColor);
             using var backBrush = new SolidBrush(this.BackColor);
-            using var pen = new Pen(forePen, 1);
+            using var pen = new Pen(borderColor, 1);
             pe.Graphics.FillRectangle(parentBrush, this.ClientRectangle);
             pe.Graphics.FillRectangle(backBrush, backRec);
             pe.Graphics.DrawRectangle(pen, foreRec);

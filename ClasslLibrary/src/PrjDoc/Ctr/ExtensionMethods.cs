@@ -44,9 +44,9 @@ namespace PrjDoc.Ctr
             {
                 // Only a two-digit year of exactly "01" becomes 元. For example, era year 1 gives
                 // "<era> 元 年", and 10 stays "10".
-                return date.ToGengou_Knaji_String(nendo_Flag) + " " + date.ToWarekiYearString(nendo_Flag).Replace("01", "元") + " 年";
+                return date.ToGengou_Kanji_String(nendo_Flag) + " " + date.ToWarekiYearString(nendo_Flag).Replace("01", "元") + " 年";
             }
-            return date.ToGengou_Knaji_String() + " " + date.ToWarekiYearString().Replace("01", "元") + " 年";
+            return date.ToGengou_Kanji_String() + " " + date.ToWarekiYearString().Replace("01", "元") + " 年";
         }
         #endregion
         #region 元号文字列の取得メソッド
@@ -89,7 +89,7 @@ namespace PrjDoc.Ctr
         /// <param name="date">日時。</param>
         /// <param name="nendo_Flag">真：年度日時（年がまたぐ三か月は前年度）。偽：暦。</param>
         /// <returns>その日時の系列文字列。</returns>
-        public static string ToGengou_Knaji_String(this DateTime date, bool nendo_Flag = false)
+        public static string ToGengou_Kanji_String(this DateTime date, bool nendo_Flag = false)
         {
             DateTime function_datetime = date;
             if (nendo_Flag && (function_datetime.Month >= 1 && function_datetime.Month <= 3))

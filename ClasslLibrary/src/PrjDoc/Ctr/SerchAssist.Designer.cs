@@ -85,7 +85,7 @@ namespace PrjDoc.Ctr
             this.Lbl1.Text = "すべて";
             this.Lbl1.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.Lbl1.CheckedChanged += new System.EventHandler(this.Common_CheckedChanged);
-            this.Lbl1.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Lbl9_MouseMove);
+            this.Lbl1.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Common_MouseMove);
             // 
             // Lbl2
             // 
@@ -99,7 +99,7 @@ namespace PrjDoc.Ctr
             this.Lbl2.Text = "通　常";
             this.Lbl2.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.Lbl2.CheckedChanged += new System.EventHandler(this.Common_CheckedChanged);
-            this.Lbl2.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Lbl9_MouseMove);
+            this.Lbl2.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Common_MouseMove);
             // 
             // Lbl9
             // 
@@ -113,7 +113,7 @@ namespace PrjDoc.Ctr
             this.Lbl9.Text = "内　容";
             this.Lbl9.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.Lbl9.CheckedChanged += new System.EventHandler(this.Common_CheckedChanged);
-            this.Lbl9.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Lbl9_MouseMove);
+            this.Lbl9.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Common_MouseMove);
             // 
             // Lbl3
             // 
@@ -127,7 +127,7 @@ namespace PrjDoc.Ctr
             this.Lbl3.Text = "発行日付";
             this.Lbl3.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.Lbl3.CheckedChanged += new System.EventHandler(this.Common_CheckedChanged);
-            this.Lbl3.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Lbl9_MouseMove);
+            this.Lbl3.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Common_MouseMove);
             // 
             // Lbl8
             // 
@@ -141,7 +141,7 @@ namespace PrjDoc.Ctr
             this.Lbl8.Text = "人　物";
             this.Lbl8.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.Lbl8.CheckedChanged += new System.EventHandler(this.Common_CheckedChanged);
-            this.Lbl8.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Lbl9_MouseMove);
+            this.Lbl8.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Common_MouseMove);
             // 
             // Lbl4
             // 
@@ -155,7 +155,7 @@ namespace PrjDoc.Ctr
             this.Lbl4.Text = "日　付";
             this.Lbl4.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.Lbl4.CheckedChanged += new System.EventHandler(this.Common_CheckedChanged);
-            this.Lbl4.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Lbl9_MouseMove);
+            this.Lbl4.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Common_MouseMove);
             // 
             // Lbl7
             // 
@@ -169,7 +169,7 @@ namespace PrjDoc.Ctr
             this.Lbl7.Text = "配布先";
             this.Lbl7.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.Lbl7.CheckedChanged += new System.EventHandler(this.Common_CheckedChanged);
-            this.Lbl7.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Lbl9_MouseMove);
+            this.Lbl7.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Common_MouseMove);
             // 
             // Lbl5
             // 
@@ -183,7 +183,7 @@ namespace PrjDoc.Ctr
             this.Lbl5.Text = "番　号";
             this.Lbl5.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.Lbl5.CheckedChanged += new System.EventHandler(this.Common_CheckedChanged);
-            this.Lbl5.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Lbl9_MouseMove);
+            this.Lbl5.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Common_MouseMove);
             // 
             // Lbl6
             // 
@@ -197,7 +197,7 @@ namespace PrjDoc.Ctr
             this.Lbl6.Text = "場　所";
             this.Lbl6.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.Lbl6.CheckedChanged += new System.EventHandler(this.Common_CheckedChanged);
-            this.Lbl6.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Lbl9_MouseMove);
+            this.Lbl6.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Common_MouseMove);
             // 
             // SerchAssist
             // 

@@ -11,7 +11,7 @@ namespace PrjDoc.Ctr
 
         #region メンバー
 
-        Dictionary<LabelEx, string> LabelCptionDic = new Dictionary<LabelEx, string>();
+        Dictionary<LabelEx, string> LabelCaptionDic = new Dictionary<LabelEx, string>();
         Dictionary<object, int> ControlDic = new Dictionary<object, int>();
 
         #endregion メンバー
@@ -23,8 +23,8 @@ namespace PrjDoc.Ctr
             InitializeComponent();
 
             // Runs after InitializeComponent because the labels are null before it, and a null
-            // dictionary key throws. Every label wired to Lbl9_MouseMove needs an entry here.
-            this.LabelCptionDic = new Dictionary<LabelEx, string>()
+            // dictionary key throws. Every label wired to Common_MouseMove needs an entry here.
+            this.LabelCaptionDic = new Dictionary<LabelEx, string>()
             {
                 { Lbl1, "【 すべて 】のデータを検索します。" },
                 { Lbl2, "【 文書番号・発行番号・題名・配布先 】のデータを検索します。" },
@@ -88,10 +88,10 @@ namespace PrjDoc.Ctr
         /// <summary>
         /// マウスカーソルが上に乗った時
         /// </summary>
-        private void Lbl9_MouseMove(object sender, MouseEventArgs e)
+        private void Common_MouseMove(object sender, MouseEventArgs e)
         {
             // Throws if a label without a caption entry is wired to this handler.
-            this.LblExplanation.Text = this.LabelCptionDic[(LabelEx)sender];
+            this.LblExplanation.Text = this.LabelCaptionDic[(LabelEx)sender];
         }
 
         /// <summary>

@@ -41,15 +41,13 @@ namespace ClasslLibrary
 				pe.Graphics.DrawPath(borderPen, path);
 
 			// CrossRectangle上に×描く
+			// The X is inset by Height/1.5 on each side, e.g. Height 30 gives an inset of 20.
 			Rectangle CrossRectangle = Rectangle.Inflate
 				(
 				new Rectangle(0, 0, Height, Height),
-				-(int)((double)Height / 1.5),
-				-(int)((double)Height / 1.5)
+				-(int)(Height / 1.5),
+				-(int)(Height / 1.5)
 				);
-
-			// The X is inset by Height/1.5 on each side, e.g. Height 30 gives an inset of 20.
-			CrossRectangle.Location = new Point(CrossRectangle.Location.X, CrossRectangle.Location.Y);
 
 			using (var pen = new Pen(ForeColor, 2))
 			{

@@ -92,12 +92,6 @@ namespace ClasslLibrary
 		#endregion
 
 
-		/// <summary>
-		/// Caches the prefix length once; "Disable_" gives 8.
-		/// </summary>
-		static int? _Length = null;
-		static int Length => _Length ??= "Disable_".Length;
-
 		/// <summary>呼び出し元のメソッド名を取得する</summary>
 		/// <param name="Name"></param>
 		/// <returns></returns>
@@ -105,7 +99,7 @@ namespace ClasslLibrary
 		{
 			// Only a leading "Disable_" is removed, so "Disable_OnEnter" becomes "OnEnter" and any
 			// other name is returned unchanged.
-			return Name.StartsWith("Disable_") ? Name.Remove(0, Length) : Name;
+			return Name.StartsWith("Disable_") ? Name.Remove(0, "Disable_".Length) : Name;
 		}
 	}
 }

@@ -158,22 +158,21 @@ namespace PrjDoc.Ctr
         private Font GetFont(Graphics graphics, string str, Font font)
         {
             TextFormatFlags flags = TextFormatFlags.NoPadding;
-            using var tfont = (Font)font.Clone();
             // Steps down from the current size by 0.5 pt and stops at 5 pt. For example, 12 pt
             // tries 12, 11.5, … 5. Only family and size carry over, so the style of the control's
             // font is not kept.
-            for (float ivar = tfont.Size; ivar >= 5; ivar -= 0.5f)
+            for (float ivar = font.Size; ivar >= 5; ivar -= 0.5f)
             {
-                using var stepFont = new Font(tfont.FontFamily, ivar);
+                using var stepFont = new Font(font.FontFamily, ivar);
                 var tex = TextRenderer.MeasureText(graphics, str, stepFont, new Size(Int32.MaxValue, Int32.MaxValue), flags);
                 // The whole text must fit inside the full control size; Padding is not subtracted.
                 if (tex.Width <= this.Width && tex.Height <= this.Height)
                 {
-                    return new Font(tfont.FontFamily, ivar);
+                    return new Font(font.FontFamily, ivar);
                 }
             }
             // Returned even if the text still does not fit at 5 pt.
-            return new Font(tfont.FontFamily, 5);
+            return new Font(font.FontFamily, 5);
         }
         #region The Component Designer generated code
 

@@ -35,10 +35,10 @@ namespace PrjDoc
            // StartupPath＝アプリのインストールフォルダ（exeがある場所）を調べ
            // その直下に Sp系.config（例：Sp1.exe の隣が Sp1.config）があるか をチェック
 
-            string exe = Path.Combine(AppPath, GetConfigPath("Sp"));
+            string config = Path.Combine(AppPath, GetConfigPath("Sp"));
             
             // Sp1.config が存在するなら true
-            return File.Exists(exe);
+            return File.Exists(config);
         }
 
         // ★ config のフルパス（共通アプリデータフォルダ）

@@ -72,11 +72,11 @@ namespace PrjDoc
             if (nendo_Flag == true)
             {
                 //元号記号 + 年 + 年を付けて文字を返す
-                return ToGengou_Knaji_String(date, nendo_Flag) + " " + ToWarekiYearString(date, nendo_Flag).Replace("01", "元") + " 年";
+                return ToGengou_Kanji_String(date, nendo_Flag) + " " + ToWarekiYearString(date, nendo_Flag).Replace("01", "元") + " 年";
             }
             else
             {
-                return ToGengou_Knaji_String(date) + " " + ToWarekiYearString(date).Replace("01", "元") + " 年";
+                return ToGengou_Kanji_String(date) + " " + ToWarekiYearString(date).Replace("01", "元") + " 年";
             }
         }
 
@@ -121,7 +121,7 @@ namespace PrjDoc
         /// <param name="date">System.DateTime型</param>
         /// <param name="nendo_Flag">年度ボタンが押されている際には true</param>
         /// <returns>例　→　(令和、昭和、大正、平成、明治)　</returns>
-        public static string ToGengou_Knaji_String(this DateTime date, bool nendo_Flag = false)
+        public static string ToGengou_Kanji_String(this DateTime date, bool nendo_Flag = false)
         {
             //年度ボタンが押されていて、その月が1月～3月だったら + 1
             //取得する値は元号に合わせた和暦をだしたいため - 1にしたい
@@ -155,7 +155,7 @@ namespace PrjDoc
             //取得する値は元号に合わせた和暦をだしたいため - 1にしたい
             if (nendo_Flag && date.Month >= 1 && date.Month <= 3)
             {
-                // This shift must match ToGengou_Knaji_String so the era name and the year stay
+                // This shift must match ToGengou_Kanji_String so the era name and the year stay
                 // consistent in fiscal mode.
                 date = date.AddYears(-1);
             }

@@ -18,7 +18,7 @@ namespace PrjDoc.Common
         /// </summary>
         /// <param name="path">パス（未選択の場合は null）</param>
         /// <returns></returns>
-        public static string NetworkPathCovert(string path)
+        public static string NetworkPathConvert(string path)
             => path != null && path.StartsWith(@"\\") ? @"\\" + path : path;
 
         /// <summary>

@@ -93,7 +93,7 @@ namespace PrjDoc.DB
         /// <param name="DBFilePath"></param>
         /// <returns></returns>
         public static string GetConnectionString(string DBFilePath = null)
-            => @$"Data Source={NetworkPathCovert(DBFilePath ?? DBPathName)};";
+            => @$"Data Source={NetworkPathConvert(DBFilePath ?? DBPathName)};";
         /// <summary>
         /// Execute_NonQuery
         /// </summary>
@@ -821,13 +821,13 @@ namespace PrjDoc.DB
         /// DBにテーブルを追加する処理　
         /// ファイル名、存在しない場合は生成して接続。
         /// </summary>
-        /// <param name="_FIleName"></param>
+        /// <param name="_FileName"></param>
         /// <param name="dBName"></param>
         /// <returns></returns>
-        public static bool AddTable(string _FIleName, DBName dBName)
+        public static bool AddTable(string _FileName, DBName dBName)
         {
             var result = false;
-            using (var cn = new SQLiteConnection(GetConnectionString(_FIleName)))
+            using (var cn = new SQLiteConnection(GetConnectionString(_FileName)))
             {
                 cn.Open();
                 try
@@ -845,17 +845,17 @@ namespace PrjDoc.DB
         /// <summary>
         /// 新しいデータベースファイル名を指定し生成
         /// </summary>
-        /// <param name="_FIleName"></param>
+        /// <param name="_FileName"></param>
         /// <param name="dBName"></param>
         /// <returns></returns>
-        public static async Task<bool> CreateNewDBAsync(string _FIleName, DBName dBName)
+        public static async Task<bool> CreateNewDBAsync(string _FileName, DBName dBName)
         {
             bool result = false;
             await Task.Run(() =>
             {
                 // CreateFile overwrites any existing file at that path with an empty database.
-                SQLiteConnection.CreateFile(_FIleName);
-                using var cn = new SQLiteConnection(GetConnectionString(_FIleName));
+                SQLiteConnection.CreateFile(_FileName);
+                using var cn = new SQLiteConnection(GetConnectionString(_FileName));
                 cn.Open();
                 try { result = CreateTable(cn, dBName); }
                 catch { throw; }
@@ -867,17 +867,17 @@ namespace PrjDoc.DB
         /// <summary>
         /// 新しいデータベースファイル名を指定しDB再作成
         /// </summary>
-        /// <param name="_FIleName"></param>
+        /// <param name="_FileName"></param>
         /// <param name="dBName"></param>
         /// <returns></returns>
-        public static async Task<bool> CreateNewDBAsync(string _FIleName)
+        public static async Task<bool> CreateNewDBAsync(string _FileName)
         {
-            try { SQLiteConnection.CreateFile(_FIleName); }
+            try { SQLiteConnection.CreateFile(_FileName); }
             catch { throw; }
 
             return await Task.Run(() =>
             {
-                using var cn = new SQLiteConnection(GetConnectionString(_FIleName));
+                using var cn = new SQLiteConnection(GetConnectionString(_FileName));
                 cn.Open();
                 // Enum values with no TableMakeSQL entry are skipped by CreateTable returning
                 // false, and 文書CSV only repeats 文書's table through the key lookup.

@@ -157,9 +157,9 @@ namespace PrjDoc.DataMaster
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "職名登録編集";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormMaster_FormClosing);
-            this.Load += new System.EventHandler(this.FormSyoku_Load);
+            this.Load += new System.EventHandler(this.FormMaster_Load);
             this.Shown += new System.EventHandler(this.FormMaster_Shown);
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.FormSyokuinDaityou_KeyDown);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.FormMaster_KeyDown);
             ((System.ComponentModel.ISupportInitialize)(this.dataGridViewEx1)).EndInit();
             this.ResumeLayout(false);
 

@@ -39,7 +39,7 @@ namespace PrjDoc.DataMaster
             this.Text = this.Text + "登録編集";
             this.lbl_Title.Text = this.Text;
         }
-        private void FormSyokuinDaityou_KeyDown(object sender, KeyEventArgs e)
+        private void FormMaster_KeyDown(object sender, KeyEventArgs e)
         {
             // KeyPreview is set in the designer, so F5 and F10 reach this handler even while the
             // grid has focus.
@@ -75,7 +75,7 @@ namespace PrjDoc.DataMaster
                 return base.ProcessDialogKey(keyData);
             }
         }
-        private async void FormSyoku_Load(object sender, EventArgs e)
+        private async void FormMaster_Load(object sender, EventArgs e)
         {
             ID = nameof(ID);
 

@@ -63,7 +63,7 @@ namespace PrjDoc.Forms
 
         private void CmdBaseFile_Click(object sender, EventArgs e)
         {
-            var sfd = new OpenFileDialog
+            var ofd = new OpenFileDialog
             {
                 InitialDirectory = StaticDB.DBFolderPath,
                 Filter = "データベースファイル(*.DB)|*.DB|バックアップファイル(*.BAK)|*.BAK|すべてのファイル(*.*)|*.*",
@@ -75,18 +75,18 @@ namespace PrjDoc.Forms
             // of the default folder.
             if (!string.IsNullOrWhiteSpace(tbBaseFile.Text) && Directory.Exists(Path.GetDirectoryName(tbBaseFile.Text)))
             {
-                sfd.InitialDirectory = Path.GetDirectoryName(tbBaseFile.Text);
+                ofd.InitialDirectory = Path.GetDirectoryName(tbBaseFile.Text);
             }
 
-            if (sfd.ShowDialog() == DialogResult.OK && sfd.FileName != null)
+            if (ofd.ShowDialog() == DialogResult.OK && ofd.FileName != null)
             {
-                tbBaseFile.Text = sfd.FileName;
+                tbBaseFile.Text = ofd.FileName;
             }
         }
 
         private void CmdNewFile_Click(object sender, EventArgs e)
         {
-            var sfd = new OpenFileDialog
+            var ofd = new OpenFileDialog
             {
                 InitialDirectory = StaticDB.DBFolderPath,
                 Filter = "データベースファイル(*.db)|*.db|すべてのファイル(*.*)|*.*",
@@ -96,12 +96,12 @@ namespace PrjDoc.Forms
 
             if (!string.IsNullOrWhiteSpace(tbNewFile.Text) && Directory.Exists(Path.GetDirectoryName(tbNewFile.Text)))
             {
-                sfd.InitialDirectory = Path.GetDirectoryName(tbNewFile.Text);
+                ofd.InitialDirectory = Path.GetDirectoryName(tbNewFile.Text);
             }
 
-            if (sfd.ShowDialog() == DialogResult.OK && sfd.FileName != null)
+            if (ofd.ShowDialog() == DialogResult.OK && ofd.FileName != null)
             {
-                tbNewFile.Text = sfd.FileName;
+                tbNewFile.Text = ofd.FileName;
             }
         }
 

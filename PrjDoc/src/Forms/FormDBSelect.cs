@@ -30,20 +30,20 @@ namespace PrjDoc.Forms
 		private readonly List<DBInformationItem> DBFileItemsSource = new List<DBInformationItem>();
 		#endregion データーソース
 		#region プロパティー
-		private string _FoledrName;
+		private string _FolderName;
 		public string FolderName
 		{
-			get { return _FoledrName; }
+			get { return _FolderName; }
 			set
 			{
-				if (_FoledrName == value)
+				if (_FolderName == value)
 				{
 					return;
 				}
 				else
 				{
-					_FoledrName = value;
-					statusStrip1.Items[0].Text = _FoledrName;
+					_FolderName = value;
+					statusStrip1.Items[0].Text = _FolderName;
 				}
 			}
 		}

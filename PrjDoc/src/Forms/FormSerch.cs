@@ -141,7 +141,7 @@ namespace PrjDoc.Forms
         private static DataTable 小分類;
         private static DataTable 保存年;
 
-        private static IEnumerable<DataGridViewColumn> DataGridVIewColumns;
+        private static IEnumerable<DataGridViewColumn> DataGridViewColumns;
 
         private DataGridViewCellStyle HighlightCellStyle;
 
@@ -155,7 +155,7 @@ namespace PrjDoc.Forms
 
         private Task DBUpdateTask;
 
-        private UserControl1 _Panel;
+        private InputAssist _Panel;
 
         private SerchAssist _PanelAssist;
 
@@ -362,13 +362,13 @@ namespace PrjDoc.Forms
             }
         }
 
-        public UserControl1 Panel
+        public InputAssist Panel
         {
             get
             {
                 if (_Panel is null)
                 {
-                    _Panel = new UserControl1() { BorderStyle = BorderStyle.FixedSingle, Visible = false };
+                    _Panel = new InputAssist() { BorderStyle = BorderStyle.FixedSingle, Visible = false };
                     Controls.Add(_Panel);
                 }
                 return _Panel;
@@ -456,8 +456,8 @@ namespace PrjDoc.Forms
             DataGridViewColumnsIni();
 
             //コンボボックスのデータソースを大分類・中分類・小分類マスターに設定
-            (DataGridVIewColumns.FirstOrDefault(x => x.Name == "中分類") as DataGridViewComboBoxColumn).DataSource = 中分類DataViewDic[DBNull.Value];
-            (DataGridVIewColumns.FirstOrDefault(x => x.Name == "小分類") as DataGridViewComboBoxColumn).DataSource = 小分類DataViewDic[(DBNull.Value, DBNull.Value)];
+            (DataGridViewColumns.FirstOrDefault(x => x.Name == "中分類") as DataGridViewComboBoxColumn).DataSource = 中分類DataViewDic[DBNull.Value];
+            (DataGridViewColumns.FirstOrDefault(x => x.Name == "小分類") as DataGridViewComboBoxColumn).DataSource = 小分類DataViewDic[(DBNull.Value, DBNull.Value)];
 
             MinimumSize = Size;
             SerchTitleUpdate();
@@ -466,7 +466,7 @@ namespace PrjDoc.Forms
 
         private void DataGridViewColumnsIni()
         {
-            DataGridVIewColumns = new HashSet<DataGridViewColumn>()
+            DataGridViewColumns = new HashSet<DataGridViewColumn>()
             {
                 new DataGridViewTextBoxColumn() { Name = "rowid", DataPropertyName = "rowid" },
                 new DataGridViewTextBoxColumn() { Name = "年度", DataPropertyName = "年度" },
@@ -826,7 +826,7 @@ namespace PrjDoc.Forms
                 try
                 {
                     dataGridView1.Columns.Clear();
-                    foreach (DataGridViewColumn Column in DataGridVIewColumns)
+                    foreach (DataGridViewColumn Column in DataGridViewColumns)
                     {
                         if (F1_ColumnNames.Contains(Column.Name)) Column.HeaderText = Column.Name + " (*)";
                         dataGridView1.Columns.Add(Column);
@@ -1262,8 +1262,8 @@ namespace PrjDoc.Forms
         {
             DataGridViewRow dr = dataGridView1.Rows[RowIndex];
             object 大分類ID = dr.Cells["大分類"].Value;
-            DataGridViewComboBoxCellEx DGVC_MasterKbnID = (DataGridViewComboBoxCellEx)dr.Cells["中分類"];
-            中分類CellList.Add(DGVC_MasterKbnID);
+            DataGridViewComboBoxCellEx DGVC_中分類 = (DataGridViewComboBoxCellEx)dr.Cells["中分類"];
+            中分類CellList.Add(DGVC_中分類);
 
             if (!中分類DataViewDic.ContainsKey(大分類ID))
             {
@@ -1271,9 +1271,9 @@ namespace PrjDoc.Forms
                 大分類ID = DBNull.Value;
             }
 
-            if (!(中分類DataViewDic[大分類ID].Equals(DGVC_MasterKbnID.DataSource)))
+            if (!(中分類DataViewDic[大分類ID].Equals(DGVC_中分類.DataSource)))
             {
-                DGVC_MasterKbnID.DataSource = 中分類DataViewDic[大分類ID];
+                DGVC_中分類.DataSource = 中分類DataViewDic[大分類ID];
             }
         }
 
@@ -1282,8 +1282,8 @@ namespace PrjDoc.Forms
             DataGridViewRow dr = dataGridView1.Rows[RowIndex];
             object 大分類ID = dr.Cells["大分類"].Value;
             object 中分類ID = dr.Cells["中分類"].Value;
-            DataGridViewComboBoxCellEx DGVC_MasterKbnID = (DataGridViewComboBoxCellEx)dr.Cells["小分類"];
-            小分類CellList.Add(DGVC_MasterKbnID);
+            DataGridViewComboBoxCellEx DGVC_小分類 = (DataGridViewComboBoxCellEx)dr.Cells["小分類"];
+            小分類CellList.Add(DGVC_小分類);
 
             if (!小分類DataViewDic.ContainsKey((大分類ID, 中分類ID)))
             {
@@ -1294,9 +1294,9 @@ namespace PrjDoc.Forms
                 中分類ID = DBNull.Value;
             }
 
-            if (!(小分類DataViewDic[(大分類ID, 中分類ID)].Equals(DGVC_MasterKbnID.DataSource)))
+            if (!(小分類DataViewDic[(大分類ID, 中分類ID)].Equals(DGVC_小分類.DataSource)))
             {
-                DGVC_MasterKbnID.DataSource = 小分類DataViewDic[(大分類ID, 中分類ID)];
+                DGVC_小分類.DataSource = 小分類DataViewDic[(大分類ID, 中分類ID)];
             }
         }
 
@@ -1714,7 +1714,7 @@ namespace PrjDoc.Forms
             Dictionary<(string ID, string ID2), string> d中 = new Dictionary<(string, string), string>();
             Dictionary<(string ID, string ID2, string ID3), string> d小 = new Dictionary<(string, string, string), string>();
             IReadOnlyDictionary<string, string> 保存期限DataDic = new DataView(SelectDB(DBName.保存年)).ToTable(true, new string[] { "ID", "Name" }).AsEnumerable().ToDictionary(x => x["ID"].ToString(), x => x["Name"].ToString());
-            IReadOnlyDictionary<string, string> 大メール = new DataView(SelectDB(DBName.大分類)).ToTable(true, new string[] { "ID", "Name" }).AsEnumerable().ToDictionary(x => x["ID"].ToString(), x => x["Name"].ToString());
+            IReadOnlyDictionary<string, string> d大 = new DataView(SelectDB(DBName.大分類)).ToTable(true, new string[] { "ID", "Name" }).AsEnumerable().ToDictionary(x => x["ID"].ToString(), x => x["Name"].ToString());
 
             foreach (DataRow r in SelectDB(DBName.中分類).Rows)
             {
@@ -1749,7 +1749,7 @@ namespace PrjDoc.Forms
                     r["中分類名"] = DBNull.Value;
                 }
 
-                if (大メール.ContainsKey(r["大分類"].ToString())) r["大分類名"] = 大メール[r["大分類"].ToString()];
+                if (d大.ContainsKey(r["大分類"].ToString())) r["大分類名"] = d大[r["大分類"].ToString()];
                 else
                 {
                     r["大分類"] = DBNull.Value;

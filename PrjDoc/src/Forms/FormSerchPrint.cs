@@ -189,9 +189,9 @@ System.Security.Permissions.UIPermissionWindow.AllWindows)]
 
                         // Assigning SelectedItem above raises SelectedIndexChanged, and
                         // Common_TextChanged then stores the parsed year in the Nendo field.
-                        // DataTableIi reads that field, so this call must stay after the
+                        // DataTableIni reads that field, so this call must stay after the
                         // selection.
-                        DataTableIi();
+                        DataTableIni();
 
                         int.TryParse((CmbNendo.SelectedItem as CommonComboBoxItem).Value, out var year);
                         // The year filter is set before any search runs, and rows are listed
@@ -205,10 +205,10 @@ System.Security.Permissions.UIPermissionWindow.AllWindows)]
 
             // Older years are loaded only after the current year is bound and shown, so the user
             // can search before they arrive.
-            await DataTableIi2();
+            await DataTableIni2();
         }
 
-        void DataTableIi()
+        void DataTableIni()
         {
             DataTable = ClsDB.SelectDB(DBName.文書, $"年度 = {Nendo}", null);
 
@@ -237,7 +237,7 @@ System.Security.Permissions.UIPermissionWindow.AllWindows)]
             dataGridView1.Visible = true;
             dataGridView1.ResumeLayout();
         }
-        async Task DataTableIi2()
+        async Task DataTableIni2()
         {
             // Enumerable.Range(start, count) yields the five years before Nendo, not Nendo itself.
             // For Nendo 2024 that is 2019 to 2023, giving the filter "年度 IN
@@ -356,7 +356,7 @@ System.Security.Permissions.UIPermissionWindow.AllWindows)]
 
         private async void Common_TextChanged(object sender, EventArgs e)
         {
-            // out writes the field Nendo here, which DataTableIi depends on. TextSerch and
+            // out writes the field Nendo here, which DataTableIni depends on. TextSerch and
             // SetRowfilter parse into locals of the same name instead. Before the year list is
             // loaded there is no year, and nothing is done.
             if (!int.TryParse((CmbNendo.SelectedItem as CommonComboBoxItem)?.Value, out Nendo))
@@ -401,13 +401,13 @@ System.Security.Permissions.UIPermissionWindow.AllWindows)]
 
             HashSet<string> JyoukenList = this.JyoukenList = new HashSet<string>();
 
-            string Spstr = TxtSerch.Text.Replace(",", " ").Replace("　", " ").Replace("、", " ").Replace("，", " ");
+            string TargetStr = TxtSerch.Text.Replace(",", " ").Replace("　", " ").Replace("、", " ").Replace("，", " ");
 
             JyoukenList.Clear();
-            foreach (string B_str in Spstr.Split(' '))
+            foreach (string jyouken in TargetStr.Split(' '))
             {
-                if (string.IsNullOrWhiteSpace(B_str) == false)
-                    JyoukenList.Add(B_str);
+                if (string.IsNullOrWhiteSpace(jyouken) == false)
+                    JyoukenList.Add(jyouken);
             }
 
             //条件なしならListClear
@@ -449,7 +449,7 @@ System.Security.Permissions.UIPermissionWindow.AllWindows)]
                             bool flg = (RdAnd.Checked) ? true : false;
                             bool sflg = false;
 
-                            foreach (var JYouken in JyoukenList)
+                            foreach (var jyouken in JyoukenList)
                             {
                                 sflg = false;
                                 foreach (string ColStr in SerchDataColumnList[ColName])
@@ -462,7 +462,7 @@ System.Security.Permissions.UIPermissionWindow.AllWindows)]
                                     if (Rows.RowState != DataRowState.Deleted
                                         && Rows.RowState != DataRowState.Detached
                                         && !string.IsNullOrWhiteSpace(Rows[ColStr].ToString()))
-                                        if (Rows[ColStr].ToString().ContainsIgnoreCaseWidth(JYouken))
+                                        if (Rows[ColStr].ToString().ContainsIgnoreCaseWidth(jyouken))
                                         {
                                             sflg = true;
                                             break;
@@ -501,15 +501,15 @@ System.Security.Permissions.UIPermissionWindow.AllWindows)]
                 return;
 
             string SelectString = $"年度 = {Nendo}";
-            int.TryParse(TxtMin.Text, out int tfa);
-            if (!int.TryParse(TxtMax.Text, out int tfa2))
-                tfa2 = int.MaxValue;
+            int.TryParse(TxtMin.Text, out int Min);
+            if (!int.TryParse(TxtMax.Text, out int Max))
+                Max = int.MaxValue;
 
             // A blank or non-numeric min counts as 0, and a blank max counts as int.MaxValue. For
             // example, "10" and "" give 10 to 2147483647; "5" and "5" give 5; reversed ends are
             // swapped, as the 文書 screen's search takes them.
-            if (tfa > tfa2) (tfa, tfa2) = (tfa2, tfa);
-            SelectString += $" And (文書番号 >= {tfa} And 文書番号 <= {tfa2})";
+            if (Min > Max) (Min, Max) = (Max, Min);
+            SelectString += $" And (文書番号 >= {Min} And 文書番号 <= {Max})";
 
             // With keywords only the numbers they matched are shown; none matched shows none.
             if (JyoukenList.Count > 0)

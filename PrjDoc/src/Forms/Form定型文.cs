@@ -183,7 +183,7 @@ namespace PrjDoc.Forms
             this.BindingSource.Sort = "ID";
 
             //──────TableNewRowイベント
-            this.dataTable_定型文.TableNewRow += DataTable_Huyou_TableNewRow;
+            this.dataTable_定型文.TableNewRow += DataTable_定型文_TableNewRow;
 
             //──────ColumnChangingイベント
             this.dataTable_定型文.ColumnChanging += DataTable_定型文_ColumnChanging;
@@ -200,7 +200,7 @@ namespace PrjDoc.Forms
         private DataRow? CurrentRow
             => ((this.BindingSource?.Current == null) || (this.BindingSource.Current.GetType() != typeof(DataRowView))) ? null : ((DataRowView)this.BindingSource.Current).Row;
         //──────TableNewRowイベント
-        private void DataTable_Huyou_TableNewRow(object sender, DataTableNewRowEventArgs e)
+        private void DataTable_定型文_TableNewRow(object sender, DataTableNewRowEventArgs e)
         {
             // Takes the largest display order within the selected category and adds one. For
             // example, existing orders 1, 2 and 5 give the new phrase 6. When the category has no

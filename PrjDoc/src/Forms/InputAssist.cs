@@ -10,13 +10,13 @@ namespace PrjDoc.Forms
     /// 入力補助（F1）
     /// マスターまたは定型文の一覧から選んだ文字列を、グリッドのカレントセルに入れて閉じる
     /// </summary>
-    public class UserControl1 : UserControl
+    public class InputAssist : UserControl
     {
         private Label lbl_Title;
         private ListBox listBox1;
         private DataTable _DataTable;
 
-        public UserControl1()
+        public InputAssist()
         {
             InitializeComponent();
         }
@@ -121,11 +121,11 @@ namespace PrjDoc.Forms
             this.listBox1.DoubleClick += new System.EventHandler((s, e) => 選択());
             this.listBox1.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listBox1_KeyDown);
             //
-            // UserControl1
+            // InputAssist
             //
             this.Controls.Add(this.listBox1);
             this.Controls.Add(this.lbl_Title);
-            this.Name = "UserControl1";
+            this.Name = "InputAssist";
             this.Size = new System.Drawing.Size(400, 300);
             this.ResumeLayout(false);
         }

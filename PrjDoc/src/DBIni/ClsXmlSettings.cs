@@ -39,48 +39,26 @@ namespace PrjDoc.DBIni
     {
       get
       {
-        string dbFolderName;
-
         string xmlDbName = XmlDbInfo.xmlDBName;
         // Only a missing name gives null here. A missing folder still yields a path, because
         // concatenating null adds nothing: folder null with name "a.db" gives "\a.db" (the separator of the system).
         if (xmlDbName != null)
         {
-          dbFolderName = xmlDBPath + System.IO.Path.DirectorySeparatorChar + xmlDbName;
+          return xmlDBPath + System.IO.Path.DirectorySeparatorChar + xmlDbName;
         }
-        else
-        {
-          dbFolderName = null;
-        }
-        return dbFolderName;
+        return null;
       }
     }
 
     public static string DBFolderName
     {
-      get
-      {
-        string dbFolderName;
-
-        string dbPath = xmlDBPath;
-        if (dbPath != null)
-        {
-          dbFolderName = dbPath;
-        }
-        else
-        {
-          dbFolderName = null;
-        }
-        return dbFolderName;
-      }
+      get { return xmlDBPath; }
     }
 
     public static string KihonDBFileName
     {
       get
       {
-        string dbFolderName;
-
         string xmlKihonDBPath = XmlDbInfo.xmlKihonDBPath;
         string xmlKihonDBName = XmlDbInfo.xmlKihonDBName;
         // The folder decides the result: with no folder the result is null, even when a name is
@@ -88,33 +66,15 @@ namespace PrjDoc.DBIni
         if (xmlKihonDBPath != null)
         {
           // A missing name falls back to the default basic-data database name.
-          dbFolderName = xmlKihonDBPath + System.IO.Path.DirectorySeparatorChar + (xmlKihonDBName ?? "\\Kihon.db");
+          return xmlKihonDBPath + System.IO.Path.DirectorySeparatorChar + (xmlKihonDBName ?? "\\Kihon.db");
         }
-        else
-        {
-          dbFolderName = null;
-        }
-        return dbFolderName;
+        return null;
       }
     }
 
     public static string KihonDBFolderName
     {
-      get
-      {
-        string dbFolderName;
-
-        string xmlDBPath = xmlKihonDBPath;
-        if (xmlDBPath != null)
-        {
-          dbFolderName = xmlDBPath;
-        }
-        else
-        {
-          dbFolderName = null;
-        }
-        return dbFolderName;
-      }
+      get { return xmlKihonDBPath; }
     }
   }
 

@@ -382,7 +382,7 @@ namespace PrjDoc.Forms
                 if (_PanelAssist is null)
                 {
                     _PanelAssist = new SerchAssist() { BorderStyle = BorderStyle.FixedSingle, Visible = false };
-                    ((UserControl_Base)_PanelAssist).VisibleChanging += new EventHandler<UserControl_Base.VisibleChangingEventArgs>(PanelAssist_VisibleChanging);
+                    _PanelAssist.VisibleChanging += new EventHandler<UserControl_Base.VisibleChangingEventArgs>(PanelAssist_VisibleChanging);
                     _PanelAssist.PropertyChanged += new EventHandler<SerchAssist.PropertyChangedEventArgs>(PanelAssist_PropertyChanged);
                     Controls.Add(_PanelAssist);
                 }
@@ -510,7 +510,7 @@ namespace PrjDoc.Forms
         {
             Cts = new CancellationTokenSource();
             CancellationToken token = Cts.Token;
-            ClsFormCommon.EnableDoubleBuffering((Control)dataGridView1);
+            ClsFormCommon.EnableDoubleBuffering(dataGridView1);
 
             Task task = ClsCommon.GetNendoListAsync().ContinueWith(t =>
             {

@@ -424,7 +424,6 @@ System.Security.Permissions.UIPermissionWindow.AllWindows)]
                 return;
             }
 
-            string NoInStr = null;
             // Only the Default set is searched, which means 文書番号 and 題名.
             string ColName = "Default";
             await Task.Run(() =>
@@ -446,7 +445,7 @@ System.Security.Permissions.UIPermissionWindow.AllWindows)]
                             // In AND mode the flag starts true and each word can only clear it. In
                             // OR mode it starts false and any word can set it. An empty word list
                             // never reaches here.
-                            bool flg = (RdAnd.Checked) ? true : false;
+                            bool flg = RdAnd.Checked;
                             bool sflg = false;
 
                             foreach (var jyouken in JyoukenList)
@@ -480,8 +479,6 @@ System.Security.Permissions.UIPermissionWindow.AllWindows)]
                 }
 
                 if (token.IsCancellationRequested) return;
-
-                NoInStr = string.Join(",", NoList.ToList());
             }, token).ContinueWith((Task task) =>
             {
                 // A newer search cancels this token, so stale results never overwrite the filter.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using ClasslLibrary.Controls;
 using jp.co.systembase.report.renderer.gdi;
@@ -49,12 +50,35 @@ namespace PrjDoc.Tests
                 Assert.Equal(new[] { "FormPrintMenu" }, opened.Names);
             }
             using var printMenu = Open(new FormPrintMenu());
+            var close = Field<Button>(printMenu, "CmdClose");
+            Assert.Equal(close.Handle, WindowAt(close));   // 閉じる lies above its shadow, so a click reaches it
             using var screens = new ModalForms(x => x != printMenu && x != menu);
             foreach (var button in new[] { "Cmd受付文書_Click", "Cmd配布先別_Click", "Cmd出張予定_Click", "Cmd回答期限_Click", "Cmd回答文書かがみ_Click", "Cmdファイル管理_Click" })
             {
                 Call(printMenu, button, null, null);
             }
             Assert.Equal(new[] { "FormSerchPrint", "FormHaihusaki", "FormSyutyoYotei", "FormKigen", "FormKaitou", "FormBunruiPrint" }, screens.Names);
+            Click(printMenu, "CmdClose");
+            Assert.False(printMenu.Visible);
+        }
+
+        [DllImport("libX11")] private static extern IntPtr XOpenDisplay(IntPtr name);
+        [DllImport("libX11")] private static extern IntPtr XDefaultRootWindow(IntPtr display);
+        [DllImport("libX11")] private static extern bool XTranslateCoordinates(IntPtr display, IntPtr source, IntPtr target, int x, int y, out int targetX, out int targetY, out IntPtr child);
+        [DllImport("libX11")] private static extern int XCloseDisplay(IntPtr display);
+
+        /// <summary>The window that a mouse click at the control's middle reaches: the deepest X window there, as the X server stacks them.</summary>
+        private static IntPtr WindowAt(Control control)
+        {
+            var point = control.PointToScreen(new Point(control.Width / 2, control.Height / 2));
+            var display = XOpenDisplay(IntPtr.Zero);
+            try
+            {
+                IntPtr root = XDefaultRootWindow(display), window = root;
+                while (XTranslateCoordinates(display, root, window, point.X, point.Y, out _, out _, out var child) && child != IntPtr.Zero) window = child;
+                return window;
+            }
+            finally { XCloseDisplay(display); }
         }
 
         [Fact]

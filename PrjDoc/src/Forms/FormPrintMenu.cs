@@ -204,6 +204,10 @@ namespace PrjDoc.Forms
 			CmdClose.Text = "閉じる (F10)";
 			CmdClose.UseVisualStyleBackColor = true;
 			CmdClose.Click += new System.EventHandler(CmdClose_Click);
+			// Keeps the designed height under Mono too, where an empty strip sizes itself to 0: its window
+			// is then unmapped, Mono leaves it out of the children's stacking, and 閉じる before it stays
+			// below the buttons' shadows.
+			statusStrip1.AutoSize = false;
 			statusStrip1.ImageScalingSize = new System.Drawing.Size(24, 24);
 			statusStrip1.Location = new System.Drawing.Point(0, 428);
 			statusStrip1.Name = "statusStrip1";
